@@ -1,0 +1,6 @@
+using System.Collections;
+
+public class NwSDataBossEnemy : NwSDataRaidEnemy
+{
+	public NwSDataBossEnemy(Hashtable data) : base(data) { }
+}

@@ -1,0 +1,1 @@
+public delegate UnityEngine.Object AssetLoaderDelegate(string path, System.Type type);

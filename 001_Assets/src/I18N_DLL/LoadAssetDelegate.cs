@@ -1,0 +1,1 @@
+public delegate UnityEngine.Object LoadAssetDelegate(string path, System.Type type);

@@ -1,0 +1,1 @@
+public delegate float TweenCurveDelegate (float t, float b, float c, float d);

@@ -1,0 +1,2 @@
+public delegate string GUIDFromPathDelegate( string guid );
+public delegate string GetAssetPathDelegate( UnityEngine.Object asset );

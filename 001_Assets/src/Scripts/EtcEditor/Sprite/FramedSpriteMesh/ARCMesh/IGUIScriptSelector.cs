@@ -1,0 +1,4 @@
+public interface IGUIScriptSelector
+{
+	UnityEngine.MonoBehaviour DrawScriptSelection(UnityEngine.MonoBehaviour script, ref string method);
+}

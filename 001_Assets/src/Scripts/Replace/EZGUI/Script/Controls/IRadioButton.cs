@@ -1,0 +1,14 @@
+public interface IRadioButton
+{
+	bool Value
+	{
+		get;
+		set;
+	}
+
+	string name
+	{
+		get;
+		set;
+	}
+}

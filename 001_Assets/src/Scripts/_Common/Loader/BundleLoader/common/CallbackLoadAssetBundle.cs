@@ -1,0 +1,1 @@
+public delegate void CallbackLoadAssetBundle(UnityEngine.Texture2D tex);

@@ -1,0 +1,6 @@
+public interface IUseCamera
+{
+	void SetCamera();
+	void SetCamera(UnityEngine.Camera c);
+	UnityEngine.Camera RenderCamera{get;set;}
+}

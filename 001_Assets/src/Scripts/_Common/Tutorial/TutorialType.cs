@@ -1,0 +1,14 @@
+public enum TutorialType
+{
+	END = -1,
+	SELECT_JOB = 0,
+	QUEST_1,
+	QUEST_BOSS_1,
+	DECK,
+	QUEST_2,
+	QUEST_BOSS_2,
+	QUEST_3,
+	RAID_BATTLE,
+	EVOLUTION,
+	TUTORIAL,
+}

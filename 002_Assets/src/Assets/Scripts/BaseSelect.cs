@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class BaseSelect : MonoBehaviour
+{
+
+	public GameObject card;
+
+	public SpriteText base_name;
+
+	private NwDataWeaponData _data;
+
+	public void setData(NwDataWeaponData data)
+	{
+		_data = data;
+		base_name.Text = NwWeaponConfig.getWeaponNameWithRariry(data);
+		card.GetComponent<DeckEditCard>().setData(NwWeaponConfig.WeaponKind.BASE, _data);
+	}
+
+	public bool isCardSet
+	{
+		get
+		{
+			return (null != card.GetComponent<DeckEditCard>().getData());
+		}
+	}
+	
+	
+	public NwDataWeaponData getData()
+	{
+		return _data;
+	}
+}
