@@ -1,6 +1,5 @@
 using System.Collections;
 
-using NWSDATAREQUIRED;
 
 public class NwSDataNakamapData
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using NWSDATAREQUIRED;
 
 /// <summary>
 /// OAuthリフレッシュコマンド

@@ -60,7 +60,7 @@ public class TutorialManager : MonoBehaviour {
 		return tutorialId < 0;
 	}
 	public static void reset(){
-		tutorialId = (int)TutorialType.FIRST;
+		tutorialId = (int)TutorialType.SELECT_JOB;
 	}
 	public static void end(){
 		tutorialId = -1;

@@ -85,7 +85,7 @@ public class QuestRaidAnim : MonoBehaviour {
 			_jumpRaidPage();
 		} else {
 			TutorialManager.instance.StartScene
-				( TutorialType.RAID_START,
+				( TutorialType.RAID_BATTLE,
 					new CmdSuccessCallBack(_jumpRaidPage)
 				);
 		}

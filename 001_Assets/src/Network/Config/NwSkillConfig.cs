@@ -63,6 +63,23 @@ public class NwSkillConfig
 		OTHER_ENCHANT_FIRE_UP = 28,		// 火属性の攻撃耐性アップ
 		OTHER_ENCHANT_WATER_UP = 29,	// 水属性の攻撃耐性アップ
 		OTHER_ENCHANT_AIR_UP = 30,		// 風属性の攻撃耐性アップ
+
+		// 31〜33 は Boss系(文字列のみ)
+		ATTACK_DOWN_TO_NEXT_ENEMY = 34,					// 次の敵の攻撃力ダウン
+		ATTACK_DOWN_TO_ALL_ENEMIES,						// 敵全体の攻撃力ダウン
+		ATTACK_DOWN_TO_NEXT_TWO_ATTACK,					// 次の2回の攻撃力ダウン
+		ATTACK_DOWN_TO_ALL_ENEMIES_STACK,				// 敵全体の攻撃力ダウン(累積)
+		ATTACK_DOWN_TO_ALL_ENEMIES_WITHOUT_RIOT,		// 敵全体の攻撃力ダウン(暴走以外)
+		ATTACK_DOWN_TO_NEXT_ENEMY_STACK,				// 次の敵の攻撃力ダウン(累積)
+		ATTACK_DOWN_TO_ALL_ENEMIES_STACK_WITHOUT_RIOT,	// 敵全体の攻撃力ダウン(累積・暴走以外)
+		MEMBERS_ATTACK_PROTECT_SLIP_DAMAGE_MULTIPLE,	// 全員 毒を防ぐ
+		MEMBERS_ATTACK_PROTECT_MUGEN_STATUS_MULTIPLE,	// 全員 混乱を防ぐ
+		MEMBERS_ATTACK_PROTECT_1_TURN_MULTIPLE,			// 全員 スタンを防ぐ
+		MEMBERS_DEFENSE_PROTECT_SINGLE,					// 防御を守る
+		MEMBERS_RECOVERY_SLIP_DAMAGE_MULTIPLE,			// 全員 毒を回復
+		MEMBERS_RECOVERY_ATTACK_PROTECT_SINGLE,			// 攻撃防止を回復
+		MEMBERS_RECOVERY_ATTACK_PROTECT_MULTIPLE,		// 全員 攻撃防止を回復
+		MEMBERS_RECOVERY_DEFENSE_PROTECT_SINGLE,		// 防御防止を回復
 	}
 
 	// ************************************************
@@ -124,7 +141,10 @@ public class NwSkillConfig
 		STUN,			// スタン
 		FIRE_UP,		// 火属性の攻撃耐性アップ
 		WATER_UP,		// 水属性の攻撃耐性アップ
-		AIR_UP			// 風属性の攻撃耐性アップ
+		AIR_UP,			// 風属性の攻撃耐性アップ
+		FIRE_ELEMENT,	// 火属性ダメージ演出
+		WATER_ELEMENT,	// 水属性ダメージ演出
+		WIND_ELEMENT	// 風属性ダメージ演出
 	}
 
 	// ************************************************

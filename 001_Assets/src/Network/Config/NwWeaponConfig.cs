@@ -137,7 +137,9 @@ public class NwWeaponConfig
 		CRITICAL,
 		STUN,
 		
-		NONE
+		NONE,
+		DECREASE,	// 軽減
+		Dura		// 貫通魔剣ダメージ
 	}
 
 	// ************************************************
@@ -234,7 +236,8 @@ public class NwWeaponConfig
 		RESIST = 0,
 		WEAKNESS,
 
-		COMMON
+		COMMON,
+		SUPPORT	// 補助
 	}
 
 	// ************************************************
@@ -330,7 +333,8 @@ public class NwWeaponConfig
 		EVOL_DESC,
 		EVOL_ASC,
 		ID_ASC,
-		IS_EQUIP
+		IS_EQUIP,
+		TYPE	// 種類順
 	}
 	
 	public static WeaponSortMode userSortMode {

@@ -441,6 +441,7 @@ public class NwGuildEntry : NwCmdBase
 	    OVER_LIMIT,				// 申請中総数が最大制限を超過した場合を示します。
 	    ALREADY_ADD_REQUESTED,	// 既に同じグループに加入申請した場合を示します。
 	    NOT_FOUND,				// 指定したグループが存在しない場合を示します。
+	    NOT_MEMBER,				// メンバーではない場合を示します。
 	}
 #endregion
 

@@ -13,7 +13,7 @@ public class BaseSelect : MonoBehaviour
 	{
 		_data = data;
 		base_name.Text = NwWeaponConfig.getWeaponNameWithRariry(data);
-		card.GetComponent<DeckEditCard>().setData(NwWeaponConfig.WeaponKind.BASE, _data);
+		card.GetComponent<DeckEditCard>().setData(-1, _data);
 	}
 
 	public bool isCardSet

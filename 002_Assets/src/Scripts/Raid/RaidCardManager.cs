@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LoadControl;
-using LbmEnum;
 
 public class RaidCardManager : MonoBehaviour
 {
@@ -253,7 +251,7 @@ public class RaidCardManager : MonoBehaviour
 
 	public NwWeaponConfig.ElementKind getElement(NwSDataRaidScriptLogWeapon weapon)
 	{
-		NwWeaponConfig.ElementKind element = NwWeaponConfig.ElementKind.NONE;
+		NwWeaponConfig.ElementKind element = NwWeaponConfig.ElementKind.NOTHING;
 		if (weapon != null && weapon.equipment_area == NwWeaponConfig.WeaponEquipmentArea.ATTACK) {
 			element = _weapon_elements[weapon.priority - 1];
 		}

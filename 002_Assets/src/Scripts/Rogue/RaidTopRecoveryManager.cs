@@ -150,7 +150,7 @@ public class RaidTopRecoveryManager : MonoBehaviour
 			_cmd_supply_action.setCallBack(
 				new CmdSuccessCallBack(cb_supplyActionSuccess),
 				new CmdFailedCallBack((NetworkManager.NetworkError err) => {
-					if (err == NetworkManager.NetworkError.ExecFailed && _cmd_supply_action.getError() == NwSupplyAction.ErrorType.CanNotSupply)
+					if (err == NetworkManager.NetworkError.INCONSISTENT && _cmd_supply_action.getError() == NwSupplyAction.ErrorType.CAN_NOT_USE)
 					{
 						PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_supply_can_not_use"), true);
 						PopUpWindowManager.Instance.setCallback(() => {
@@ -159,7 +159,7 @@ public class RaidTopRecoveryManager : MonoBehaviour
 					}
 				})
 			);
-			_cmd_supply_action.execCmd(_items[_select_index].id);
+			_cmd_supply_action.execCmd(_items[_select_index].id, 1);
 		}
 		else
 		{

@@ -38,7 +38,7 @@ public class GetWeaponWindow : MonoBehaviour
 	public void setData(NwDataWeaponData data)
 	{
 		//データセット
-		card.setData(NwWeaponConfig.WeaponKind.BASE, data);
+		card.setData(-1, data);
 		status_board.setData(data);
 		
 		//名前

@@ -279,9 +279,9 @@ public class RaidResultManager : MonoBehaviour
 	private void _nextScene ()
 	{
 		// 強制終了
-		if (TutorialManager.curTutorialType == TutorialType.RAID_E) {
+		if (TutorialManager.curTutorialType == TutorialType.RAID_BATTLE) {
 			
-			TutorialManager.instance.StartScene (TutorialType.RAID);
+			TutorialManager.instance.StartScene (TutorialType.EVOLUTION);
 			
 			return;
 		}

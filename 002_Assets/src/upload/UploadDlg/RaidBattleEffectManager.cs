@@ -57,11 +57,11 @@ public class RaidBattleEffectManager : MonoBehaviour
 	public ParticleEmitter[] getDamageParticle(NwSDataRaidScriptLogContent log)
 	{
 		List<ParticleEmitter> list = new List<ParticleEmitter>();
-		if (log.first != null && log.first.equipment_area == NwWeaponConfig.WeaponEquipmentArea.SELF)
+		if (log.first != null && log.first.equipment_area == NwWeaponConfig.WeaponEquipmentArea.ATTACK)
 		{
 			list = list.Concat(_getDamageParticle(log.first)).ToList();
 		}
-		if (log.second != null && log.second.equipment_area == NwWeaponConfig.WeaponEquipmentArea.SELF)
+		if (log.second != null && log.second.equipment_area == NwWeaponConfig.WeaponEquipmentArea.ATTACK)
 		{
 			list = list.Concat(_getDamageParticle(log.second)).ToList();
 		}
@@ -70,13 +70,13 @@ public class RaidBattleEffectManager : MonoBehaviour
 
 	private List<ParticleEmitter> _getDamageParticle(NwSDataRaidScriptLogWeapon weapon)
 	{
-		NwWeaponConfig.ElementKind elementKind = NwWeaponConfig.ElementKind.NONE;
+		NwWeaponConfig.ElementKind elementKind = NwWeaponConfig.ElementKind.NOTHING;
 		if (weapon.attack_kind != NwWeaponConfig.AttackKind.SUPPORT)
 		{
 			elementKind = card_manager.getElement(weapon);
 		}
 		DamageParticleModule damageParticleModule = null;
-		damageParticleModule = ((weapon.attack_kind != NwWeaponConfig.AttackKind.ATTACK) ? ((weapon.kind != NwWeaponConfig.DamageKind.DECREASE) ? particle_types[2] : particle_types[1]) : particle_types[0]);
+		damageParticleModule = ((weapon.attack_kind != NwWeaponConfig.AttackKind.COMMON) ? ((weapon.kind != NwWeaponConfig.DamageKind.DECREASE) ? particle_types[2] : particle_types[1]) : particle_types[0]);
 		List<ParticleEmitter> list = new List<ParticleEmitter>();
 		list.Add(_getDotParticle(elementKind, damageParticleModule));
 		if (damageParticleModule != particle_types[0])

@@ -11,6 +11,7 @@ public class NwQuestAction : NwCmdBase
 		INVALID_STEP,			// 不正なステップ
 		INVALID_DICE,   		// 不正なダイス
 		BOSS_EMERGED,			// ボス出現
+		NO_MORE_STEP,			// 進めるステップがない
 	}
 	
 	NwDataQuestAction _data = null;

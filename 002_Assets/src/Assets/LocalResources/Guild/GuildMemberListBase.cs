@@ -71,7 +71,7 @@ public class GuildMemberListBase : SceneBoardBase
 				post_button.SetActive(false);
 			}
 			
-			if (_plate_mode == PlayerBoard.PlateMode.NORMAL)
+			if (_plate_mode == PlayerBoard.PlateMode.RANKING)
 			{
 				title_text.setTextValue( TextManager.getText("guild_plate_member_ranking") );
 			}
@@ -293,7 +293,7 @@ public class GuildMemberListBase : SceneBoardBase
 	//-----------------------------------------------------------------------------
 	private void errorPurgeConnect(NetworkManager.NetworkError error)
 	{
-        if (error == NetworkManager.NetworkError.ERROR_API_FAT)
+        if (error == NetworkManager.NetworkError.INCONSISTENT)
         {
             NwGuildMemberPurge.ErrorType errorType = NetworkManager.instance.getNwGuildmemberPurge().getError();
             string msgText = TextManager.getText("error_guild_purge_" + errorType.ToString().ToLower());

@@ -118,7 +118,7 @@ public class GuildSettingManager : SceneBoardBase
 	//-----------------------------------------------------------------------------
 	private void errorChangeNameConnect(NetworkManager.NetworkError error)
 	{
-        if(error == NetworkManager.NetworkError.ERROR_API_FAT)
+        if(error == NetworkManager.NetworkError.INCONSISTENT)
 		{
 			PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_guild_name_has_not_edit_permission"), true);
 		}
@@ -181,10 +181,10 @@ public class GuildSettingManager : SceneBoardBase
 	//-----------------------------------------------------------------------------
 	private void errorChangeMessageConnect(NetworkManager.NetworkError error)
 	{
-        if (error == NetworkManager.NetworkError.ERROR_API_FAT)
+        if (error == NetworkManager.NetworkError.INCONSISTENT)
         {
             NwGuildMessageEdit cmd = NetworkManager.instance.getNwGuildMessageEdit();
-            if (cmd.getError() == NwGuildMessageEdit.ErrorType.NO_PERMISSION)
+            if (cmd.getError() == NwGuildMessageEdit.ErrorType.HAS_NOT_EDIT_PERMISSION)
 			{
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_guild_comment_not_edit"), true);
 			}
@@ -238,7 +238,7 @@ public class GuildSettingManager : SceneBoardBase
 	//-----------------------------------------------------------------------------
 	private void errorDissolveConnect(NetworkManager.NetworkError error)
 	{
-        if (error == NetworkManager.NetworkError.ERROR_API_FAT)
+        if (error == NetworkManager.NetworkError.INCONSISTENT)
         {
             NwGuildDissolve.ErrorType errType = NetworkManager.instance.getNwGuildDissolve().getError();
 			

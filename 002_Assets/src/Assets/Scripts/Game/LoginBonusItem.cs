@@ -1,5 +1,4 @@
 using UnityEngine;
-using NCMB;
 
 public class LoginBonusItem : MonoBehaviour
 {

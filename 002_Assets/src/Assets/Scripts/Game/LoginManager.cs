@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using XmlUtility;
 
 public class LoginManager : MonoBehaviour
 {
@@ -82,7 +81,7 @@ public class LoginManager : MonoBehaviour
 		NwUserData cmd=NetworkManager.instance.getNwUserData();
 		cmd.setCallBack(new CmdSuccessCallBack( ()=>{
 			UserData.nickname = cmd.getData().nickname;
-			TutorialManager.instance.StartScene(TutorialType.__MAX__);
+			TutorialManager.instance.StartScene(TutorialType.END);
 		}), new CmdFailedCallBack((err)=>{
 			_jumpTutorial();
 		}));

@@ -51,7 +51,7 @@ public class InventoryWeaponDetailWindow : WeaponDetailBase {
 	// 売却失敗
 	public void errorSellConnect(NetworkManager.NetworkError error)
 	{
-		if(error == NetworkManager.NetworkError.API_ERROR)
+		if(error == NetworkManager.NetworkError.INCONSISTENT)
 		{
 			NwWeaponSell.ErrorType err_type = NetworkManager.instance.getNwWeaponSell().getError();
 

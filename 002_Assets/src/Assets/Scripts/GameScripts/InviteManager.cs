@@ -51,7 +51,7 @@ public class InviteManager : MonoBehaviour {
 			false,
 			10, 
 			this.cbPopupTextFix, // OKコールバック 
-			KeyboardType.NUMBER_PAD, 
+			KeyboardType.NUMBER, 
 			"", 
 			"", 
 			null
@@ -100,16 +100,16 @@ public class InviteManager : MonoBehaviour {
 
 		switch (_cmd_invite.getError()) 
 		{
-			case NwInvitationsRegist.ErrorType.ID_FINISHED:				// 招待インビテーションの期限切れ
+			case NwInvitationsRegist.ErrorType.TUTORIAL_NOT_FINISHED:				// 招待インビテーションの期限切れ
 				textError = "error_invite_not_finished";
 				break;
-			case NwInvitationsRegist.ErrorType.ID_INVALID:				// 招待インビテーションのキーが不正
+			case NwInvitationsRegist.ErrorType.INVALID_ALIAS_ID:				// 招待インビテーションのキーが不正
 				textError = "error_invite_invalid_id";
 				break;
-			case NwInvitationsRegist.ErrorType.ID_NOT_FOUND:			// 招待インビテーションのキーが存在しない
+			case NwInvitationsRegist.ErrorType.CAMPAIGN_NOT_FOUND:			// 招待インビテーションのキーが存在しない
 				textError = "error_invite_not_found";
 				break;
-			case NwInvitationsRegist.ErrorType.ID_REGISTERED:			// 招待コードはすでに登録済み
+			case NwInvitationsRegist.ErrorType.CAMPAIGN_REGISTERED:			// 招待コードはすでに登録済み
 				textError = "error_invite_registered";
 				break;
 		}

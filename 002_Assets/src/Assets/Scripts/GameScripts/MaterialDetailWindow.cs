@@ -41,7 +41,7 @@ public class InventoryMaterialDetailWindow : MaterialDetailWindow
 			false,
 			4,
 			this.checkDigit,			// OKコールバック 
-			KeyboardType.NUMBER_PAD,
+			KeyboardType.NUMBER,
 			_txt_num,
 			txt,
 			this.closeTextFieldWindow	// キャンセルボックスを閉じる
@@ -130,11 +130,11 @@ public class InventoryMaterialDetailWindow : MaterialDetailWindow
 	// 売却失敗
 	private void errorConnect(NetworkManager.NetworkError error)
 	{
-		if(error == NetworkManager.NetworkError.API_ERROR)
+		if(error == NetworkManager.NetworkError.INCONSISTENT)
 		{
 			NwMaterialSell.ErrorType err_type = NetworkManager.instance.getNwMaterialSell().getError();
 
-			if(err_type == NwMaterialSell.ErrorType.SQL_ERROR)
+			if(err_type == NwMaterialSell.ErrorType.NOT_HAVE)
 			{
 				string txt_message = TextManager.getText("error_material_not_have");
 				PopUpWindowManager.Instance.singleButtonPopup(txt_message, true, Vector2.zero, Vector2.zero);

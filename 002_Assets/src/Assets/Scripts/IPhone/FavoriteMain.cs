@@ -213,7 +213,7 @@ public class FavoriteMain : MonoBehaviour
 		{
 			NwFavoritesDelete.ErrorType eType = NetworkManager.instance.getNwFavoritesDelete().getError();
 
-			if( eType == NwFavoritesDelete.ErrorType.ALREAY_DELETED )
+			if( eType == NwFavoritesDelete.ErrorType.ALREADY_DELETED )
 			{
 				string msg = TextManager.getText("error_favorite_delete_alreay_deleted");
 				PopUpWindowManager.Instance.singleButtonPopup( msg );

@@ -82,13 +82,13 @@ public class GachaManager : MonoBehaviour
 		{
 			switch( _cmd_gacha_action.getError() )
 			{
-			case NwGachaAction.ErrorType.NOT_ENOUGH_PREMIUM_COIN:
+			case NwGachaAction.ErrorType.SHORTAGE_COIN:
 				message = "alert_gacha_shortage_coin";
 				break;
-			case NwGachaAction.ErrorType.NOT_ENOUGH_PAYMENT_COIN:
+			case NwGachaAction.ErrorType.SHORTAGE_GOLD:
 				message = "alert_gacha_shortage_gold";
 				break;
-			case NwGachaAction.ErrorType.GACHA_HAS_BEEN_CLOSED:
+			case NwGachaAction.ErrorType.ALREADY_CLOSED:
 				message = "alert_gacha_already_closed";
 				break;
 			}

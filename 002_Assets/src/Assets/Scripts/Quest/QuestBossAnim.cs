@@ -90,10 +90,10 @@ public class QuestBossAnim : MonoBehaviour {
 			}
 			);
 		}else{
-			if(TutorialManager.curTutorialType == TutorialType.THE_7TH_FIRST){
-				TutorialManager.instance.StartScene(TutorialType.THE_8TH_FIRST);
-			}else if(TutorialManager.curTutorialType == TutorialType.THE_13TH_SECOND) {
-				TutorialManager.instance.StartScene(TutorialType.THE_14TH_FIRST);
+			if(TutorialManager.curTutorialType == TutorialType.QUEST_1){
+				TutorialManager.instance.StartScene(TutorialType.QUEST_BOSS_1);
+			}else if(TutorialManager.curTutorialType == TutorialType.QUEST_2) {
+				TutorialManager.instance.StartScene(TutorialType.QUEST_BOSS_2);
 			}
 		}
 	}

@@ -157,9 +157,9 @@ public class QuestBossManager : MonoBehaviour {
 		_cmd_boss_action.setCallBack(
 			cb_BossActionFinished,
 			( NetworkManager.NetworkError err ) => {
-				if( err == NetworkManager.NetworkError.ERROR_RECIVE ) {
+				if( err == NetworkManager.NetworkError.INCONSISTENT ) {
 					switch( _cmd_boss_action.getError() ){
-					case NwQuestBossAction.ErrorType.NOT_FOUNT_QUEST_BOSS:
+					case NwQuestBossAction.ErrorType.NOT_FOUND:
 						PopUpWindowManager.Instance.setCallback(
 							delegate() {
 								SceneManager.instance.startTopConnect("AreaMap", true);
@@ -171,7 +171,7 @@ public class QuestBossManager : MonoBehaviour {
 							true
 						);
 						break;
-					case NwQuestBossAction.ErrorType.NOT_FOUNT_EQUIPMENTS:
+					case NwQuestBossAction.ErrorType.EQUIPMENT_NOT_FOUND:
 						PopUpWindowManager.Instance.setCallback(
 							delegate() { 
 								SceneManager.instance.startTopConnect("AreaMap", true);

@@ -88,7 +88,7 @@ public class QuestClearManager : MonoBehaviour {
 				);
 			}
 		}else{
-			TutorialManager.instance.StartScene(TutorialType.THE_12TH_SECOND);
+			TutorialManager.instance.StartScene(TutorialType.QUEST_3);
 		}
 
 	}

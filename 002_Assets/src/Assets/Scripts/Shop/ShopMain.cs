@@ -128,7 +128,7 @@ public class ShopMain : SceneBoardBase
 		if( datas != null )
 		{
 			var list = new System.Collections.Generic.List<NwSDataShopItem>( datas );
-			for(var i = 0, MAX = list.Count; i < MAX; i++)
+			for(int i = 0, MAX = list.Count; i < MAX; i++)
 			{
 				if( _cur_button == ShopBtnType.MATERIAL && _cur_material_filter != NwMaterialConfig.CategoryKind.ALL && _cur_material_filter != datas[i].category )
 				{

@@ -221,12 +221,12 @@ public class PvPTopManager : MonoBehaviour
 					});
 				})
 				,new CmdFailedCallBack((NetworkManager.NetworkError error) => {
-					if(error == NetworkManager.NetworkError.HTTP_ERROR) {
+					if(error == NetworkManager.NetworkError.INCONSISTENT) {
 							string txt						=  "error_pvp_action_" + cmd.getError().ToString().ToLower();
 							NwPvPAction.ErrorType type		= cmd.getError();
 							switch( type )
 							{
-							case NwPvPAction.ErrorType.NO_BATTLE_COST:
+							case NwPvPAction.ErrorType.SHORTAGE_COST:
 								PopUpWindowManager.Instance.setCallback( () => {
 									recovery_manager.gameObject.SetActive( true );
 									recovery_manager.setData( _pvp_data.user.battle_cost_items, this );

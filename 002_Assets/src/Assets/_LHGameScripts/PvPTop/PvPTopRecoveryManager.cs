@@ -131,8 +131,8 @@ public class PvPTopRecoveryManager : MonoBehaviour
 			_cmd_supply_action.setCallBack(
 				new CmdSuccessCallBack(cb_supplyActionSuccess)
 				,new CmdFailedCallBack((NetworkManager.NetworkError err) => {
-					if(err == NetworkManager.NetworkError.HTTP_ERROR
-					   && _cmd_supply_action.getError() == NwSupplyAction.ErrorType.NO_SUPPLY) {
+					if(err == NetworkManager.NetworkError.INCONSISTENT
+					   && _cmd_supply_action.getError() == NwSupplyAction.ErrorType.CAN_NOT_USE) {
 						PopUpWindowManager.Instance.singleButtonPopup( TextManager.getText("error_supply_can_not_use"), true, Vector2.zero, Vector2.zero );
 						PopUpWindowManager.Instance.setCallback( () => {
 							SceneManager.instance.startTopConnect( "RaidTop", true );

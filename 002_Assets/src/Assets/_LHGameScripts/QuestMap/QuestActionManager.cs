@@ -404,9 +404,9 @@ public class QuestActionManager : MonoBehaviour
 	private void _raidBossDataFailed( NetworkManager.NetworkError error )
 	{
 		switch( error ) {
-		case NetworkManager.NetworkError.TIME_OUT:
-		case NetworkManager.NetworkError.COULD_NOT_CONNECT:
-		case NetworkManager.NetworkError.NO_INTERNET_CONNECTION:
+		case NetworkManager.NetworkError.TIMEOUT:
+		case NetworkManager.NetworkError.NO_CONNECT:
+		case NetworkManager.NetworkError.FAILED_RECEIVE:
 			_actionRaidEnemy();
 			break;
 		}
@@ -431,10 +431,10 @@ public class QuestActionManager : MonoBehaviour
 	private void _questBossDataFailed( NetworkManager.NetworkError error )
 	{
 		switch( error ) {
-		case NetworkManager.NetworkError.HTTP_ERROR:
+		case NetworkManager.NetworkError.INCONSISTENT:
 			NwQuestBossData.ErrorType type					=  NetworkManager.instance.getNwQuestBossData().getError();
 			switch( type ) {
-			case NwQuestBossData.ErrorType.QUEST_ENEMY_NOT_FOUND:
+			case NwQuestBossData.ErrorType.NOT_FOUND:
 				PopUpWindowManager.Instance.setCallback(delegate() {
 					SceneManager.instance.startTopConnect("AreaMap", true);
 				}, null);
@@ -444,9 +444,9 @@ public class QuestActionManager : MonoBehaviour
 				break;
 			}
 			break;
-		case NetworkManager.NetworkError.TIME_OUT:
-		case NetworkManager.NetworkError.COULD_NOT_CONNECT:
-		case NetworkManager.NetworkError.NO_INTERNET_CONNECTION:
+		case NetworkManager.NetworkError.TIMEOUT:
+		case NetworkManager.NetworkError.NO_CONNECT:
+		case NetworkManager.NetworkError.FAILED_RECEIVE:
 			_actionQuestEnemyBattle();
 			break;
 		}

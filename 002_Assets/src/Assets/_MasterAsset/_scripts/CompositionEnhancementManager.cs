@@ -244,7 +244,7 @@ public class CompositionEnhancementManager : SceneBoardBase {
     }
 
     private void compositionError( NetworkManager.NetworkError error ){
-        if(error == NetworkManager.NetworkError.LOGIC) {
+        if(error == NetworkManager.NetworkError.INCONSISTENT) {
             NwCompositionStrengthen cmd = NetworkManager.instance.getNwCompositionStrengthen();
             NwCompositionBase.ErrorType type = cmd.getError();
             PopUpWindowManager.Instance.singleButtonPopup( TextManager.getText( "error_composition_" + type.ToString().ToLower()), true);
@@ -312,7 +312,7 @@ public class CompositionEnhancementManager : SceneBoardBase {
                     }
                 );
         } else if( _list_mode == ListMode.BASE_SELECT ) {
-            weapon_list.createData( WeaponListManager.WeaponListMode.EnhansedBase, NwWeaponConfig.WeaponSortMode.rarity_a );
+            weapon_list.createData( WeaponListManager.WeaponListMode.EnhansedBase, NwWeaponConfig.WeaponSortMode.RARITY_ASC );
             weapon_list.setSelectWeaponCallback( this.cbWeaponData );
             this.transform.position = new Vector3(0,480,0);
             weapon_list.transform.position = new Vector3(0,0,0);
@@ -321,7 +321,7 @@ public class CompositionEnhancementManager : SceneBoardBase {
             setMaterialWeaponList();
         }else{
             getCardsData();
-            weapon_list.createData( WeaponListManager.WeaponListMode.EnhansedMaterial, NwWeaponConfig.WeaponSortMode.rare );
+            weapon_list.createData( WeaponListManager.WeaponListMode.EnhansedMaterial, NwWeaponConfig.WeaponSortMode.RARITY_DESC );
             this.transform.position = new Vector3(0,480,0);
             weapon_list.transform.position = new Vector3(0,0,0);
             weapon_list.scrollCameraEnable(true);

@@ -34,7 +34,7 @@ public class InventorySellCountWindow : MonoBehaviour {
 		string now_str = input_value.Text;
 		TextFieldOptions options = new TextFieldOptions(string.Empty, false, 
 			                                      4,
-			                                      checkDigit, KeyboardType.NUMBER_PAD, now_str, string.Empty, closeTextFieldWindow);
+			                                      checkDigit, KeyboardType.NUMBER, now_str, string.Empty, closeTextFieldWindow);
 		TextFieldManager.Instance.showWindow(false, options);
 	}
 
@@ -83,11 +83,11 @@ public class InventorySellCountWindow : MonoBehaviour {
 	{
 		switch(error)
 		{
-			case NetworkManager.NetworkError.API:
+			case NetworkManager.NetworkError.INCONSISTENT:
 				NwMaterialSell.ErrorType etype = NetworkManager.instance.getNwMaterialSell().getError();
 				switch(etype)
 				{
-					case NwMaterialSell.ErrorType.NO_MATERIAL:
+					case NwMaterialSell.ErrorType.NOT_HAVE:
 						string str = TextManager.getText("error_material_not_have");
 						PopUpWindowManager.Instance.singleButtonPopup(str, true);
 						PopUpWindowManager.Instance.setCallback(() => {if (_del != null) _del();});

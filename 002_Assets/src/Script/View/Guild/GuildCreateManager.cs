@@ -47,7 +47,7 @@ public class GuildCreateManager : SceneBoardBase {
 	}
 
 	private void errorCreateConnect(NetworkManager.NetworkError error){
-		if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+		if(error == NetworkManager.NetworkError.INCONSISTENT){
 			NwGuildCreate cmd = NetworkManager.instance.getNwGuildCreate();
 			if(cmd.getError() == NwGuildCreate.ErrorType.ALREADY_JOINED){
 				GuildManager.IsReload = true;

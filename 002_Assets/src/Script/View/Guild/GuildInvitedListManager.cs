@@ -108,11 +108,11 @@ public class GuildInvitedListManager : SceneBoardBase {
 					manager.backPhase();
 				});
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildInviteDecide.ErrorType errorType = cmd.getError();
 					string msg = TextManager.getText("error_guild_invite_decide_"+errorType.ToString().ToLower());
 					bool is_reload = true;
-					if(errorType == NwGuildInviteDecide.ErrorType.LIMIT_MEMBER){
+					if(errorType == NwGuildInviteDecide.ErrorType.OVER_LIMIT){
 						is_reload = false;
 					}
 					PopUpWindowManager.Instance.singleButtonPopup(msg);
@@ -136,7 +136,7 @@ public class GuildInvitedListManager : SceneBoardBase {
 				scroll_list.removeItem(itemIdx);
 				_entry_reload = true;
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildEntryCancel.ErrorType errorType = cmd.getError();
 					string msg = TextManager.getText("error_guild_entry_cancel_"+errorType.ToString().ToLower());
 					PopUpWindowManager.Instance.singleButtonPopup(msg);
@@ -159,11 +159,11 @@ public class GuildInvitedListManager : SceneBoardBase {
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("guild_user_invite_reject_result"));
 				scroll_list.removeItem(itemIdx);
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildInviteDecide.ErrorType errorType = cmd.getError();
 					string msg = TextManager.getText("error_guild_invite_decide_"+errorType.ToString().ToLower());
 					bool is_reload = true;
-					if(errorType == NwGuildInviteDecide.ErrorType.LIMIT_MEMBER){
+					if(errorType == NwGuildInviteDecide.ErrorType.OVER_LIMIT){
 						is_reload = false;
 					}
 					PopUpWindowManager.Instance.singleButtonPopup(msg);

@@ -53,7 +53,7 @@ public class GuildJoinManager : SceneBoardBase {
 		scroll_list.clearList();
 		if(data != null){
 			int cnt = data.Length;
-			PlayerBoard.PlateMode mode = _cur_btn == GuildJoinBtn.ENTRY ? PlayerBoard.PlateMode.GUILD_ENTRY : PlayerBoard.PlateMode.GUILD_INVITE;
+			PlayerBoard.PlateMode mode = _cur_btn == GuildJoinBtn.ENTRY ? PlayerBoard.PlateMode.GUILD_ENTRY : PlayerBoard.PlateMode.GUILD_INVITED;
 			PlayerBoard.GuildChangeListDelegate delefate1 = null, delegate2 = null;
 			if(mode == PlayerBoard.PlateMode.GUILD_ENTRY){
 				delefate1 = showAgree;
@@ -116,11 +116,11 @@ public class GuildJoinManager : SceneBoardBase {
 				scroll_list.removeItem(idx);
 				_entry_reload = true;
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildEntryEmploy.ErrorType errorType = NetworkManager.instance.getNwGuildEntryEmploy().getError();
 					string msg = TextManager.getText("error_guild_entry_employ_"+errorType.ToString().ToLower());
 					bool is_reload = true;
-					if(errorType == NwGuildEntryEmploy.ErrorType.LIMIT_MEMBER){
+					if(errorType == NwGuildEntryEmploy.ErrorType.OVER_LIMIT){
 						is_reload = false;
 					}
 					PopUpWindowManager.Instance.singleButtonPopup(msg);
@@ -151,11 +151,11 @@ public class GuildJoinManager : SceneBoardBase {
 				_entry_reload = true;
 				scroll_list.removeItem(idx);
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildEntryEmploy.ErrorType errorType = NetworkManager.instance.getNwGuildEntryEmploy().getError();
 					string msg = TextManager.getText("error_guild_entry_employ_"+errorType.ToString().ToLower());
 					bool is_reload = true;
-					if(errorType == NwGuildEntryEmploy.ErrorType.LIMIT_MEMBER){
+					if(errorType == NwGuildEntryEmploy.ErrorType.OVER_LIMIT){
 						is_reload = false;
 					}
 					PopUpWindowManager.Instance.singleButtonPopup(msg);
@@ -177,7 +177,7 @@ public class GuildJoinManager : SceneBoardBase {
 				scroll_list.removeItem(idx);
 				_invite_reload = true;
 			}, (error) => {
-				if(error == NetworkManager.NetworkError.AGAVTAR_ERROR){
+				if(error == NetworkManager.NetworkError.INCONSISTENT){
 					NwGuildInviteCancel.ErrorType errorType = NetworkManager.instance.getNwGuildInviteCancel().getError();
 					string msg = TextManager.getText("error_guild_invite_"+errorType.ToString().ToLower());
 					PopUpWindowManager.Instance.singleButtonPopup(msg);
@@ -193,7 +193,7 @@ public class GuildJoinManager : SceneBoardBase {
 	private void startEntryConnect(){
 		NwGuildEntriesList cmd = NetworkManager.instance.getNwGuildEntriesList();
 		cmd.setCallBack(successEntryConnect, (err) => {
-			if(err == NetworkManager.NetworkError.AGAVTAR_ERROR){
+			if(err == NetworkManager.NetworkError.INCONSISTENT){
 				NwGuildEntriesList.ErrorType errorType = cmd.getError();
 				string msg = TextManager.getText("error_guild_entry_list_"+errorType.ToString().ToLower());
 				PopUpWindowManager.Instance.singleButtonPopup(msg);

@@ -22,7 +22,7 @@ public class RegisterCreateNameManager : MonoBehaviour
 	private void pushTextBox()
 	{
 		string inputedStrings = name_txt.Text;
-		TextFieldOptions option = new TextFieldOptions(TextManager.getText("register_name_insert_main"), false, 10, cbInputName, KeyboardType.Default, inputedStrings, TextManager.getText("register_name_insert_sub"), closeTextFieldWindow);
+		TextFieldOptions option = new TextFieldOptions(TextManager.getText("register_name_insert_main"), false, 10, cbInputName, KeyboardType.DEFAULT, inputedStrings, TextManager.getText("register_name_insert_sub"), closeTextFieldWindow);
 		TextFieldManager.Instance.showWindow(false, option);
 	}
 
@@ -69,7 +69,7 @@ public class RegisterCreateNameManager : MonoBehaviour
 
 		NwConfiguration conf = NetworkManager.instance.getNwConfiguration();
 		conf.setCallBack(new CmdSuccessCallBack(() => {
-			TutorialManager.instance.StartScene(TutorialType.None);
+			TutorialManager.instance.StartScene(TutorialType.SELECT_JOB);
 		}), new CmdFailedCallBack((NetworkManager.NetworkError err) => {
 			_getConfiguration();
 		}));

@@ -97,6 +97,6 @@ public class SelectJobManager : MonoBehaviour
 
 	private void pushStart()
 	{
-		TutorialManager.instance.StartScene(TutorialType.Top);
+		TutorialManager.instance.StartScene(TutorialType.QUEST_1);
 	}
 }

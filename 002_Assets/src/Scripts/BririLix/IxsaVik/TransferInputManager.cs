@@ -17,7 +17,7 @@ public class TransferInputManager : MonoBehaviour
 			, false
 			, 12
 			, cbInputID
-			, KeyboardType.NumberPad
+			, KeyboardType.NUMBER
 			, transfer_id_txt.Text
 			, string.Empty
 			, closeTextFieldWindow);
@@ -77,7 +77,7 @@ public class TransferInputManager : MonoBehaviour
             _getConfiguration();
 		}), new CmdFailedCallBack((NetworkManager.NetworkError err) =>
 		{
-			if (err == NetworkManager.NetworkError.ExecFailed && cmd.getError() == NwOAuth.ErrorType.InvalidPasswordOrInvalidUser)
+			if (err == NetworkManager.NetworkError.INCONSISTENT && cmd.getError() == NwOAuth.ErrorType.INVALID_GRANT)
 			{
                 PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("register_popup_failed_transfer"), true);
 				PopUpWindowManager.Instance.setCallback(() => {

@@ -37,7 +37,7 @@ public class PackSendStorageManager : MonoBehaviour {
 	
 	private void createList()
 	{
-		this.weapon_list.createData(WeaponListManager.WeaponListMode.PackageSend,NwWeaponConfig.WeaponSortMode.LEVEL);
+		this.weapon_list.createData(WeaponListManager.WeaponListMode.PackageSend,NwWeaponConfig.WeaponSortMode.LEVEL_DESC);
 		this.weapon_list.setPackageSendMode();
 		this.weapon_list.setTitleHeader(header);
 		

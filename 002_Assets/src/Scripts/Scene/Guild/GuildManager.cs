@@ -706,7 +706,7 @@ public class GuildManager : SceneBoardBase
 	/// <param name="error">エラー種類.</param>
 	private void errorGuildEntryConnect(NetworkManager.NetworkError error)
 	{
-		if(error == NetworkManager.NetworkError.ApiCmdFailed)
+		if(error == NetworkManager.NetworkError.INCONSISTENT)
 		{
 			NwGuildEntriesList _cmd = NetworkManager.instance.getNwGuildEntriesList();
 			NwGuildEntriesList.ErrorType _error_state = _cmd.getError();
@@ -822,7 +822,7 @@ public class GuildManager : SceneBoardBase
 				(NetworkManager.NetworkError error)=>
 			                 {
 					//すでに退団している場合はre-request
-					if(error == NetworkManager.NetworkError.ApiCmdFailed)
+					if(error == NetworkManager.NetworkError.INCONSISTENT)
 					{
 						NwGuildEntry.ErrorType _error_state = _cmd.getError();
 						bool is_reload = false;
@@ -887,7 +887,7 @@ public class GuildManager : SceneBoardBase
 	/// <param name="error">エラー種類.</param>
 	private void errorWithdrewConnect(NetworkManager.NetworkError error)
 	{	
-		if(error == NetworkManager.NetworkError.ApiCmdFailed){
+		if(error == NetworkManager.NetworkError.INCONSISTENT){
 			NwGuildWithdrew _cmd = NetworkManager.instance.getNwGuildWithdrew();
 			NwGuildWithdrew.ErrorType _error_state = _cmd.getError();
 			string text = TextManager.getText("error_guild_withdrew_" + _error_state.ToString().ToLower());

@@ -179,7 +179,7 @@ public class RaidListManager : MonoBehaviour {
 
 			this.scroll_list.is_enabled = false;
 		} , ( NetworkManager.NetworkError error )=>{
-			if ( error == NetworkManager.NetworkError.SERVER_JSON_ERROR &&
+			if ( error == NetworkManager.NetworkError.INCONSISTENT &&
 			     cmd.getError() == NwRaidAllReceive.ErrorType.ALREADY_RECEIVED ) {
 				PopUpWindowManager.Instance.singleButtonPopup( TextManager.getText("warning_already_receive_reward") );
 			}

@@ -199,7 +199,7 @@ public class PresentMain : MonoBehaviour
     void errorReceiveConnect(NetworkManager.NetworkError error)
     {
 
-        if (error == NetworkManager.NetworkError.HTTP_ERROR)
+        if (error == NetworkManager.NetworkError.INCONSISTENT)
         {
             scroll_list.is_enabled = false;
 
@@ -211,10 +211,10 @@ public class PresentMain : MonoBehaviour
             {
                 case NwPresentReceive.ErrorType.NONE:       // NONE
                     break;
-                case NwPresentReceive.ErrorType.LIMIT:      // 所持数上限
+                case NwPresentReceive.ErrorType.OVER_STOCK_LIMIT:      // 所持数上限
                     is_refresh = false;
                     break;
-                case NwPresentReceive.ErrorType.INVALID:    // 無効・期限切れ
+                case NwPresentReceive.ErrorType.OVER_TIME_LIMIT:    // 無効・期限切れ
                     break;
             }
 

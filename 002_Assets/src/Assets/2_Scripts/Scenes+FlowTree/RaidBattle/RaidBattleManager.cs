@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Linq;
-using Valvador;
 
 public class RaidBattleManager : MonoBehaviour {
 
@@ -512,7 +511,7 @@ public class RaidBattleManager : MonoBehaviour {
 
         // ゲージ増加
         if(NwEnemyConfig.battle_mode != NwEnemyConfig.BattleMode.QuestBoss) {
-            _updateLastAttackGauge(log.user, NwWeaponConfig.WeaponEquipmentArea.Attack);
+            _updateLastAttackGauge(log.user, NwWeaponConfig.WeaponEquipmentArea.ATTACK);
         }
 
         if(card_manager.is_exist_enemy_defense_card) {
@@ -604,7 +603,7 @@ public class RaidBattleManager : MonoBehaviour {
 
         // ゲージ増加
         if(NwEnemyConfig.battle_mode != NwEnemyConfig.BattleMode.QuestBoss) {
-            _updateLastAttackGauge(log.user, NwWeaponConfig.WeaponEquipmentArea.Defense);
+            _updateLastAttackGauge(log.user, NwWeaponConfig.WeaponEquipmentArea.DEFENCE);
         }
 
         if(card_manager.is_exist_player_defense_card) {
@@ -700,10 +699,10 @@ public class RaidBattleManager : MonoBehaviour {
     }
 
     bool _isAttackSuccess(NwSDataRaidScriptLogContent content) {
-        if(card_manager.isAttackCard(content.first) && content.first.kind != NwWeaponConfig.DamageKind.Avoid) {
+        if(card_manager.isAttackCard(content.first) && content.first.kind != NwWeaponConfig.DamageKind.MISS) {
             return true;
         }
-        else if(card_manager.isAttackCard(content.second) && content.second.kind != NwWeaponConfig.DamageKind.Avoid) {
+        else if(card_manager.isAttackCard(content.second) && content.second.kind != NwWeaponConfig.DamageKind.MISS) {
             return true;
         }
 
@@ -711,10 +710,10 @@ public class RaidBattleManager : MonoBehaviour {
     }
 
     bool _isAvoidSuccess(NwSDataRaidScriptLogContent content) {
-        if(card_manager.isAttackCard(content.first) && content.first.kind == NwWeaponConfig.DamageKind.Avoid) {
+        if(card_manager.isAttackCard(content.first) && content.first.kind == NwWeaponConfig.DamageKind.MISS) {
             return true;
         }
-        else if(card_manager.isAttackCard(content.second) && content.second.kind == NwWeaponConfig.DamageKind.Avoid) {
+        else if(card_manager.isAttackCard(content.second) && content.second.kind == NwWeaponConfig.DamageKind.MISS) {
             return true;
         }
 
@@ -1022,11 +1021,11 @@ public class RaidBattleManager : MonoBehaviour {
             yield return 0;
         }
 
-        if(TutorialManager.curTutorialType == TutorialType.BEGIN) {
+        if(TutorialManager.curTutorialType == TutorialType.QUEST_BOSS_1) {
             // チュートリアルだったら強制でクエストScene
             TutorialManager.instance.checkMsg(18, 0f,
                 delegate () {
-                    TutorialManager.instance.StartScene(TutorialType.QUEST);
+                    TutorialManager.instance.StartScene(TutorialType.DECK);
                 }
             );
         }
@@ -1040,7 +1039,7 @@ public class RaidBattleManager : MonoBehaviour {
     {
         if (NwEnemyConfig.is_quest_boss)
         {
-            NwSDataQuestBoss dat = NetworkManager.instance.getNwQuestBossAction().getData();
+            var dat = NetworkManager.instance.getNwQuestBossAction().getData();
             string str = dat.enemy.advice;
             if (string.IsNullOrEmpty(str))
             {
@@ -1111,7 +1110,7 @@ public class RaidBattleManager : MonoBehaviour {
     }
 
     void _battleFinishFailed(NetworkManager.NetworkError error) {
-        if(error == NetworkManager.NetworkError.ResourceNotFound) {
+        if(error == NetworkManager.NetworkError.INCONSISTENT) {
             PopUpWindowManager.Instance.setCallback(delegate () {
                 switch(NwEnemyConfig.battle_mode) {
                     case NwEnemyConfig.BattleMode.PVP:

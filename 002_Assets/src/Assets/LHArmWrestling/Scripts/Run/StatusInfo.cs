@@ -98,7 +98,7 @@ public class StatusInfo : MonoBehaviour
 	
 	void errorInviteConnect (NetworkManager.NetworkError error)
 	{
-		if( error == NetworkManager.NetworkError.TYPE )
+		if( error == NetworkManager.NetworkError.INCONSISTENT )
 		{
 			NwGuildInvite.ErrorType errorType = NetworkManager.instance.getNwGuildInvite().getError();
 			string errorMessageKey = "error_guild_invite_" + errorType.ToString().ToLower();
@@ -146,15 +146,15 @@ public class StatusInfo : MonoBehaviour
 	
 	void errorFavoriteConnect (NetworkManager.NetworkError error)
 	{
-		if( error == NetworkManager.NetworkError.TYPE )
+		if( error == NetworkManager.NetworkError.INCONSISTENT )
 		{
 			NwFavoritesRegist.ErrorType errorType = NetworkManager.instance.getNwFavoritesRegist().getError();
 			string errorMessageKey = "connect_error_parse";
 			switch(errorType) {
-			case NwFavoritesRegist.ErrorType.ALREADY:
+			case NwFavoritesRegist.ErrorType.ALREADY_REGISTER:
 				errorMessageKey = "warning_favorite_already";
 				break;
-			case NwFavoritesRegist.ErrorType.MAX:
+			case NwFavoritesRegist.ErrorType.OVER_LIMIT:
 				errorMessageKey = "warning_favorite_limit";
 				break;
 			}

@@ -34,7 +34,7 @@ public class StorageManager : MonoBehaviour
 
 	void createList()
 	{
-		weapon_list.createData(WeaponListManager.WeaponListMode.Storage,NwWeaponConfig.WeaponSortMode.STORAGE_DEFAULT);
+		weapon_list.createData(WeaponListManager.WeaponListMode.Storage,NwWeaponConfig.WeaponSortMode.GET_NEW);
 		weapon_list.setStorageMode();
 		weapon_list.setTitleHeader(header);
 		LoadEffectManager.instance.release();

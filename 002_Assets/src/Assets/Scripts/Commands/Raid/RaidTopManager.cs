@@ -610,30 +610,30 @@ public class RaidTopManager : MonoBehaviour {
 
 	//戦闘ボタン押して帰ってきたレスポンスがエラーだった時の処理;
 	protected void cb_battleActionFailed(NetworkManager.NetworkError error) {
-		if (error == NetworkManager.NetworkError.COMMON) {
+		if (error == NetworkManager.NetworkError.INCONSISTENT) {
 			switch (_cmd_raid_battle_action.getError()) {
-			case NwRaidBattleAction.ErrorType.DESTROY_BOSS:
+			case NwRaidBattleAction.ErrorType.ALREADY_KILLED:
 				//ネットワーク処理　レイドトップに戻る;
 				PopUpWindowManager.Instance.setCallback(cb_pushReturn);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_raid_top_already_killed"));
 				break;
-			case NwRaidBattleAction.ErrorType.NO_EQUIPMENT:
+			case NwRaidBattleAction.ErrorType.EQUIPMENT_NOT_FOUND:
 				//ネットワーク処理　レイドトップに戻る;
 				PopUpWindowManager.Instance.setCallback(cb_pushReturn);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_raid_top_equipment_not_found"));
 				break;
-			case NwRaidBattleAction.ErrorType.NO_BP:
+			case NwRaidBattleAction.ErrorType.SHORTAGE_COST:
 				//回復アイテムのウィンドウリストを表示;
 				recovery_manager.gameObject.SetActive(true);
 				//回復アイテム所持リストをウィンドウにセット;
 				recovery_manager.setData(_raid_enemy_data.user.battle_cost_items, this);
 				break;
-			case NwRaidBattleAction.ErrorType.NO_TICKET:
+			case NwRaidBattleAction.ErrorType.TICKET_NOT_FOUND:
 				//ネットワーク処理　レイドトップに戻る;
 				PopUpWindowManager.Instance.setCallback(cb_pushReturn);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_raid_top_ticket_not_found"));
 				break;
-			case NwRaidBattleAction.ErrorType.EXPIRED:
+			case NwRaidBattleAction.ErrorType.TIME_UP:
 				//ネットワーク処理　レイドトップに戻る;
 				PopUpWindowManager.Instance.setCallback(cb_pushReturn);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_raid_top_time_up"));
@@ -645,22 +645,22 @@ public class RaidTopManager : MonoBehaviour {
 	//報酬受取エラーコールバック;
 	protected void cb_raidReceiveRewardFailed(NetworkManager.NetworkError error) {
 		//コモンエラー
-		if (error == NetworkManager.NetworkError.COMMON) {
+		if (error == NetworkManager.NetworkError.INCONSISTENT) {
 			NwRaidReceiveReward.ErrorType errType = _cmd_raid_receive_reward.getError ();
 			switch (errType) {
-			case NwRaidReceiveReward.ErrorType.ALREADY_RECEIVE:
+			case NwRaidReceiveReward.ErrorType.ALREADY_RECEIVED:
 				//アラート;
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("warning_already_receive_reward"));
 				//受取ボタンを非表示;
 				reward_button.setActive(false);
 				break;
-			case NwRaidReceiveReward.ErrorType.NOT_ESCAPE:
+			case NwRaidReceiveReward.ErrorType.CAN_NOT_KILLED:
 				//アラート;
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("warning_can_not_killed"));
 				//受取ボタンを非表示;
 				reward_button.setActive(false);
 				break;
-			case NwRaidReceiveReward.ErrorType.NO_TICKET:
+			case NwRaidReceiveReward.ErrorType.TICKET_NOT_FOUND:
 				//アラート;
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("warning_ticket_not_found"));
 				//受取ボタンを非表示;

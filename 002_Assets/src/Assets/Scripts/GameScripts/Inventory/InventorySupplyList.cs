@@ -85,7 +85,7 @@ public class InventorySupplyList : InventoryBase {
 
 				string txt_message;
 
-				if( cmd.getData().kind != NwDataSupplyAction.SupplyType.EXTEND_STORAGE )
+				if( cmd.getData().kind != NwDataSupplyAction.SupplyType.EXPAND_STOCKS_SPACE )
 				{
 					txt_message = TextManager.getText("supply_use_result");
 					txt_message = string.Format(txt_message, _data.name);
@@ -124,7 +124,7 @@ public class InventorySupplyList : InventoryBase {
 	// 失敗時
 	private void errorUseConnect(NetworkManager.NetworkError error)
 	{
-		if (error == NetworkManager.NetworkError.API_ERROR)
+		if (error == NetworkManager.NetworkError.INCONSISTENT)
 		{
 			string txt_message = TextManager.getText("error_supply_can_not_use");
 

@@ -96,17 +96,17 @@ public class QuestFriendWindowManager : MonoBehaviour {
 	}
 
 	private void cb_favoriteRegistFailed( NetworkManager.NetworkError error ) {
-		if( error == NetworkManager.NetworkError.ERROR_RECIVE ) {
+		if( error == NetworkManager.NetworkError.INCONSISTENT ) {
 			NwFavoritesRegist.ErrorType type 
 				= NetworkManager.instance.getNwFavoritesRegist().getError();
 
 			string t_key = null;
 
 			switch( type ) {
-			case NwFavoritesRegist.ErrorType.REGIST_ALREADY:
+			case NwFavoritesRegist.ErrorType.ALREADY_REGISTER:
 				t_key = "warning_favorite_already";
 				break;
-			case NwFavoritesRegist.ErrorType.REGIST_LIMIT:
+			case NwFavoritesRegist.ErrorType.OVER_LIMIT:
 				t_key = "warning_favorite_limit";
 				break;
 			}

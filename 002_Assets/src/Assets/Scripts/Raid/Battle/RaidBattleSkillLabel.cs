@@ -7,7 +7,7 @@ public class RaidBattleSkillLabel : MonoBehaviour {
 	public LHSimpleSprite label_sprite;
 	
 	public void setData( int patternId, string animName ){
-		Texture2D label_tex = LoadTextureManager.getTexture(TextureType.SKILL_EFFECT_LABEL, patternId);
+		Texture2D label_tex = LoadTextureManager.getTexture(TextureType.EFFECT_STRING, patternId);
 		label_sprite.SetTexture(label_tex, 0f,0f);
 		label_anim.Play(animName);
 		StartCoroutine(_release());

@@ -224,45 +224,45 @@ public class RaidBattleUIManager : MonoBehaviour {
 			bool isUpLabel = true;
 			EffectLabelType labelType = EffectLabelType.None;
 			
-			NwSkillConfig.BufStatusKind buffKind = NwSkillConfig.BufStatusKind.INVALID;
+			NwSkillConfig.BufStatusKind buffKind = NwSkillConfig.BufStatusKind.NONE;
 			switch(pattern){
-			case NwSkillConfig.PatternKind.ATTACK_UP:
+			case NwSkillConfig.PatternKind.SELF_ATTACK_UP:
 				labelType = EffectLabelType.AtkUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.DEFENSE_UP:
+			case NwSkillConfig.PatternKind.SELF_DEFENSE_UP:
 				labelType = EffectLabelType.DefUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.CRITICAL_UP:
+			case NwSkillConfig.PatternKind.SELF_CRITICAL_UP:
 				labelType = EffectLabelType.CriUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.AVOID_UP:
+			case NwSkillConfig.PatternKind.SELF_AVOID_UP:
 				labelType = EffectLabelType.AvoUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.HP_RECOVERY:
+			case NwSkillConfig.PatternKind.SELF_MAX_LIFE_UP:
 				labelType = EffectLabelType.HpUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				_parent.player_max_life_point = skill.after_life_point;
 				setPlayerGauge(skill.before_life_point, skill.after_life_point);
 				break;
-			case NwSkillConfig.PatternKind.ATTACK_DOWN:
+			case NwSkillConfig.PatternKind.OTHER_ATTACK_DOWN:
 				labelType = EffectLabelType.AtkDown;
 				isUpLabel = false;
 				targetId = isJobSkill ? enemy_job_skill_target : enemy_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.DEFENSE_DOWN:
+			case NwSkillConfig.PatternKind.OTHER_DEFENSE_DOWN:
 				labelType = EffectLabelType.DefDown;
 				isUpLabel = false;
 				targetId = isJobSkill ? enemy_job_skill_target : enemy_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.ATTACK_UP_TO_ALL_MEMBERS:
+			case NwSkillConfig.PatternKind.PAIR_ATTACK_UP:
 				labelType = EffectLabelType.AtkUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
-			case NwSkillConfig.PatternKind.CRITICAL_UP_TO_ALL_MEMBERS:
+			case NwSkillConfig.PatternKind.PAIR_CRITICAL_UP:
 				labelType = EffectLabelType.CriUp;
 				targetId = isJobSkill ? player_job_skill_target : player_weapon_skill_target;
 				break;
@@ -279,11 +279,11 @@ public class RaidBattleUIManager : MonoBehaviour {
 				break;
 
 			// 状態異常付与
-			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_SLIP_DAMAGE_SINGLE:
+			case NwSkillConfig.PatternKind.SELF_PROTECT_POISON:
 			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_SLIP_DAMAGE_MULTIPLE:
-			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_MUGEN_STATUS_SINGLE:
+			case NwSkillConfig.PatternKind.SELF_PROTECT_CONFUSION:
 			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_MUGEN_STATUS_MULTIPLE:
-			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_1_TURN_SINGLE:
+			case NwSkillConfig.PatternKind.SELF_PROTECT_STUN:
 			case NwSkillConfig.PatternKind.MEMBERS_ATTACK_PROTECT_1_TURN_MULTIPLE:
 			case NwSkillConfig.PatternKind.MEMBERS_DEFENSE_PROTECT_SINGLE:{
 				buffKind = NwSkillConfig.convertPatternToBadStatusKind(pattern);
@@ -291,7 +291,7 @@ public class RaidBattleUIManager : MonoBehaviour {
 			} break;
 
 			// 異常解除
-			case NwSkillConfig.PatternKind.MEMBERS_RECOVERY_SLIP_DAMAGE_SINGLE:
+			case NwSkillConfig.PatternKind.SELF_RECOVER_POISON:
 			case NwSkillConfig.PatternKind.MEMBERS_RECOVERY_SLIP_DAMAGE_MULTIPLE:
 			case NwSkillConfig.PatternKind.MEMBERS_RECOVERY_ATTACK_PROTECT_SINGLE:
 			case NwSkillConfig.PatternKind.MEMBERS_RECOVERY_ATTACK_PROTECT_MULTIPLE:

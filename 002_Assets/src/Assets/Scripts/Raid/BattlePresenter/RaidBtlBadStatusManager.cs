@@ -1,5 +1,5 @@
 using System.Collections;
-using NwSkillConfig;
+using static NwSkillConfig;
 using UnityEngine;
 
 public class RaidBtlBadStatusManager : MonoBehaviour
@@ -154,7 +154,7 @@ public class RaidBtlBadStatusManager : MonoBehaviour
 				StartCoroutine(playEffectAnim(BufStatusKind.WATER_ELEMENT, isPlayer));
 				break;
 			}
-			case ElementDmgKind.WIND:
+			case ElementDmgKind.AIR:
 			{
 				StartCoroutine(playEffectAnim(BufStatusKind.WIND_ELEMENT, isPlayer));
 				break;

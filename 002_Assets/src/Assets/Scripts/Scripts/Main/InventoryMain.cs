@@ -71,7 +71,7 @@ public class InventoryMain : MonoBehaviour {
     private void startMaterialConnect() {
         NwMaterialList cmd = NetworkManager.instance.getNwMaterialList();
         cmd.setCallBack(loadMaterialList, (ip) => {});
-        cmd.execCmd();
+        cmd.execCmd(100);
     }
 
     private void loadMaterialList() {
@@ -95,7 +95,7 @@ public class InventoryMain : MonoBehaviour {
         (error) => {
 
         });
-		cmd.execCmd();
+		cmd.execCmd(100);
 	}
 
 	private void startWeaponListConnect()
@@ -109,7 +109,7 @@ public class InventoryMain : MonoBehaviour {
     }
 
     private void loadEndWeaponList() {
-        weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.REG_DESC);
+        weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.GET_NEW);
         pushButton(InventoryButton.WEAPON);
     }
 
@@ -159,7 +159,7 @@ public class InventoryMain : MonoBehaviour {
             material_list_scr.CurFilterIndex = selectedId;
             material_list_scr.createList();
         } else if(_cur_button == InventoryButton.WEAPON) {
-            weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.REG_DESC);
+            weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.GET_NEW);
         }
     }
 
@@ -189,7 +189,7 @@ public class InventoryMain : MonoBehaviour {
             material_list_scr.CurSortIndex = selectedId;
             material_list_scr.createList();
         } else if(_cur_button == InventoryButton.WEAPON) {
-            weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.REG_DESC);
+            weapon_list_scr.createData(WeaponListManager.WeaponListMode.Inventory, NwWeaponConfig.WeaponSortMode.GET_NEW);
         }
     }
 
@@ -276,7 +276,7 @@ public class InventoryMain : MonoBehaviour {
                 continue;
             }
 
-            hideBtns[i].GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.GREY);
+            hideBtns[i].GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.GRAY);
             hideBtns[i].GetComponent<LHText>().setTextColor(new Color(0.47f, 0.47f, 0.47f));
         }
 

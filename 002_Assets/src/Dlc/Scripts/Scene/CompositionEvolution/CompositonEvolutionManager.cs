@@ -250,7 +250,7 @@ public class CompositonEvolutionManager : SceneBoardBase
 	
 	private void compositionError(NetworkManager.NetworkError error){
 		switch(error){
-		case NetworkManager.NetworkError.BUSINESS:
+		case NetworkManager.NetworkError.INCONSISTENT:
 			NwCompositionBase.ErrorType type = NetworkManager.instance.getNwCompositionEvolution().getError();
 			PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_composition_" + type.ToString().ToLower()), true);
 			PopUpWindowManager.Instance.setCallback(delegate { SceneManager.instance.startTopConnect("CompositionEvolution");}, null);
@@ -296,7 +296,7 @@ public class CompositonEvolutionManager : SceneBoardBase
 			_cur_mat_idx = 0;
 			startWeaponListConnect();
 		}else{
-			TutorialManager.instance.StartScene(TutorialType.DECK_TOP);
+			TutorialManager.instance.StartScene(TutorialType.TUTORIAL);
 		}
 	}
 	

@@ -18,7 +18,7 @@ public class CompositionLevelUpStatus : MonoBehaviour {
 	public void setData( NwDataWeaponData befor, NwDataWeaponData after ) {
 
 		//盾の場合はパラメータ名称を変更
-		bool is_weapon = befor.equipment_area == NwWeaponConfig.WeaponEquipmentArea.WEAPON ? true : false;
+		bool is_weapon = befor.equipment_area == NwWeaponConfig.WeaponEquipmentArea.ATTACK ? true : false;
 
 		//増えたところを赤くする
 		string col_level = befor.level == after.level ? "[#322828]" : "[#c80000]";

@@ -35,7 +35,7 @@ public class PackageSellManager : MonoBehaviour {
 	
 	private void createList()
 	{
-		this.weapon_list.createData(WeaponListManager.WeaponListMode.PackageSell,NwWeaponConfig.WeaponSortMode.LEVEL);
+		this.weapon_list.createData(WeaponListManager.WeaponListMode.PackageSell,NwWeaponConfig.WeaponSortMode.LEVEL_DESC);
 		this.weapon_list.setPackageSellMode();
 		this.weapon_list.setTitleHeader(this.header);
 		

@@ -111,7 +111,7 @@ public class PlayerSearchBoard : MonoBehaviour
 	
 	private void failedInviteConnect(NetworkManager.NetworkError error)
 	{
-		if (error == NetworkManager.NetworkError.ERROR_WEBAPI) {
+		if (error == NetworkManager.NetworkError.INCONSISTENT) {
 			NwGuildInvite.ErrorType errorType = NetworkManager.instance.getNwGuildInvite ().getError ();
 			string text = TextManager.getText ("error_guild_invite_" + errorType.ToString ().ToLower ());
 			PopUpWindowManager.Instance.singleButtonPopup (text);
@@ -124,7 +124,7 @@ public class PlayerSearchBoard : MonoBehaviour
 			NwGuildEntry cmd = NetworkManager.instance.getNwGuildEntry();
 			cmd.setCallBack(this.successEntryConnect,
 				delegate (NetworkManager.NetworkError error) {
-				if (error == NetworkManager.NetworkError.ERROR_WEBAPI) {
+				if (error == NetworkManager.NetworkError.INCONSISTENT) {
 					NwGuildEntry.ErrorType errorType = cmd.getError ();
 					string text = TextManager.getText ("error_guild_entry_" + errorType.ToString ().ToLower ());
 					PopUpWindowManager.Instance.singleButtonPopup (text);

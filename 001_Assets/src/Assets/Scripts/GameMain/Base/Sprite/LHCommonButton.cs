@@ -10,6 +10,11 @@ public class LHCommonButton : SimpleSprite
         RED,
         ORANGE,
         WHITE,
+        YELLOW,
+        YELLOW_LIGHT,
+        GRAY,
+        LIGHTGRAY,
+        BIG,
         NUM
     }
 

@@ -155,7 +155,7 @@ public class AreaMapManager : MonoBehaviour {
 	}
 	
 	private void _setContinents(){
-		Texture2D tex = LoadTextureManager.getTexture( TextureType.LARGE , _continent_list.cur_continent.id );
+		Texture2D tex = LoadTextureManager.getTexture( TextureType.CONTINENT , _continent_list.cur_continent.id );
 		
 		area_map.SetTexture( tex );
 		area_map.renderer.enabled = true;
@@ -323,7 +323,7 @@ public class AreaMapManager : MonoBehaviour {
 						createStoryMsg( subId );
 					});
 				} , ( NetworkManager.NetworkError err ) => {
-					if(err == NetworkManager.NetworkError.RESPONSE_ERROR){
+					if(err == NetworkManager.NetworkError.INCONSISTENT){
 						string text = "error_story_" + _cmd_story_data.getError().ToString().ToLower();
 						
 						PopUpWindowManager.Instance.singleButtonPopup( TextManager.getText(text) );
@@ -335,9 +335,9 @@ public class AreaMapManager : MonoBehaviour {
 				_cmd_story_data.execCmd( subId , false );
 			}
 		} , ( NetworkManager.NetworkError err ) => {
-			if(err == NetworkManager.NetworkError.RESPONSE_ERROR ){
+			if(err == NetworkManager.NetworkError.INCONSISTENT ){
 				NwContinentQuest.ErrorType errorType = _cmd_continent_quest.getError();
-				if( errorType == NwContinentQuest.ErrorType.NOT_AVAILABLE_OR_RELEASE ){
+				if( errorType == NwContinentQuest.ErrorType.FORBIDDEN ){
 					PopUpWindowManager.Instance.setCallback( () => {
 						SceneManager.instance.startTopConnect("AreaMap", true, null, null, -1);
 					});
@@ -366,9 +366,9 @@ public class AreaMapManager : MonoBehaviour {
 				LoadEffectManager.instance.release( null, 0.5f );
 			});
 		} , (NetworkManager.NetworkError err )=> {
-			if(err == NetworkManager.NetworkError.RESPONSE_ERROR){
+			if(err == NetworkManager.NetworkError.INCONSISTENT){
 				NwStoryFinish.ErrorType errorType = cmd_end.getError();
-				if( errorType == NwStoryFinish.ErrorType.NOT_FOUND ){
+				if( errorType == NwStoryFinish.ErrorType.FORBIDDEN ){
 					PopUpWindowManager.Instance.singleButtonPopup( TextManager.getText("error_story_forbidden") );
 					PopUpWindowManager.Instance.setCallback( () => {
 						_startStoryEndConnect( subId , obj );
@@ -491,9 +491,9 @@ public class AreaMapManager : MonoBehaviour {
 		}
 	}
 	private void cb_questDataFailed( NetworkManager.NetworkError error ){
-		if(error == NetworkManager.NetworkError.RESPONSE_ERROR){
+		if(error == NetworkManager.NetworkError.INCONSISTENT){
 			NwQuestData.ErrorType err2 = NetworkManager.instance.getNwQuestData().getError();
-			if(err2 == NwQuestData.ErrorType.QUEST_NOT_FOUND ){
+			if(err2 == NwQuestData.ErrorType.FORBIDDEN ){
 				PopUpWindowManager.Instance.setCallback( () => {
 					SceneManager.instance.startTopConnect("AreaMap", true , null , null , -1);
 				});
@@ -503,10 +503,10 @@ public class AreaMapManager : MonoBehaviour {
 	}
 	
 	private void cb_questBossDataFailed( NetworkManager.NetworkError error ){
-		if(error == NetworkManager.NetworkError.RESPONSE_ERROR){
+		if(error == NetworkManager.NetworkError.INCONSISTENT){
 			NwQuestBossData.ErrorType err2 = NetworkManager.instance.getNwQuestBossData().getError();
 			
-			if(err2 == NwQuestBossData.ErrorType.QUEST_NOT_FOUND ){
+			if(err2 == NwQuestBossData.ErrorType.NOT_FOUND ){
 				PopUpWindowManager.Instance.setCallback( () => {
 					SceneManager.instance.startTopConnect("AreaMap", true , null , null , -1 );
 				});
@@ -539,9 +539,9 @@ public class AreaMapManager : MonoBehaviour {
 		if( id >= 0 ){
 			UIManager.instance.RemoveCamera( id );
 		}
-		LoadTextureManager.releaseTexture( TextureType.LARGE , -1 );
+		LoadTextureManager.releaseTexture( TextureType.CONTINENT , -1 );
 		LoadTextureManager.releaseTexture( TextureType.JOB_AVATAR , -1 );
-		LoadTextureManager.releaseTexture( TextureType.SUB , -1 );
+		LoadTextureManager.releaseTexture( TextureType.SUB_AREA , -1 );
 		
 		AssetBundleManager.instance.clear( AssetType.QUEST_STAMP_MATERIAL );
 		AssetBundleManager.instance.clear( AssetType.QUEST_STAMP_ICON );
@@ -568,11 +568,11 @@ public class AreaMapManager : MonoBehaviour {
 				createRereadStoryMsg();
 			});
 		} , ( NetworkManager.NetworkError err ) => {
-			if(err == NetworkManager.NetworkError.RESPONSE_ERROR){
+			if(err == NetworkManager.NetworkError.INCONSISTENT){
 				
 				NwContinentQuest.ErrorType errorType = _cmd_continent_quest.getError();
 				
-				if( errorType == NwContinentQuest.ErrorType.NOT_AVAILABLE_OR_RELEASE ){
+				if( errorType == NwContinentQuest.ErrorType.FORBIDDEN ){
 					PopUpWindowManager.Instance.setCallback( () => {
 						SceneManager.instance.startTopConnect("AreaMap", true, null, null, -1);
 					});

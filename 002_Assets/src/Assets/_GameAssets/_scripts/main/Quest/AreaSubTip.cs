@@ -22,7 +22,7 @@ public class AreaSubTip : MonoBehaviour {
 			levelText += TextManager.getText( "area_star" );
 		}
 		
-		sprite.SetTexture( LoadTextureManager.getTexture( TextureType.SUB , elementId ) , 0 , 0 );
+		sprite.SetTexture( LoadTextureManager.getTexture( TextureType.SUB_AREA , elementId ) , 0 , 0 );
 		text.setTextValue( levelText );
 		
 		anim.Play( _anim_name( _sub_area_data.level ) );

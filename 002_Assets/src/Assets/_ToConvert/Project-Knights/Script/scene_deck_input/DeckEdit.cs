@@ -206,7 +206,7 @@ public class DeckEdit : SceneBoardBase
         }
         else
         {
-            PopUpWindowManager.Instance.setCallback(() => TutorialManager.instance.StartScene(TutorialType.DECK_EDIT), null);
+            PopUpWindowManager.Instance.setCallback(() => TutorialManager.instance.StartScene(TutorialType.QUEST_2), null);
         }
         PopUpWindowManager.Instance.singleButtonPopup(txt_message, true);
         // チュートリアル用フラグON

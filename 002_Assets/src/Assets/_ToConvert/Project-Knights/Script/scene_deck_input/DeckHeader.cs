@@ -96,7 +96,7 @@ public class DeckHeader : MonoBehaviour
 				LoadEffectManager.instance.create(() => {
                     	deck_edit_scr.transform.position = new Vector3(0, 480, 0);
                     	deck_edit_scr.destoroyBag();
-                    	deck_weapon_list_scr.createData(WeaponListManager.WeaponListMode.Deck, NwWeaponConfig.WeaponSortMode.NEWER);
+                    	deck_weapon_list_scr.createData(WeaponListManager.WeaponListMode.Deck, NwWeaponConfig.WeaponSortMode.GET_NEW);
                     	deck_weapon_list_scr.transform.position = new Vector3(0, 0, 0);
 						deck_weapon_list_scr.scrollCameraEnable(true);
 						

@@ -361,25 +361,25 @@ public class QuestManager : MonoBehaviour {
 	//--------------------------
 	//通信エラーの処理
 	private void cb_questActionFailed(NetworkManager.NetworkError error) {
-		if (error == NetworkManager.NetworkError.PARAM_ERROR) {
+		if (error == NetworkManager.NetworkError.INCONSISTENT) {
 			switch(_cmd_quest_action.getError()) {
-			case NwQuestAction.ErrorType.FORBID:
+			case NwQuestAction.ErrorType.FORBIDDEN:
 				PopUpWindowManager.Instance.setCallback(delegate() {
 					_returnAreaMap();
 				}, null);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_quest_forbidden"));
 				break;
-			case NwQuestAction.ErrorType.STAMINA_SHORT:
+			case NwQuestAction.ErrorType.STAMINA_SHORTAGE:
 				_staminaShortage();
 				break;
-			case NwQuestAction.ErrorType.WRONG_STEP:
+			case NwQuestAction.ErrorType.INVALID_STEP:
 			case NwQuestAction.ErrorType.NO_MORE_STEP:
 				PopUpWindowManager.Instance.setCallback(delegate() {
 					SceneManager.instance.startTopConnect("Quest", true);
 				}, null);
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_quest_invalid_step"));
 				break;
-			case NwQuestAction.ErrorType.EMERGE_ENEMY:
+			case NwQuestAction.ErrorType.BOSS_EMERGED:
 				PopUpWindowManager.Instance.setCallback(delegate() {
 					_emergedBoss();
 				}, null);
@@ -397,10 +397,10 @@ public class QuestManager : MonoBehaviour {
 				SceneManager.instance.load("QuestBoss");
 			}, -1f);
 		}, delegate(NetworkManager.NetworkError err) {
-			if (err == NetworkManager.NetworkError.PARAM_ERROR) {
+			if (err == NetworkManager.NetworkError.INCONSISTENT) {
 				NwQuestData.ErrorType error = NetworkManager.instance.getNwQuestData().getError();
 				switch(error) {
-				case NwQuestData.ErrorType.QUEST_DOES_NOT_EXIST:
+				case NwQuestData.ErrorType.FORBIDDEN:
 					PopUpWindowManager.Instance.setCallback(delegate() {
 						SceneManager.instance.startTopConnect("AreaMap", true);
 					}, null);

@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //RAIDスクリプトログデータ情報
 public class NwSDataRaidScriptLogContent

@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 // Raid武器データ
 public class NwSDataRaidScriptLogWeapon {

@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //素材データ情報
 public class NwSDataRecipeMaterial

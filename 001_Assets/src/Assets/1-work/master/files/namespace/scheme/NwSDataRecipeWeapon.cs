@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //武器データ
 public class NwSDataRecipeWeapon

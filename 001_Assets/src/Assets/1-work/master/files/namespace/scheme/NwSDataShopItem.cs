@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 // ショップアイテムデータ情報
 public class NwSDataShopItem {

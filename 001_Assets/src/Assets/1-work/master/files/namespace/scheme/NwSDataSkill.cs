@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //スキルデータ情報
 public class NwSDataSkill

@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //供給データ情報
 public class NwSDataSupply

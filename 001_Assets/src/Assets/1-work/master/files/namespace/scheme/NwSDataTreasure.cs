@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 // 宝物情報
 public class NwSDataTreasure {

@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceKit.Phylactery;
 
 //進化後敵データ情報
 public class NwSDataViewerRaidEnemy

@@ -9,4 +9,4 @@ public struct KEYBOARD_INFO
 		public bool hideInput;
 		public int insert;
 }
-public enum KeyboardType { DEFAULT, NUMBER, PASSWORD }
+public enum KeyboardType { DEFAULT, NUMBER, PASSWORD, EmailAddress, numbersAndPunctuation }

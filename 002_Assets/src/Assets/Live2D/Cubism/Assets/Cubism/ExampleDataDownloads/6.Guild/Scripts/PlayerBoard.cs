@@ -92,7 +92,7 @@ public class PlayerBoard : MonoBehaviour
 	void setGreetBtn(ref string[] txts)
 	{
 		btn_right_obj.GetComponent<LHButton>().cb_push_method = "touchGreet";
-		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.COLOR_TYPE_SKYBLUE);
+		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.BLUE);
 		btn_right_obj.GetComponent<LHText>().setTextValue(txts[(int)BtnName.GREET]);	
 	}
 
@@ -101,7 +101,7 @@ public class PlayerBoard : MonoBehaviour
 		btn_right_obj.SetActive(true);
 
 		btn_right_obj.GetComponent<LHButton>().cb_push_method = "touchCancelInvite";
-		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.COLOR_TYPE_GRAY);
+		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.GRAY);
 		btn_right_obj.GetComponent<LHText>().setTextValue(txts[(int)BtnName.CANCEL]);
 	}
 
@@ -110,7 +110,7 @@ public class PlayerBoard : MonoBehaviour
 		btn_left_obj.SetActive(true);
 
 		btn_left_obj.GetComponent<LHButton>().cb_push_method = "touchAgree";
-		btn_left_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.COLOR_TYPE_SKYBLUE);
+		btn_left_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.BLUE);
 		btn_left_obj.GetComponent<LHText>().setTextValue(txts[(int)BtnName.AGREE]);
 	}
 
@@ -119,7 +119,7 @@ public class PlayerBoard : MonoBehaviour
 		btn_right_obj.SetActive(true);
 
 		btn_right_obj.GetComponent<LHButton>().cb_push_method = "touchReject";
-		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.COLOR_TYPE_GRAY);
+		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.GRAY);
 		btn_right_obj.GetComponent<LHText>().setTextValue(txts[(int)BtnName.REJECT]);
 	}
 
@@ -128,7 +128,7 @@ public class PlayerBoard : MonoBehaviour
 		btn_right_obj.SetActive(true);
 
 		btn_right_obj.GetComponent<LHButton>().cb_push_method = "touchRemove";
-		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.COLOR_TYPE_GRAY);
+		btn_right_obj.GetComponent<LHCommonButton>().changeType(LHCommonButton.ColorType.GRAY);
 		btn_right_obj.GetComponent<LHText>().setTextValue(txts[(int)BtnName.REMOVE]);
 	}
 

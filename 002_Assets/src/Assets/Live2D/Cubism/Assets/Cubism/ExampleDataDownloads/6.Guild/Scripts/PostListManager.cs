@@ -169,7 +169,7 @@ public class PostListManager : SceneBoardBase {
 		cmd.setCallBack(successPurgeConnect,
 		                (err)=>{
 
-			if(err == NetworkManager.NetworkError.ACTION_ERROR_RESPONSE)
+			if(err == NetworkManager.NetworkError.INCONSISTENT)
 			{
 				string errorMessageKey = "error_post_" + cmd.getError().ToString().ToLower();
 				PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText(errorMessageKey), true,Vector2.zero,Vector2.zero);

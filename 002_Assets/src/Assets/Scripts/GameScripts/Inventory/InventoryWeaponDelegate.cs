@@ -1,0 +1,2 @@
+// 武器をタッチした時のコールバック
+public delegate void InventoryWeaponDelegate(NwDataWeaponData data);

@@ -1,0 +1,5 @@
+// トゥイーンする値の種類
+public enum TweenType
+{
+	ANGLE,		// 角度
+}

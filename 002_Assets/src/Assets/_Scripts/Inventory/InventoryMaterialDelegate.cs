@@ -1,0 +1,2 @@
+// 素材をタッチした時のコールバック
+public delegate void InventoryMaterialDelegate(NwSDataMaterial data);

@@ -1,0 +1,2 @@
+// 消費アイテムをタッチした時のコールバック
+public delegate void InventorySupplyDelegate(NwDataSupplyList data);

@@ -1,0 +1,2 @@
+// アニメーション終了時のコールバック
+public delegate void AnimCallBack();

@@ -1,0 +1,129 @@
+// The start: does the Unity player's part — loads the first scene, runs frames and takes typed commands from standard input.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player;
+
+public static class Program
+{
+	// シーン表を読み込み、最初のシーンを開く（テストもここから始める）
+	public static void Boot()
+	{
+		Assembly.Load("Game");
+		foreach (var kv in SceneTable.Scenes) Host.Scenes[kv.Key] = kv.Value;
+		Host.LoadScene("Boot");
+	}
+
+	static void Main(string[] args)
+	{
+		Host.LogEnabled = args.Contains("--log") || Environment.GetEnvironmentVariable("GAME_LOG") == "1";
+		Boot();
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			var parts = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0) continue;
+			switch (parts[0])
+			{
+				case "wait":
+					float s;
+					if (parts.Length > 1 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s)) Host.RunFor(s);
+					else Console.WriteLine("error: wait SECONDS");
+					break;
+				case "show": Console.Write(Show()); break;
+				case "scene": Console.WriteLine(string.Join(" ", Host.LoadedScenes)); break;
+				case "send":
+					if (parts.Length < 3) { Console.WriteLine("error: send OBJECT METHOD [ARG]"); break; }
+					Send(parts[1], parts[2], parts.Length > 3 ? parts[3] : null);
+					break;
+				case "tap":
+					if (parts.Length < 2) { Console.WriteLine("error: tap OBJECT"); break; }
+					Tap(parts[1]);
+					break;
+				case "type":
+					if (parts.Length < 2) { Console.WriteLine("error: type OBJECT TEXT"); break; }
+					Type(parts[1], line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(2) ?? "");
+					break;
+				case "quit": return;
+				default: Console.WriteLine("error: unknown command " + parts[0]); break;
+			}
+		}
+	}
+
+	public static GameObject Find(string name)
+	{
+		var go = name.Contains("/") ? Host.AllActiveObjects().FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)) : Host.Find(name);
+		if (go == null) Console.WriteLine("error: no object " + name);
+		return go;
+	}
+
+	static bool Is(Component c, params string[] names)
+	{
+		for (var t = c.GetType(); t != null; t = t.BaseType) if (names.Contains(t.Name)) return true;
+		return false;
+	}
+
+	public static string Show()
+	{
+		var sb = new System.Text.StringBuilder();
+		sb.AppendLine("scene: " + string.Join(" ", Host.LoadedScenes));
+		foreach (var go in Host.AllActiveObjects())
+		{
+			var line = Host.PathOf(go);
+			foreach (var c in go.GetComponents<Component>())
+			{
+				if (Is(c, "SpriteText", "LHText"))
+				{
+					var p = c.GetType().GetProperty("Text") ?? c.GetType().GetProperty("text");
+					var text = p?.GetValue(c) as string;
+					if (!string.IsNullOrEmpty(text)) line += " \"" + text.Replace("\n", "\\n") + "\"";
+				}
+				if (Is(c, "LHButton", "UIButton", "LHCommonButton") && !line.EndsWith("[button]")) line += " [button]";
+			}
+			sb.AppendLine(line);
+		}
+		return sb.ToString();
+	}
+
+	public static bool Send(string obj, string method, string arg = null)
+	{
+		var go = Find(obj);
+		if (go == null) return false;
+		bool has = go.GetComponents<MonoBehaviour>().Any(c =>
+			c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == method));
+		if (!has) { Console.WriteLine("error: " + obj + " has no " + method); return false; }
+		if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// UIButton か、LHButton が init で子に作った UIButton を押して離す
+	public static bool Tap(string obj)
+	{
+		var go = Find(obj);
+		if (go == null) return false;
+		var button = go.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(c => Is(c, "UIButton"));
+		var tap = button?.GetType().GetMethod("SimulateTap");
+		if (tap == null) { Console.WriteLine("error: no button on " + obj); return false; }
+		if (Equals(tap.Invoke(button, null), false)) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
+		return true;
+	}
+
+	// 開いている文字入力ウィンドウか、UITextField にキーボードの入力を渡す
+	public static bool Type(string obj, string text)
+	{
+		var go = Find(obj);
+		if (go == null) return false;
+		var comps = go.GetComponentsInChildren<MonoBehaviour>();
+		var input = comps.FirstOrDefault(c => Is(c, "TextFieldInput"));
+		if (input != null) { input.GetType().GetMethod("input").Invoke(input, new object[] { text }); return true; }
+		var field = comps.FirstOrDefault(c => Is(c, "UITextField"));
+		var sim = field?.GetType().GetMethod("SimulateInput");
+		if (sim == null) { Console.WriteLine("error: no text field on " + obj); return false; }
+		if (Equals(sim.Invoke(field, new object[] { text }), false)) { Console.WriteLine("error: " + obj + " did not take the text"); return false; }
+		return true;
+	}
+}

@@ -1,0 +1,61 @@
+// The scenes the Unity player would load: scene name -> the component types of its root objects ("Type" or "ObjectName:Type").
+using System.Collections.Generic;
+
+namespace Player;
+
+public static class SceneTable
+{
+	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+	{
+		{ "Boot", new[] { "BootManager" } },
+		{ "Login", new[] { "GameController", "LoginManager" } },
+		{ "Register", new[] { "RegisterManager", "TransferInputManager", "RegisterCreateNameManager" } },
+		{ "Maintenance", new[] { "MaintenanceManager" } },
+		{ "SelectJob", new[] { "SelectJobManager" } },
+		{ "TutorialResult", new[] { "TutorialResult" } },
+		{ "Notice", new[] { "NoticeManager" } },
+		{ "MyPage", new[] { "MyPageManager" } },
+		{ "AreaMap", new[] { "AreaMapManager" } },
+		{ "Quest", new[] { "QuestManager" } },
+		{ "QuestBoss", new[] { "QuestBossManager" } },
+		{ "QuestBossAnim", new[] { "QuestBossAnim" } },
+		{ "QuestRaidAnim", new[] { "QuestRaidAnim" } },
+		{ "QuestClear", new[] { "QuestClearManager" } },
+		{ "Raid", new[] { "Raid:RaidManager" } },
+		{ "RaidVS", new[] { "RaidVSManager" } },
+		{ "PvPVS", new[] { "PvPVSManager" } },
+		{ "RaidBattle", new[] { "RaidBattleManager" } },
+		{ "RaidResult", new[] { "RaidResultManager" } },
+		{ "PvPResult", new[] { "PvPResultManager" } },
+		{ "GetItemAnim", new[] { "GetItemAnimManager" } },
+		{ "RaidList", new[] { "RaidListManager" } },
+		{ "RaidTop", new[] { "RaidTopManager" } },
+		{ "PvPList", new[] { "PvPListManager" } },
+		{ "PvPTop", new[] { "PvPTopManager" } },
+		{ "Guild", new[] { "GuildTop:GuildManager" } },
+		{ "PlayerSearch", new[] { "PlayerSearchManager" } },
+		{ "Shop", new[] { "ShopMain" } },
+		{ "Coin", new[] { "CoinBoard" } },
+		{ "Gacha", new[] { "GachaManager" } },
+		{ "GachaAnim", new[] { "GachaAnimManager" } },
+		{ "Present", new[] { "PresentMain" } },
+		{ "Inventory", new[] { "InventoryMain" } },
+		{ "PackageSell", new[] { "PackageSellManager" } },
+		{ "PackageSend", new[] { "PackSendStorageManager" } },
+		{ "Storage", new[] { "StorageManager" } },
+		{ "CompositionEnhancement", new[] { "CompositionEnhancementManager" } },
+		{ "CompositionEvolution", new[] { "CompositonEvolutionManager" } },
+		{ "Deck", new[] { "DeckMain" } },
+		{ "Job", new[] { "JobMain" } },
+		{ "Favorite", new[] { "FavoriteMain" } },
+		{ "Status", new[] { "StatusMain" } },
+		{ "Award", new[] { "AwardMain" } },
+		{ "Option", new[] { "OptionManager" } },
+		{ "Album", new[] { "AlbamManager" } },
+		{ "Ranking", new[] { "RankingManager" } },
+		{ "Help", new[] { "HelpManager" } },
+		{ "Invite", new[] { "InviteManager" } },
+		{ "WebView", new string[0] },
+		{ "WebViewFooter", new string[0] },
+	};
+}

@@ -1,0 +1,4 @@
+// Stand-in for the EZGUI toolkit: a sprite of one texture.
+public class SimpleSprite : SpriteRoot
+{
+}
