@@ -33,11 +33,14 @@ namespace Game.Tests
 		{
 			_ = Server;
 			Host.Reset();
+			Host.ResourcesPath = Path.GetFullPath(Path.Combine(SourceDir(), "../../Resources"));
 			Host.PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 			File.WriteAllLines(Host.PrefsPath, prefs.Select(p => p.StartsWith("!") ? p.Substring(1) : GlobalConfig.PREFS_KEY + p));
 			ResetStatics();
 			Player.Program.Boot();
 		}
+
+		static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
 
 		// The game's own statics that a new process would start with.
 		static void ResetStatics()
