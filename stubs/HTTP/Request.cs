@@ -76,7 +76,8 @@ namespace HTTP
 					}
 				}
 			}
-			catch (HttpRequestException e) when (e.HttpRequestError == HttpRequestError.ConnectionError || e.HttpRequestError == HttpRequestError.NameResolutionError)
+			// the connection broke while the request was written (a refused or unknown host is only an exception: not reached)
+			catch (HttpRequestException e) when (e.HttpRequestError == HttpRequestError.ConnectionError && !(e.InnerException is System.Net.Sockets.SocketException))
 			{
 				exception = e;
 				lh_exception = new LHException(LHException.LHExceptionType.CAN_NOT_WRITE, e.Message, e);

@@ -45,7 +45,7 @@ public class PaymentManager
 						product.productId = data.product_id;
 						product.title = data.name;
 						product.price = data.price;
-						product.priceString = "¥" + data.price;
+						product.priceString = data.price;
 						product.num = int.Parse(data.coin);
 						list.Add(product);
 					}

@@ -46,8 +46,18 @@ namespace Game.Tests
 		static void ResetStatics()
 		{
 			GameController.is_ready = false;
-			GameController.is_tutorial_flag = false;
+			GameController.is_connect = true;
 			GameController.is_button_active = true;
+			GameController.is_tutorial_flag = false;
+			foreach (var f in typeof(UserData).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public))
+				if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+			UserData.nickname = string.Empty;
+			UserData.cur_continent_id = -1;
+			UserData.rest_greet_count = -1;
+			NwEnemyConfig.battle_mode = NwEnemyConfig.BattleMode.RAID;
+			NwEnemyConfig.cur_enemy_id = NwEnemyConfig.cur_pvp_id = NwQuestConfig.cur_quest_id = -1;
+			NwEnemyConfig.from_status = NwConfig.PARAM_NONE_STR;
+			NwEnemyConfig.from_webview = NwEnemyConfig.is_quest_boss = NwQuestConfig.is_area_select = false;
 		}
 
 		// Boot with the saved player of the server's data, touch the title and run until MyPage is shown.
@@ -56,7 +66,7 @@ namespace Game.Tests
 			Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
 			Wait(3);
 			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			WaitFor(() => Host.LoadedScene == "Notice", 20);
+			WaitFor(() => Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
 			Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
 			WaitFor(() => Host.LoadedScene == "MyPage", 20);
 		}

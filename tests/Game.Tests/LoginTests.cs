@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -8,8 +9,27 @@ namespace Game.Tests
 		[Fact]
 		public void TitleTouchLogsInAndOpensMyPage()
 		{
-			GameRun.LoginToMyPage();
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			LocalSaveManager.delete("NwConfiguration");
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+
+			// token -> configuration (saved on the device) -> Notice first
+			GameRun.WaitFor(() => WebViewManager.instance.is_active, 20);
+			Assert.Equal("Notice", Host.LoadedScene);
 			Assert.False(string.IsNullOrEmpty(NwConfig.access_token));
+			var saved = JSON.JsonDecode(LocalSaveManager.load("NwConfiguration")) as Hashtable;
+			Assert.Equal(UserData.configureId, saved["version"].ToString());
+
+			// Notice loaded -> login bonus -> mypage data -> MyPage
+			Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			GameRun.Wait(1);
+			Assert.Equal("ログインボーナス", NetworkManager.instance.getNwLoginBonusReceive().getData().main_data.name);
+			string shown = GameRun.Shown();
+			Assert.Contains("txt_level \"12\"", shown);
+			Assert.Contains("txt_stamina \"30/40\"", shown);
+			Assert.Contains("txt_gold \"12000\"", shown);
 		}
 	}
 }

@@ -18,10 +18,7 @@ public class SoundManager : MonoBehaviour
 		RaidBattle    = 2,
 		None          = 3,
 
-		// 別名・追加分
-		COMMON                   = Common,
-		QUEST                    = Quest,
-		RAID                     = RaidBattle,
+		// 追加分
 		ALBAM                    = 4,
 		AREA                     = 5,
 		BGM_01                   = 6,
@@ -31,7 +28,6 @@ public class SoundManager : MonoBehaviour
 		GROWTH                   = 10,
 		GUILD                    = 11,
 		HOME                     = 12,
-		Home                     = HOME,
 		MENU                     = 14,
 		RAID_BOSS                = 15,
 		RESULT                   = 16,
@@ -117,18 +113,7 @@ public class SoundManager : MonoBehaviour
 
 		None                     = 99 ,
 
-		// 別名・追加分
-		BATTLE_CARD_1            = BossCardFirst,
-		BATTLE_CARD_2            = BossCardSecond,
-		BATTLE_CARD_3            = BossCardThird,
-		GET_ITEM                 = QuestGetItem,
-		JIG_BATTLE_LOSE          = BossBattleLose,
-		JIG_BATTLE_WIN           = BossBattleWin,
-		NONE                     = None,
-		NULL_SE                  = None,
-		QUEST_CUTIN_SE           = QuestCutIn,
-		RESULT_DROP              = ResultDrop,
-		RESULT_OPEN              = ResultOpen,
+		// 追加分
 		ANIME_GACHA_BALL_FALL    = 100,
 		ANIME_GACHA_FLASH        = 101,
 		ANIME_GACHA_IN           = 102,

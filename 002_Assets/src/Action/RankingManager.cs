@@ -12,7 +12,7 @@ public class RankingManager : MonoBehaviour
 			yield return 0;
 		}
 
-		SoundManager.instance.playBgm(SoundManager.BgmType.Home, true);
+		SoundManager.instance.playBgm(SoundManager.BgmType.HOME, true);
 
 		FooterManager.instance.show();
 

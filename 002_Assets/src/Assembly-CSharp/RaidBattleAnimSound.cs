@@ -6,13 +6,13 @@ using UnityEngine;
 public class RaidBattleAnimSound : MonoBehaviour {
 	#region カード選択時のSE.
 	public void playSeCardFirst() {
-		SoundManager.instance.playSe(SoundManager.SeType.BATTLE_CARD_1);
+		SoundManager.instance.playSe(SoundManager.SeType.BossCardFirst);
 	}
 	public void playSeCardSecond() {
-		SoundManager.instance.playSe(SoundManager.SeType.BATTLE_CARD_2);
+		SoundManager.instance.playSe(SoundManager.SeType.BossCardSecond);
 	}
 	public void playSeCardThird() {
-		SoundManager.instance.playSe(SoundManager.SeType.BATTLE_CARD_3);
+		SoundManager.instance.playSe(SoundManager.SeType.BossCardThird);
 	}
 	#endregion
 
@@ -47,7 +47,7 @@ public class RaidBattleAnimSound : MonoBehaviour {
 	#region RAID ボスカード演出のSE.
 	/// <summary>カード出現時に再生.</summary>
 	public void playSeBossCardIn() {
-		SoundManager.instance.playSe(SoundManager.SeType.BATTLE_CARD_1);
+		SoundManager.instance.playSe(SoundManager.SeType.BossCardFirst);
 	}
 	/// <summary>カードスライド時に再生.</summary>
 	public void playSeBossCardSlide() {

@@ -17,10 +17,10 @@ public class NwEnemyConfig
 	public enum BattleMode
 	{
 		RAID = 0,			// レイド
-		FOLLOW_RAID,		// 他プレイヤーのレイド
 		PVP,				// 対戦
 		MANUAL,				// 手動(クエストボス)
 
+		FOLLOW_RAID = PVP,	// 相手がプレイヤー(other)の戦闘
 		Raid = RAID,
 		QuestBoss = MANUAL
 	}
@@ -66,7 +66,7 @@ public class NwEnemyConfig
 		SEALED,				// 封印
 		TIMEOUT,			// 時間切れ
 
-		NONE
+		NONE = CAN_BATTLE	// 一覧での「戦う」(戦闘可能：0)
 	}
 
 	private static string[] enemy_status_string =

@@ -21,9 +21,11 @@ public class WeaponListManager : MonoBehaviour
 	public delegate void SellDelegate( int gold );
 
 	public WeaponListHelper		weapon_list_helper;
-	public GameObject			weapon_item;		// 一覧の項目（WeaponListItem）
-	public WeaponDetailWindow	detail_window;		// 武器詳細ウィンドウ
-	public CardSelectControll	select_ctrl;		// 複数選択の決定・クリア
+	public GameObject			weapon_item_prefab;		// 一覧の項目（WeaponListItem）
+	public WeaponDetailWindow	detail_window_prefab;	// 武器詳細ウィンドウ
+	public CardSelectControll	select_ctrl_prefab;		// 複数選択の決定・クリア
+	public InventoryControll	inventory_ctrl;			// 所持数・一括売却・一括預け（所持品）
+	public StorageControll		storage_ctrl;			// ページ切り替え（倉庫）
 	public Color				bg_color;
 
 	public int max_material_num = 5;		// 強化素材の最大数
@@ -42,6 +44,7 @@ public class WeaponListManager : MonoBehaviour
 	private List<NwDataWeaponData>				_select_list		= new List<NwDataWeaponData>();
 	private NwDataWeaponData					_base_weapon;
 	private TitleHeaderManager					_header;
+	private int									_storage_page;
 
 	private WeaponDetailWindow					_detail_window;
 	private CardSelectControll					_select_ctrl;
@@ -62,6 +65,9 @@ public class WeaponListManager : MonoBehaviour
 			? NetworkManager.instance.getNwStorageList().getData()
 			: NetworkManager.instance.getNwWeaponList().getData();
 
+		inventory_ctrl.gameObject.SetActive( mode == WeaponListMode.Inventory );
+		storage_ctrl.gameObject.SetActive( mode == WeaponListMode.Storage );
+
 		_weapon_data_list.Clear();
 		if( datas != null )
 		{
@@ -74,6 +80,11 @@ public class WeaponListManager : MonoBehaviour
 			}
 		}
 		NwWeaponConfig.sort( ref _weapon_data_list, _sort_mode );
+
+		if( mode == WeaponListMode.Inventory )
+		{
+			inventory_ctrl.setData( ( datas != null ) ? datas.Length : 0 );
+		}
 
 		_createList();
 	}
@@ -148,10 +159,13 @@ public class WeaponListManager : MonoBehaviour
 		_select_ctrl.setPackageSendMode( storage.items_max - storage.total_results );
 	}
 
-	// 倉庫
+	// 倉庫（100件ごとのページ）
 	public void setStorageMode()
 	{
 		_mode = WeaponListMode.Storage;
+		storage_ctrl.setData( _pushStoragePage, _pushStorageLeft, _pushStorageRight );
+		storage_ctrl.updateData( _storage_page );
+		storage_ctrl.setCenterBtnText( _storage_page );
 	}
 
 	// 一括選択の終了
@@ -178,7 +192,7 @@ public class WeaponListManager : MonoBehaviour
 			case WeaponListMode.EnhansedMaterial:
 				return !data.equipped_flag && ( _base_weapon == null || data.id != _base_weapon.id );
 			case WeaponListMode.Evolution:
-				return data.evolution != null && data.evolution.Count > 0;
+				return data.makeable_flag;
 			case WeaponListMode.PackageSell:
 			case WeaponListMode.PackageSend:
 				return !data.equipped_flag;
@@ -189,12 +203,13 @@ public class WeaponListManager : MonoBehaviour
 
 	private void _createList()
 	{
-		Vector2 img_size = weapon_item.GetComponent<WeaponListItem>().picture_size;
+		Vector2 img_size = weapon_item_prefab.GetComponent<WeaponListItem>().picture_size;
 		weapon_list_helper.initList( img_size, _mode == WeaponListMode.EnhansedMaterial );
 
 		foreach( NwDataWeaponData data in _weapon_data_list )
 		{
-			GameObject item = Instantiate( weapon_item ) as GameObject;
+			GameObject item = Instantiate( weapon_item_prefab ) as GameObject;
+			item.name = "weapon_" + data.id;
 			item.GetComponent<WeaponListItem>().setData( data, touchItem );
 			weapon_list_helper.addItem( item );
 		}
@@ -208,6 +223,7 @@ public class WeaponListManager : MonoBehaviour
 		{
 			case WeaponListMode.EnhansedBase:
 			case WeaponListMode.Evolution:
+				_base_weapon = data;	// 選んだベースは素材の一覧に出さない
 				if( _select_weapon_del != null )
 				{
 					_select_weapon_del( data );
@@ -227,6 +243,11 @@ public class WeaponListManager : MonoBehaviour
 				_openDetail( data ).setData( data, data.equipped_flag, WeaponDetailWindow.DetailMode.INVENTORY, _sellWeapon, _sendWeapon );
 				break;
 
+			case WeaponListMode.Deck:
+				// デッキ編成は同じ物の DeckWeaponList が装備を受け持つ
+				GetComponent<DeckWeaponList>().touchItem( data, item );
+				break;
+
 			case WeaponListMode.Storage:
 				_openDetail( data ).setData( data, false );
 				_detail_window.setStorageDetail( _takeWeapon );
@@ -241,7 +262,7 @@ public class WeaponListManager : MonoBehaviour
 
 	private WeaponDetailWindow _openDetail( NwDataWeaponData data )
 	{
-		_detail_window = Instantiate( detail_window ) as WeaponDetailWindow;
+		_detail_window = Instantiate( detail_window_prefab ) as WeaponDetailWindow;
 		_detail_window.inAnim();
 		return _detail_window;
 	}
@@ -273,7 +294,7 @@ public class WeaponListManager : MonoBehaviour
 	{
 		if( _select_ctrl == null )
 		{
-			_select_ctrl = Instantiate( select_ctrl ) as CardSelectControll;
+			_select_ctrl = Instantiate( select_ctrl_prefab ) as CardSelectControll;
 			_select_ctrl.transform.parent = transform;
 		}
 		_select_ctrl.setDelegate( _fixSelect, _clearSelect );
@@ -404,10 +425,54 @@ public class WeaponListManager : MonoBehaviour
 		NwStorageTake cmd = NetworkManager.instance.getNwStorageTake();
 		cmd.setCallBack( () => {
 			_closeDetail();
-			NwStorageList cmd_list = NetworkManager.instance.getNwStorageList();
-			cmd_list.setCallBack( () => createData( WeaponListMode.Storage, _sort_mode ), ( NetworkManager.NetworkError err ) => {} );
-			cmd_list.execCmd( 100 );
+			_loadStoragePage();
 		}, ( NetworkManager.NetworkError err ) => {} );
 		cmd.execCmd( data.id );
+	}
+
+	// 倉庫の今のページを取り直す
+	private void _loadStoragePage()
+	{
+		NwStorageList cmd_list = NetworkManager.instance.getNwStorageList();
+		cmd_list.setCallBack( () => {
+			createData( WeaponListMode.Storage, _sort_mode );
+			storage_ctrl.updateData( _storage_page );
+			storage_ctrl.setCenterBtnText( _storage_page );
+		}, ( NetworkManager.NetworkError err ) => {} );
+		cmd_list.execCmd( 100, _storage_page * 100 );
+	}
+
+	// ページ番号を選ぶ
+	private void _pushStoragePage()
+	{
+		int max_page = storage_ctrl.sel_page_max;
+		string[] names = new string[max_page];
+		for( int i = 0; i < max_page; i++ )
+		{
+			names[i] = ( i + 1 ).ToString();
+		}
+		scrollCameraEnable( false );
+		DropAndBoxManager.instance.setItems( names, _selectStoragePage, _storage_page );
+	}
+
+	private void _selectStoragePage( int selectedId )
+	{
+		scrollCameraEnable( true );
+		if( selectedId == _storage_page ) return;
+
+		_storage_page = selectedId;
+		_loadStoragePage();
+	}
+
+	private void _pushStorageLeft()
+	{
+		_storage_page--;
+		_loadStoragePage();
+	}
+
+	private void _pushStorageRight()
+	{
+		_storage_page++;
+		_loadStoragePage();
 	}
 }

@@ -19,7 +19,7 @@ public class AnimObjects : MonoBehaviour {
 		public string name;
 		public float delay_time;
 		public float life_time;
-		public SoundManager.SeType se_type = SoundManager.SeType.NULL_SE;
+		public SoundManager.SeType se_type = SoundManager.SeType.None;
 		public bool is_continue;
 		public bool is_destroy;
 	}
@@ -31,7 +31,7 @@ public class AnimObjects : MonoBehaviour {
 		public Vector3 pos;				// パーティクルの出現させる座標
 		public float delay_time;		// 再生させるまでの時間
 		public float life_time;			// 破棄するまでの時間
-		public SoundManager.SeType se_type = SoundManager.SeType.NULL_SE;
+		public SoundManager.SeType se_type = SoundManager.SeType.None;
 		public bool is_destroy;			// ゲーム中に残さないならtrue
 
 		public GameObject newObj { get; set; }	// 再生用

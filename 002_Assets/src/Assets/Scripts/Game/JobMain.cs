@@ -31,7 +31,7 @@ public class JobMain : SceneBoardBase {
 			yield return 0;
 		}
 
-		SoundManager.instance.playBgm( SoundManager.BgmType.COMMON );
+		SoundManager.instance.playBgm( SoundManager.BgmType.Common );
 		FooterManager.instance.show();
 		BackGroundManager.instance.change( BackGroundManager.BgType.PAPER, bg_color );
 

@@ -24,7 +24,7 @@ public class LoginManager : MonoBehaviour
 		}
 		
 		SoundManager.instance.stopBgm();
-		SoundManager.instance.playBgm( SoundManager.BgmType.COMMON );
+		SoundManager.instance.playBgm( SoundManager.BgmType.Common );
 
 		BackGroundManager.instance.change( BackGroundManager.BgType.LOGIN, default(Color));
 		FooterManager.instance.hide();

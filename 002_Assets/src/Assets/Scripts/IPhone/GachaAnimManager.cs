@@ -257,7 +257,7 @@ public class GachaAnimManager : MonoBehaviour
 			yield break;
 		}
 
-		if( anim.se_type != SoundManager.SeType.NONE )
+		if( anim.se_type != SoundManager.SeType.None )
 		{
 			SoundManager.instance.playSe( anim.se_type );
 		}
@@ -280,7 +280,7 @@ public class GachaAnimManager : MonoBehaviour
 			yield break;
 		}
 
-		if( part.se_type != SoundManager.SeType.NONE )
+		if( part.se_type != SoundManager.SeType.None )
 		{
 			SoundManager.instance.playSe( part.se_type );
 		}

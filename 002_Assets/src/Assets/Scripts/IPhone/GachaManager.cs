@@ -43,7 +43,7 @@ public class GachaManager : MonoBehaviour
 			_playGacha( gachaId, isPossible );
 			break;
 		case WebViewManager.DataType.BUY_COIN:
-			LoadEffectManager.instance.create( delegate(){ SceneManager.instance.load( "GachaAnim" );} );
+			_buyCoin();
 			break;
 		case WebViewManager.DataType.DEFAULT:
 			WebViewManager.instance.cb_default( data );
@@ -78,7 +78,7 @@ public class GachaManager : MonoBehaviour
 		string				message		= "alert_gacha_error_connect";
 
 		// エラーの種類ファイルから取得
-		if( error == NetworkManager.NetworkError.SERVER_ERROR )
+		if( error == NetworkManager.NetworkError.INCONSISTENT )
 		{
 			switch( _cmd_gacha_action.getError() )
 			{

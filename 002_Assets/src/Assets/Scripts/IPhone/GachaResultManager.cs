@@ -242,7 +242,7 @@ public class GachaResultManager : MonoBehaviour
 		string				message		= "alert_gacha_error_connect";
 
 		// エラーの種類ファイルから取得
-		if( error == NetworkManager.NetworkError.SERVER_ERROR )
+		if( error == NetworkManager.NetworkError.INCONSISTENT )
 		{
 			switch( _cmd_gacha_action.getError() )
 			{

@@ -42,7 +42,7 @@ public class QuestBossManager : MonoBehaviour {
 	public IEnumerator Start() {
 		while( !GameController.is_ready ){ yield return 0; }
 
-		SoundManager.instance.playBgm( SoundManager.BgmType.QUEST, true );
+		SoundManager.instance.playBgm( SoundManager.BgmType.Quest, true );
 
 		FooterManager.instance.show();
 

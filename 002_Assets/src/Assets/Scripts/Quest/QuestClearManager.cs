@@ -32,7 +32,7 @@ public class QuestClearManager : MonoBehaviour {
 			get_item_window.gameObject.SetActive( true );
 			get_item_window.setData( data.user.treasures[0], cb_pushClose );
 
-			SoundManager.instance.playSe( SoundManager.SeType.GET_ITEM);
+			SoundManager.instance.playSe( SoundManager.SeType.QuestGetItem);
 			TutorialManager.instance.checkMsg(32, 0.5f, _setTouchHand);
 		} else {
 			// ストーリーがあればここで出す

@@ -264,7 +264,7 @@ public class ShopMain : SceneBoardBase
 
 	private void errorBuyConnect( NetworkManager.NetworkError error )
 	{
-		if( error == NetworkManager.NetworkError.SERVER_ERROR )
+		if( error == NetworkManager.NetworkError.INCONSISTENT )
 		{
 			// 処理が異なった際に対応
 			NwShopBuy.ErrorType type = NetworkManager.instance.getNwShopBuy().getError();

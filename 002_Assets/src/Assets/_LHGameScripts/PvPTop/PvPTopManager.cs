@@ -47,7 +47,7 @@ public class PvPTopManager : MonoBehaviour
             yield return 0;
         }
 
-		SoundManager.instance.playBgm( SoundManager.BgmType.QUEST,true,-1.0f );
+		SoundManager.instance.playBgm( SoundManager.BgmType.Quest,true,-1.0f );
 		BackGroundManager.instance.change( BackGroundManager.BgType.PVP ,default(Color),false);
 		FooterManager.instance.show();
 		_pvp_data = NetworkManager.instance.getNwPvPData().getData(); 

@@ -9,7 +9,7 @@ public class QuestAnimSound : MonoBehaviour
 	
 	public void playSeCutIn()
 	{
-		SoundManager.instance.playSe( SoundManager.SeType.QUEST_CUTIN_SE, false );
+		SoundManager.instance.playSe( SoundManager.SeType.QuestCutIn, false );
 	}
 	
 	public void playSeResultLabel()

@@ -32,7 +32,7 @@ public class RaidListManager : MonoBehaviour {
 			yield return 0;
 		}
 
-		SoundManager.instance.playBgm( SoundManager.BgmType.RAID );
+		SoundManager.instance.playBgm( SoundManager.BgmType.RaidBattle );
 
 		FooterManager.instance.show();
 		this.top_label.Text = TextManager.getText( "raid_list_top_label" );

@@ -33,6 +33,7 @@ public class AssertManager : MonoBehaviour
 	private AssertType _cur_type;
 	private DefaultCallback _callback;
 	private bool _is_open = false;
+	private int _lifted_locks = 0;	// エラー表示の間だけ外した入力ロックの数
 
 	private void Awake()
 	{
@@ -66,6 +67,13 @@ public class AssertManager : MonoBehaviour
 	private void open()
 	{
 		_is_open = true;
+
+		// 画面遷移中のロックが掛かっていてもエラーのボタンは押せるよう、閉じるまで外しておく
+		while (UIManager.instance.isInputLocked)
+		{
+			UIManager.instance.UnlockInput();
+			_lifted_locks++;
+		}
 		PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("assert_" + _cur_type.ToString().ToLower()));
 		PopUpWindowManager.Instance.setCallback(pushButton);
 	}
@@ -73,6 +81,12 @@ public class AssertManager : MonoBehaviour
 	private void pushButton()
 	{
 		_is_open = false;
+
+		// 外していたロックを戻してから続きの処理へ(遷移の失敗処理がロックを解く)
+		for (; _lifted_locks > 0; _lifted_locks--)
+		{
+			UIManager.instance.LockInput();
+		}
 
 		DefaultCallback callback = _callback;
 		_callback = null;

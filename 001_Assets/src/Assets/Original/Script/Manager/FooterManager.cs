@@ -18,6 +18,7 @@ public class FooterManager : MonoBehaviour {
 		"Deck",
 		"Job",
 		"Favorite",
+		"Status",
 		"Present",
 		"Storage",
 		"Award",

@@ -7,7 +7,7 @@ public class LHException : Exception
 {
 	public enum LHExceptionType
 	{
-		CAN_NOT_WRITE,		// 要求を書き込めなかった(接続できなかった)
+		CAN_NOT_WRITE,		// 要求を書き込めなかった(書き込み中に接続が切れた)
 	}
 
 	public LHExceptionType type;

@@ -309,7 +309,8 @@ public class NwCmdBase : MonoBehaviour
 				case "server_error":				return ParseError.SERVER_ERROR;
 			}
 
-			// コマンド固有のエラー
+			// コマンド固有のエラー(結果は受け取っている)
+			_is_init = false;
 			return checkError(result);
 		}
 

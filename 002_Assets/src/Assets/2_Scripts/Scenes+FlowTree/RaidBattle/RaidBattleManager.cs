@@ -640,7 +640,7 @@ public class RaidBattleManager : MonoBehaviour {
             _destroyRaidEffect();
 
             yield return new WaitForSeconds(destroy_raid_time + waiting_for_win_time);
-            SoundManager.instance.playJingle(SoundManager.SeType.JIG_BATTLE_WIN);
+            SoundManager.instance.playJingle(SoundManager.SeType.BossBattleWin);
             yield return StartCoroutine(_winEffect());
 
 
@@ -650,7 +650,7 @@ public class RaidBattleManager : MonoBehaviour {
 
         }
         else {
-            SoundManager.instance.playJingle(SoundManager.SeType.JIG_BATTLE_LOSE);
+            SoundManager.instance.playJingle(SoundManager.SeType.BossBattleLose);
             yield return StartCoroutine(_loseEffect());
         }
     }    

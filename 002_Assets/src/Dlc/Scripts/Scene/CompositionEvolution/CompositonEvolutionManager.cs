@@ -186,7 +186,7 @@ public class CompositonEvolutionManager : SceneBoardBase
 
 	private void createResultWindow(NwDataWeaponData data)
 	{
-		SoundManager.instance.playSe(SoundManager.SeType.GET_ITEM);
+		SoundManager.instance.playSe(SoundManager.SeType.QuestGetItem);
 		GameObject win = Instantiate(weapon_result_window) as GameObject;
 		_wep_win = win.GetComponent<GetWeaponWindow>();
 		_wep_win.setCompositionData(data);

@@ -101,8 +101,7 @@ public class PopUpWindowManager : MonoBehaviour {
 	private void _createWindow(string text, bool isBlackBoard, bool isDouble) {
 		_closeWindow();
 
-		_positive_del = null;
-		_negative_del = null;
+		// コールバックは開く前に設定されることもあるので、ここでは消さない（押した時に消す）
 		_button_offset = default_button_offset;
 
 		_window = new GameObject("PopUpWindow");
@@ -175,6 +174,8 @@ public class PopUpWindowManager : MonoBehaviour {
 	// 肯定ボタン押下：ウィンドウを閉じてからコールバック（コールバック内で次のポップアップを開けるように）
 	private void _touchPositive(IUIObject obj) {
 		DefaultCallback del = _positive_del;
+		_positive_del = null;
+		_negative_del = null;
 		_closeWindow();
 		if (del != null) {
 			del();
@@ -184,6 +185,8 @@ public class PopUpWindowManager : MonoBehaviour {
 	// 否定ボタン押下
 	private void _touchNegative(IUIObject obj) {
 		DefaultCallback del = _negative_del;
+		_positive_del = null;
+		_negative_del = null;
 		_closeWindow();
 		if (del != null) {
 			del();

@@ -89,7 +89,7 @@ public class QuestManager : MonoBehaviour {
 			yield return 0;
 		}
 		// BGM再生
-		SoundManager.instance.playBgm(SoundManager.BgmType.QUEST);
+		SoundManager.instance.playBgm(SoundManager.BgmType.Quest);
 
 		FooterManager.instance.show ();
 

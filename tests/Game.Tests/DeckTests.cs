@@ -1,0 +1,111 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class DeckTests
+	{
+		// LoginToMyPage と同じ道のり。お知らせは同じプロセスで一度だけ、ページが開いてから閉じる
+		internal static void ToMyPage()
+		{
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage" || Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
+			if (Host.LoadedScene == "Notice") Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			GameRun.Wait(1);
+		}
+
+		static void Open()
+		{
+			ToMyPage();
+			Assert.True(GameRun.Tap("Footer_Deck"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Deck", 20);
+			WaitShown("DeckList/txt_cost \"32/60\"");
+		}
+
+		static void WaitShown(string text, float seconds = 10) { GameRun.WaitFor(() => GameRun.Shown().Contains(text), seconds); }
+
+		static void Send(string obj, string method) { Assert.True(Player.Program.Send(obj, method)); GameRun.Wait(2); }
+
+		// 空き枠 card を押して武器一覧から weapon を装備する
+		static void Equip(string card, long weapon)
+		{
+			Send(card, "touchMe");
+			WaitShown("weapon_" + weapon);
+			Send("weapon_" + weapon, "touchMe");
+			Send("detail_window_prefab", "touchSet");
+			WaitShown("txt_title \"デッキ編集\"");
+		}
+
+		static void Ok(string text)
+		{
+			WaitShown("PopupText \"" + text + "\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(2);
+		}
+
+		[Fact]
+		public void DeckEditEquipsAndSaves()
+		{
+			Open();
+			Send("DeckList", "editDeck");
+			WaitShown("txt_cost \"[#322828]32[#322828]/60\"");
+			// 装備中の武器を入れ替えると元の武器は外れる
+			Equip("card_0", 5007);
+			WaitShown("txt_cost \"[#322828]32[#322828]/60\"");
+			Equip("card_9", 5003);
+			WaitShown("txt_cost \"[#322828]43[#322828]/60\"");
+			Send("DeckEdit", "requestDeckChange");
+			Ok("デッキを変更しました。");
+			WaitShown("txt_title \"デッキ一覧\"");
+		}
+
+		[Fact]
+		public void DeckCostOverIsNotSaved()
+		{
+			Open();
+			Send("DeckList", "editDeck");
+			Equip("card_9", 5003);
+			Equip("card_8", 5006);
+			Equip("card_7", 5007);
+			WaitShown("txt_cost \"[#FF0000]63[#322828]/60\"");
+			Send("DeckEdit", "requestDeckChange");
+			Ok("コストが上限を超えています。");
+			Assert.Contains("txt_title \"デッキ編集\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void DeckCreateWithRecommendAndSave()
+		{
+			Open();
+			Send("DeckList", "createDeck");
+			WaitShown("txt_cost \"[#322828]0[#322828]/60\"");
+			Send("DeckEdit", "requestDeckChange");
+			Ok("武器が装備されていません。");
+			Send("DeckEdit", "requestDeckRecommend");
+			WaitShown("txt_cost \"[#322828]32[#322828]/60\"");
+			Send("DeckEdit", "requestDeckChange");
+			Ok("デッキを作成しました。");
+			WaitShown("txt_title \"デッキ一覧\"");
+		}
+
+		[Fact]
+		public void DeckDeleteAndSetMain()
+		{
+			Open();
+			// 指で二つ目のデッキへ送る
+			Player.Program.Find("DeckList/scroll_list").GetComponent<UIScrollList>().ScrollToItem(1, 0f);
+			WaitShown("DeckList/txt_cost \"24/60\"");
+			Send("DeckList", "setMainDeck");
+			Ok("メインデッキに設定しました。");
+			Send("DeckList", "setDefenseDeck");
+			Ok("防衛デッキに設定しました。");
+			Send("DeckList", "deleteDeck");
+			Ok("デッキを削除しました。");
+			Assert.Equal("Deck", Host.LoadedScene);
+		}
+	}
+}

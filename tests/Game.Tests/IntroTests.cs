@@ -1,0 +1,307 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class IntroTests
+	{
+		static bool Send(string obj, string method, string arg = null) { return Player.Program.Send(obj, method, arg); }
+
+		// 保存データなしで起動し、タイトルをタッチして登録画面を開く
+		static void BootToRegister()
+		{
+			GameRun.Boot();
+			GameRun.Wait(3);
+			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Register", 20);
+			GameRun.Wait(1);
+		}
+
+		// 入力欄を押して文字入力ウィンドウに打ち込む
+		static void TypeInto(string obj, string method, string text)
+		{
+			Assert.True(Send(obj, method));
+			GameRun.Wait(0.5f);
+			Assert.True(Player.Program.Type("TextFieldWindow", text));
+			GameRun.Wait(0.5f);
+		}
+
+		// 場面のボタンがするように、押したときの送り先をつなぐ
+		static void Wire(string button, string target, string method)
+		{
+			var btn = Player.Program.Find(button).GetComponent<LHButton>();
+			btn.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
+			btn.cb_object = Player.Program.Find(target);
+			btn.cb_push_method = method;
+		}
+
+		// 導入の語りを最後まで進めて名前入力にする
+		static void RunIntroStory()
+		{
+			Assert.True(Send("RegisterManager", "pushTransferDontHave"));
+			GameRun.Wait(2);
+			Assert.Contains("遥か昔", GameRun.Shown());
+			Assert.True(Send("RegisterManager", "touchBlocker"));
+			GameRun.Wait(1.5f);
+			Assert.Contains("\"ようこそ、冒険者ギルドへ！", GameRun.Shown());
+			Assert.Contains("\"キャサリン\"", GameRun.Shown());
+			for (int i = 0; i < OpeningData.Length(); i++)
+			{
+				Assert.True(Send("RegisterManager", "touchBlocker"));
+				GameRun.Wait(0.2f);
+			}
+			GameRun.Wait(1.5f);
+			Assert.Equal(Vector3.zero, Player.Program.Find("RegisterManager/create_name_obj").transform.position);
+		}
+
+		// 保存済みのプレイヤーでマイページまで
+		static void LoginToMyPage()
+		{
+			GameRun.LoginToMyPage();
+			GameRun.Wait(3);
+		}
+
+		// お知らせのページが開いたら読み込み完了を送る（マイページへ戻る）
+		static void PassNotice()
+		{
+			GameRun.WaitFor(() => Host.LoadedScene == "Notice", 20);
+			GameRun.WaitFor(() => GameRun.Shown().Contains("\"https://localhost/web/notice\""), 5);
+			Assert.True(Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+		}
+
+		// 場面の画像部品がするように LHButton を初期化して押す
+		static bool TapButton(LHButton btn)
+		{
+			if (btn.GetComponentsInChildren<UIButton>().Length == 0) btn.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
+			return btn.GetComponentsInChildren<UIButton>()[0].SimulateTap();
+		}
+
+		// Instantiate で場面の外に作られた部品（ルートのもの）
+		static T Spawned<T>() where T : MonoBehaviour
+		{
+			return Host.AllActiveObjects().Where(g => g.transform.parent == null).SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<T>()).Single();
+		}
+
+		// 説明の吹き出しを読み進めながら、条件が満たされるまで進める（every 秒ごとに act で画面を触る）
+		static void Until(System.Func<bool> done, float seconds = 60, System.Action act = null, float every = 8)
+		{
+			float next = 0;
+			for (float t = 0; t < seconds && !done(); t += 0.5f)
+			{
+				foreach (var help in Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<HelpMessage>()).ToList())
+					if (help.close_button.is_enabled) help.gameObject.SendMessage("cb_pushNext");
+				if (act != null && t >= next && !Host.AllActiveObjects().Any(g => g.GetComponents<MonoBehaviour>().OfType<HelpMessage>().Any()))
+				{
+					act();
+					next = t + every;
+				}
+				GameRun.Wait(0.5f);
+			}
+			Assert.True(done(), "tutorial stopped at " + TutorialManager.curTutorialType + " msg " + TutorialManager.cur_msg_id + " cmd " + TutorialManager.cur_cmd_id + "; scenes: " + string.Join(",", Host.LoadedScenes));
+		}
+
+		static bool In(TutorialType type, string scene) { return TutorialManager.curTutorialType == type && Host.LoadedScenes.Contains(scene); }
+
+		// バトル画面をタッチして先へ進める
+		static void TouchScreen() { Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release(); }
+
+		[Fact]
+		public void TransferWithIdAndPasswordOpensMyPage()
+		{
+			BootToRegister();
+			Assert.True(Send("RegisterManager", "pushTransferHave"));
+			GameRun.Wait(1);
+			TypeInto("TransferInputManager", "pushTextBoxID", "100001001");
+			TypeInto("TransferInputManager", "pushTextBoxPwd", "pass1001");
+			Assert.True(Send("TransferInputManager", "pushTransfer"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains(TextManager.getText("register_popup_success_transfer")), 20);
+			Assert.Equal("100001001", UserData.userName);
+			Assert.Equal("pass1001", UserData.password);
+			Assert.True(TutorialManager.isEnd());
+			Assert.True(GameRun.Tap("PopupOk"));
+			PassNotice();
+		}
+
+		[Fact]
+		public void TransferWithWrongPasswordShowsTheError()
+		{
+			BootToRegister();
+			Assert.True(Send("RegisterManager", "pushTransferHave"));
+			GameRun.Wait(1);
+			TypeInto("TransferInputManager", "pushTextBoxID", "100001001");
+			TypeInto("TransferInputManager", "pushTextBoxPwd", "wrong");
+			Assert.True(Send("TransferInputManager", "pushTransfer"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains(TextManager.getText("register_popup_failed_transfer").Replace("\n", "\\n")), 20);
+			Assert.True(string.IsNullOrEmpty(UserData.userName));
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+			Assert.Equal("Register", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void NewPlayerTellsTheStoryCreatesThePlayerAndStartsTheTutorial()
+		{
+			BootToRegister();
+			RunIntroStory();
+			TypeInto("RegisterCreateNameManager", "pushTextBox", "Hero");
+			Wire("RegisterCreateNameManager/confirm_btn", "RegisterCreateNameManager", "pushConform");
+			Assert.True(GameRun.Tap("RegisterCreateNameManager/confirm_btn"));
+			GameRun.Wait(1);
+			Assert.Contains("local_window/name_txt \"Hero\"", GameRun.Shown());
+			var popup = Host.AllActiveObjects().Single(g => g.GetComponents<MonoBehaviour>().OfType<RegisterPopupWindow>().Any());
+			popup.SendMessage("pushConform");
+			GameRun.WaitFor(() => Host.LoadedScene == "SelectJob", 20);
+			Assert.Equal("user1002", UserData.userName);
+			Assert.Equal("pass1002", UserData.password);
+			Assert.Equal(1002L, UserData.userId);
+			Assert.Equal("Hero", UserData.nickname);
+			Assert.False(string.IsNullOrEmpty(NwConfig.access_token));
+			Assert.True(GameController.is_tutorial_flag);
+			Assert.Equal(TutorialType.SELECT_JOB, TutorialManager.curTutorialType);
+		}
+
+		[Fact]
+		public void TooShortNameLeavesTheButtonOffAndSendsNothing()
+		{
+			BootToRegister();
+			RunIntroStory();
+			Assert.Contains("\"" + TextManager.getText("register_warining_text") + "\"", GameRun.Shown());
+			TypeInto("RegisterCreateNameManager", "pushTextBox", "A");
+			Wire("RegisterCreateNameManager/confirm_btn", "RegisterCreateNameManager", "pushConform");
+			Assert.False(GameRun.Tap("RegisterCreateNameManager/confirm_btn"));
+			GameRun.Wait(1);
+			Assert.DoesNotContain("local_window/name_txt", GameRun.Shown());
+			Assert.True(string.IsNullOrEmpty(UserData.userName));
+			Assert.Equal("Register", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void NoticeComesFirstInASessionAndFromTheMyPageButton()
+		{
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			PassNotice();
+			GameRun.Wait(3);
+			Assert.True(Send("MyPageManager", "cb_pushNotice"));
+			PassNotice();
+		}
+
+		[Fact]
+		public void LoginBonusIsShownOverMyPageAndClosesToTheEventPage()
+		{
+			LoginToMyPage();
+			var bonus = Spawned<LoginBonusMain>();
+			Assert.Equal("ログインボーナス", bonus.title_text.Text);
+			Assert.True(TapButton(bonus.screen_button));
+			GameRun.Wait(1);
+			var detail = bonus.login_board.GetComponentsInChildren<LoginBonusDetail>().Single();
+			Assert.Equal(TextManager.getText("loginbonus_receive_title"), detail.title_text.Text);
+			Assert.Contains("今日もログインありがとう！", GameRun.Shown());
+			Assert.True(TapButton(bonus.screen_button));
+			GameRun.Wait(2);
+			Assert.Empty(Host.AllActiveObjects().Where(g => g.transform.parent == null).SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<LoginBonusMain>()));
+			// 開催中のイベントがあればそのページへ
+			GameRun.WaitFor(() => Host.LoadedScene == "WebViewFooter", 20);
+			GameRun.Wait(1);
+			Assert.Contains("\"https://localhost/web/event\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void MyPageShowsThePlayerAndItsButtonsOpenTheirScreens()
+		{
+			LoginToMyPage();
+			string shown = GameRun.Shown();
+			Assert.Contains("header/txt_level \"12\"", shown);
+			Assert.Contains("header/txt_stamina \"30/40\"", shown);
+			Assert.Contains("header/txt_gold \"12000\"", shown);
+			Assert.Contains("news_text \"夏のイベント開催中！\"", shown);
+			Assert.Contains("num_text \"3\"", shown);
+			Assert.Equal("リオ", UserData.nickname);
+
+			var screens = new[] {
+				("cb_pushPresent", new[] { "Present" }),
+				("cb_pushEnhance", new[] { "CompositionEnhancement" }),
+				("cb_pushEvolution", new[] { "CompositionEvolution" }),
+				("cb_pushBattle", new[] { "PvPList" }),
+			};
+			foreach (var (button, scenes) in screens)
+			{
+				Assert.True(Send("MyPageManager", button));
+				GameRun.WaitFor(() => scenes.Contains(Host.LoadedScene), 20);
+				GameRun.Wait(2);
+				Assert.True(GameRun.Tap("Footer_MyPage"), button);
+				GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+				GameRun.Wait(2);
+			}
+			Assert.True(Send("MyPageManager", "cb_pushRecent"));
+			GameRun.Wait(1);
+			Assert.Contains("\"https://localhost/web/recent\"", GameRun.Shown());
+			Assert.True(Send("MyPageManager", "cb_pushChat"));
+		}
+
+		[Fact]
+		public void TutorialRunsFromTheJobChoiceThroughItsScenesToMyPage()
+		{
+			BootToRegister();
+			RunIntroStory();
+			TypeInto("RegisterCreateNameManager", "pushTextBox", "Hero");
+			Assert.True(Send("RegisterCreateNameManager", "pushConform"));
+			GameRun.Wait(1);
+			Spawned<RegisterPopupWindow>().gameObject.SendMessage("pushConform");
+			GameRun.WaitFor(() => Host.LoadedScene == "SelectJob", 20);
+			GameRun.Wait(2);
+
+			// 職業選択
+			Assert.Contains("job_name \"ソードマン\"", GameRun.Shown());
+			Assert.True(Send("SelectJobManager", "pushDecision"));
+			GameRun.Wait(1);
+			Assert.Contains("ソードマンでよろしいですか？", GameRun.Shown());
+			Assert.True(GameRun.Tap("PopupYes"));
+			GameRun.Wait(2);
+			Assert.Equal(1, TutorialManager.select_job_id);
+			Assert.Contains("職業が決まりました！", GameRun.Shown());
+			Assert.True(Send("SelectJobManager", "pushStart"));
+
+			// クエスト → 負けるボス戦 → デッキ
+			Until(() => In(TutorialType.QUEST_1, "Quest") && TutorialManager.cur_msg_id == 2, 20);
+			Until(() => In(TutorialType.QUEST_BOSS_1, "QuestBoss"), 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => TutorialManager.cur_msg_id == 11, 20);
+			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
+			Until(() => In(TutorialType.DECK, "Deck") && TutorialManager.cur_msg_id == 21, 120);
+
+			// デッキを保存してもう一度クエスト → 勝つボス戦 → クエストクリア
+			Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<DeckEdit>()).Single().gameObject.SendMessage("requestDeckChange");
+			Until(() => GameRun.Shown().Contains("PopupOk"), 20);
+			Assert.True(GameRun.Tap("PopupOk"));
+			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, () => Send("QuestManager", "cb_pushQuest"));
+			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
+			Until(() => Host.LoadedScenes.Contains("QuestClear") && TutorialManager.cur_msg_id == 33, 120, TouchScreen, 3);
+			Assert.True(Send("QuestClearManager", "cb_pushClose"));
+
+			// レイドボス → 進化
+			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, () => Send("QuestManager", "cb_pushQuest"));
+			Assert.True(Send("RaidTopManager", "cb_pushBp1"));
+			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { TouchScreen(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
+			var evolution = Player.Program.Find("CompositonEvolutionManager");
+			evolution.SendMessage("selectWeaponCallback", NetworkManager.instance.getNwWeaponList().getData()[0], SendMessageOptions.RequireReceiver);
+			Until(() => TutorialManager.cur_msg_id == 62, 20);
+			Assert.True(Send("CompositonEvolutionManager", "pushStart"));
+			Until(() => TutorialManager.cur_msg_id == 63, 30);
+			Assert.True(Send("CompositonEvolutionManager", "resultWeaponPushClose"));
+
+			// 結果画面 → チュートリアル終了 → マイページ
+			Until(() => In(TutorialType.TUTORIAL, "TutorialResult"), 20);
+			GameRun.Wait(1);
+			Assert.Contains("\"" + TextManager.getText("tutorial_result_title") + "\"", GameRun.Shown());
+			Assert.True(Send("TutorialResult", "cb_pushNext"));
+			Assert.Contains("\"" + TextManager.getText("tutorial_result_end_title") + "\"", GameRun.Shown());
+			Assert.True(Send("TutorialResult", "cb_pushEnd"));
+			PassNotice();
+			Assert.True(TutorialManager.isEnd());
+			Assert.False(GameController.is_tutorial_flag);
+		}
+	}
+}

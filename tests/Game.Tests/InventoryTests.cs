@@ -1,0 +1,223 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// 所持品・一括売却・倉庫へ・倉庫・強化・進化
+	public class InventoryTests
+	{
+		// GameRun.LoginToMyPage と同じ道筋。同じ処理系で二度目の起動でも通るよう、お知らせの表示済みを戻し、
+		// お知らせのページが開くまで読み込み完了を送り直す
+		static void LoginToMyPage()
+		{
+			UserData.is_show_notice = false;
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Notice", 20);
+			GameRun.WaitFor(() => { Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"); GameRun.Wait(0.5f); return Host.LoadedScene == "MyPage"; }, 20);
+			GameRun.Wait(2);
+		}
+
+		// 所持品画面をフッターから開く
+		static void OpenInventory()
+		{
+			LoginToMyPage();
+			Assert.True(GameRun.Tap("Footer_Inventory"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Inventory" && Host.Find("weapon_5003") != null, 20);
+		}
+
+		// 今開いた（一番新しい）同名の物に、場面のボタンと同じくメッセージを送る
+		static void SendLast(string name, string method)
+		{
+			Host.AllActiveObjects().Last(g => g.name == name).SendMessage(method);
+		}
+
+		static bool Shows(string text) { return GameRun.Shown().Contains(text); }
+
+		static string Document(string method, string name)
+		{
+			return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", method, name + ".json"));
+		}
+
+		[Fact]
+		public void SellAWeapon()
+		{
+			OpenInventory();
+			Assert.Contains("所持数 7/100", GameRun.Shown());
+			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			GameRun.WaitFor(() => Shows("売却額：2000"));
+			SendLast("detail_window_prefab", "pushSelect");
+			GameRun.WaitFor(() => Shows("\"ウィンドボウを売却しました。\""));
+			Assert.True(GameRun.Tap("PopupOk"));
+		}
+
+		[Fact]
+		public void SellingAnEquippedWeaponAnswersItsError()
+		{
+			// 一覧を取った後で、別の端末でデッキに入れられた武器（一覧では外れている）
+			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Document("GET", "users/@me/weapons").Replace("\"equippedFlag\":true", "\"equippedFlag\":false"));
+			try
+			{
+				OpenInventory();
+				Assert.True(Player.Program.Send("weapon_5001", "touchMe"));
+				GameRun.Wait(1);
+				SendLast("detail_window_prefab", "pushSelect");
+				GameRun.WaitFor(() => Shows("\"装備中の武器は売却できません。\""));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
+		}
+
+		[Fact]
+		public void SellMaterialsByCount()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("InventoryMain", "createMaterialList"));
+			GameRun.WaitFor(() => Shows("\"12\"") && Player.Program.Find("Mover/New Game Object/material_item") != null);
+			Assert.True(Player.Program.Send("Mover/New Game Object/material_item", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"古びた歯車\""));
+			SendLast("material_detail_window", "showTextField");
+			GameRun.Wait(0.5f);
+			Assert.True(Player.Program.Type("TextFieldWindow", "2"));
+			GameRun.WaitFor(() => Shows("\"古びた歯車を売却しました。\""));
+			Assert.True(GameRun.Tap("PopupOk"));
+		}
+
+		[Fact]
+		public void UseASupply()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("InventoryMain", "createItemList"));
+			GameRun.WaitFor(() => Shows("\"スタミナ回復薬\""));
+			Assert.True(Player.Program.Send("Mover/supply_item", "touchMe"));
+			GameRun.WaitFor(() => Shows("スタミナ回復薬を使用しますか？（所持数 3）"));
+			Assert.True(GameRun.Tap("PopupYes"));
+			GameRun.WaitFor(() => Shows("\"スタミナ回復薬を使用しました。\""));
+			Assert.True(GameRun.Tap("PopupOk"));
+		}
+
+		// 武器一覧の文書から、その武器を除いたもの（売却・預け・取り出しの後にサーバーが返す一覧）
+		static string Without(string method, string name, long id)
+		{
+			var doc = System.Text.Json.Nodes.JsonNode.Parse(Document(method, name));
+			var entry = doc["entry"].AsArray();
+			entry.Remove(entry.First(e => (long)e["id"] == id));
+			doc["totalResults"] = entry.Count;
+			return doc.ToJsonString();
+		}
+
+		[Fact]
+		public void BulkSell()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSell"));
+			GameRun.WaitFor(() => Host.LoadedScene == "PackageSell" && Host.Find("weapon_5007") != null, 20);
+			Assert.Null(Host.Find("weapon_5001"));	// 装備中は出ない
+			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			Assert.True(Player.Program.Send("weapon_5007", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"2/10\"") && Shows("\"2200\""));
+			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Without("GET", "users/@me/weapons", 5003));
+			try
+			{
+				Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+				GameRun.WaitFor(() => Host.Find("weapon_5003") == null && Shows("\"0/10\"") && Shows("\"14200\""));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
+		}
+
+		[Fact]
+		public void SendToStorage()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
+			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Host.Find("weapon_5006") != null, 20);
+			Assert.True(Player.Program.Send("weapon_5006", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"1/10\""));
+			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Without("GET", "users/@me/weapons", 5006));
+			try
+			{
+				Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+				GameRun.WaitFor(() => Host.Find("weapon_5006") == null && Shows("\"0/10\""));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
+		}
+
+		[Fact]
+		public void TakeFromStorage()
+		{
+			// 倉庫の枠は 150（2ページ）
+			string stocks = Document("GET", "users/@me/stocks/weapons").Replace("\"itemsMax\":50", "\"itemsMax\":150");
+			GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", stocks);
+			try
+			{
+				LoginToMyPage();
+				Assert.True(GameRun.Tap("Footer_Storage"));
+				GameRun.WaitFor(() => Host.LoadedScene == "Storage" && Host.Find("weapon_5101") != null, 20);
+				Assert.Contains("\"3/150\"", GameRun.Shown());
+				Assert.Contains("\"1/2\"", GameRun.Shown());
+				Assert.True(Player.Program.Send("storage_ctrl", "pushRight"));
+				GameRun.WaitFor(() => Shows("\"2/2\""));
+				Assert.True(Player.Program.Send("storage_ctrl", "pushLeft"));
+				GameRun.WaitFor(() => Shows("\"1/2\""));
+				Assert.True(Player.Program.Send("storage_ctrl", "pushPaging"));	// ページ番号から選ぶ
+				GameRun.Wait(0.5f);
+				Assert.True(GameRun.Tap("DropItem_1"));
+				GameRun.WaitFor(() => Shows("\"2/2\""));
+
+				Assert.True(Player.Program.Send("weapon_5101", "touchMe"));
+				GameRun.WaitFor(() => Shows("\"倉庫から戻す\""));
+				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101).Replace("\"itemsMax\":50", "\"itemsMax\":150"));
+				SendLast("detail_window_prefab", "pushSelect");
+				GameRun.WaitFor(() => Host.Find("weapon_5101") == null && Shows("\"2/150\""));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", null); }
+		}
+
+		[Fact]
+		public void Enhance()
+		{
+			LoginToMyPage();
+			Assert.True(Player.Program.Send("MyPageManager", "cb_pushEnhance"));
+			GameRun.WaitFor(() => Host.LoadedScene == "CompositionEnhancement", 20);
+			GameRun.Wait(2);
+			// ベースを選ぶ
+			Assert.True(Player.Program.Send("CompositionEnhancementManager", "pushBaseSelect"));
+			GameRun.WaitFor(() => Host.Find("weapon_5003") != null);
+			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"レベル：5/50\""));
+			// 素材を選ぶ：装備中とベースは出ない
+			Assert.True(Player.Program.Send("card_0", "touchMe"));
+			GameRun.WaitFor(() => Host.Find("weapon_5001") == null && Host.Find("weapon_5003") == null && Host.Find("weapon_5007") != null);
+			Assert.True(Player.Program.Send("weapon_5007", "touchMe"));
+			Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+			GameRun.WaitFor(() => Shows("need_money_text \"200\""));
+			// 強化して、演出の終わりに画面を押す
+			Assert.True(Player.Program.Send("CompositionEnhancementManager", "pushStart"));
+			GameRun.WaitFor(() => Shows("after_lv_txt"), 20);
+			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release();
+			GameRun.WaitFor(() => Shows("\"レベル：8/50\"") && Shows("need_money_text \"0\""), 20);
+		}
+
+		[Fact]
+		public void Evolve()
+		{
+			LoginToMyPage();
+			Assert.True(Player.Program.Send("MyPageManager", "cb_pushEvolution"));
+			GameRun.WaitFor(() => Host.LoadedScene == "CompositionEvolution" && Host.Find("weapon_5003") != null, 20);
+			Assert.Null(Host.Find("weapon_5006"));	// 進化できない武器は出ない
+			// 武器を選ぶと進化先・素材・必要ゴールド
+			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"レベル：1/60\"") && Shows("name_text \"ドラゴンのうろこ\"") && Shows("need_money_text \"3000\""));
+			// 進化して、演出の終わりに画面を押す
+			Assert.True(Player.Program.Send("CompositonEvolutionManager", "pushStart"));
+			GameRun.WaitFor(() => Shows("after_lv_txt") || Host.Find("weapon_result_window") != null, 20);
+			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release();
+			GameRun.WaitFor(() => Host.AllActiveObjects().Any(g => Host.PathOf(g) == "weapon_result_window/status_board/txt_level") && Shows("weapon_result_window/status_board/txt_level \"レベル：1/60\""), 20);
+			SendLast("weapon_result_window", "pushClose");
+			GameRun.WaitFor(() => !Host.AllActiveObjects().Any(g => Host.PathOf(g) == "weapon_result_window"), 20);
+		}
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class PvPTests
+	{
+		static void ToPvPList()
+		{
+			RaidTests.ToMyPage();
+			Assert.True(GameRun.Tap("Footer_PvPList"));
+			GameRun.WaitFor(() => Host.LoadedScene == "PvPList" && RaidTests.All<PvPListItem>().Any(i => i.txt_name.Text != ""), 20);
+		}
+
+		// 一覧の項目の「バトル」から対戦トップへ
+		static void ToPvPTop(string name)
+		{
+			ToPvPList();
+			RaidTests.All<PvPListItem>().First(i => i.txt_name.Text == name).gameObject.SendMessage("pushBattle");
+			GameRun.WaitFor(() => Host.LoadedScene == "PvPTop" && GameRun.Shown().Contains("PvPTopManager/enemy_name_text \"" + name + "\""), 20);
+		}
+
+		[Fact]
+		public void PvPListShowsOpponentsAndBattleCost()
+		{
+			ToPvPList();
+			string shown = GameRun.Shown();
+			Assert.Contains("txt_name \"アレン\"", shown);
+			Assert.Contains("txt_name \"ミナ\"", shown);
+			Assert.Contains("txt_name \"ゴウ\"", shown);
+			Assert.True(RaidTests.Active("PvPListManager/cost_star3"));
+			Assert.False(RaidTests.Active("PvPListManager/cost_star4"));
+		}
+
+		[Fact]
+		public void PvPBattleToResultWithRankUp()
+		{
+			ToPvPTop("アレン");
+			Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains("PvPVS"), 20);
+			RaidTests.PlayBattleToResult("PvPResult");
+
+			// 経験値・勝敗の後にレベルアップとランクアップの演出を終えて確定ボタン
+			GameRun.WaitFor(() => RaidTests.Active("PvPResultManager/touch_screen"), 30);
+			Assert.True(RaidTests.All<PvPResultManager>().Single().btn_fix.is_enabled);
+			Assert.False(RaidTests.Active("PvPResultManager/rank_up_anim"));
+			string shown = GameRun.Shown();
+			Assert.Contains("exp_value \"60\"", shown);
+			Assert.Contains("pvp_exp_value \"25\"", shown);
+			Assert.Contains("win_value \"9\"", shown);
+			Assert.Contains("lose_value \"3\"", shown);
+			Assert.False(RaidTests.Active("PvPResultManager/level_up_anim"));
+
+			Assert.True(Player.Program.Send("PvPResultManager", "pushFix"));
+			GameRun.WaitFor(() => Host.LoadedScene == "PvPList", 20);
+		}
+
+		[Fact]
+		public void BattleCostRecoveryWithSupply()
+		{
+			string doc = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/GET/users/_/pvp/battle/_.json")).Replace("\"pvpBattleCost\":3", "\"pvpBattleCost\":0");
+			GameRun.Server.SetAnswer("GET", "users/_/pvp/battle/_", doc);
+			try
+			{
+				ToPvPTop("アレン");
+				Assert.True(RaidTests.Active("PvPTopManager/recovery_button"));
+				Assert.False(RaidTests.Active("PvPTopManager/icon_left"));
+
+				// コストがないので回復アイテムの窓
+				Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+				GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);
+				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				GameRun.WaitFor(() => !RaidTests.Active("PvPTopManager/recovery_manager"), 20);
+				Assert.True(RaidTests.Active("PvPTopManager/icon_right"));
+				Assert.False(RaidTests.Active("PvPTopManager/recovery_button"));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "users/_/pvp/battle/_", null); }
+		}
+
+		[Fact]
+		public void NoBattleCostShowsPopupThenRecovery()
+		{
+			ToPvPTop("ゴウ");
+			Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("バトルコストが足りません。"), 20);
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);
+			Assert.Equal("PvPTop", Host.LoadedScene);
+		}
+	}
+}

@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class RaidTests
+	{
+		// MyPage まで（お知らせのウェブビューが開いてから読み込み完了を送る）
+		internal static void ToMyPage()
+		{
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			// お知らせは起動して最初の一回だけ
+			GameRun.WaitFor(() => Host.LoadedScene == "Notice" || Host.LoadedScene == "MyPage", 20);
+			if (Host.LoadedScene == "Notice")
+			{
+				GameRun.Wait(1);
+				Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			}
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			GameRun.Wait(2);
+		}
+
+		internal static T[] All<T>() where T : MonoBehaviour
+		{
+			return Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<T>()).ToArray();
+		}
+
+		internal static bool Active(string path) { return Host.AllActiveObjects().Any(g => ("/" + Host.PathOf(g)).EndsWith("/" + path)); }
+
+		static void ToRaidList()
+		{
+			ToMyPage();
+			Assert.True(GameRun.Tap("Footer_RaidList"));
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidList" && All<RaidListItem>().Any(i => i.monster_name_text.Text != ""), 20);
+		}
+
+		// 一覧の項目の「次へ」ボタンからレイドトップへ
+		static void ToRaidTop(string enemyName)
+		{
+			ToRaidList();
+			All<RaidListItem>().First(i => i.monster_name_text.Text == enemyName).gameObject.SendMessage("cb_pushNext");
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && GameRun.Shown().Contains("RaidTopManager/enemy_name_text \"" + enemyName + "\""), 20);
+		}
+
+		// 戦闘の台本を最後まで再生し、タッチしてリザルトへ
+		internal static void PlayBattleToResult(string resultScene)
+		{
+			// 再生が始まるとタッチ待ちの幕は消え、台本を終えると出る
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && !Active("Raid/RaidBattleManager/touch_screen"), 30);
+			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/touch_screen"), 120);
+			GameRun.Wait(0.5f);
+			Host.Press(Vector3.zero);
+			GameRun.Wait(0.1f);
+			Host.Release();
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains(resultScene), 30);
+		}
+
+		[Fact]
+		public void RaidListPagesAndReceivesAll()
+		{
+			ToRaidList();
+			string shown = GameRun.Shown();
+			Assert.Contains("炎の魔獣イフリート", shown);
+			Assert.Contains("古の石碑", shown);
+			Assert.DoesNotContain("雷鳥サンダーバード", shown);
+			// 戦える敵には「戦う」と残り時間
+			Assert.Contains("\"戦う\"", shown);
+			Assert.Contains("残り60分", shown);
+
+			// 一覧の終わりを越えてめくると次のページ
+			Player.Program.Find("RaidListManager").GetComponent<RaidListManager>().scroll_list.moveCamera(new Vector2(0, -100000));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("雷鳥サンダーバード"), 20);
+			Assert.Contains("大地の竜ファフニール", GameRun.Shown());
+
+			Assert.True(Player.Program.Send("RaidListManager", "cb_pushAllRecive"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("2件の報酬を受け取りました。"), 20);
+			Assert.Contains("item_name \"ウィンドボウ\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void AttackFromRaidTopReplaysBattleToResult()
+		{
+			ToRaidTop("炎の魔獣イフリート");
+			Assert.Contains("enemy_hp_text \"HP 2400/5000\"", GameRun.Shown());
+
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
+			PlayBattleToResult("RaidResult");
+			// 台本の最後の体力と報酬
+			var result = All<RaidResultManager>().Single();
+			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
+			Assert.Equal(500, result.boards[2].score);
+			Assert.Equal(30, result.boards[0].score);
+
+			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushMypage"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+		}
+
+		[Fact]
+		public void LastAttackUsedInBattle()
+		{
+			string doc = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/POST/enemies/_/battle.json")).Replace("\"useFinisherFlag\":false", "\"useFinisherFlag\":true");
+			GameRun.Server.SetAnswer("POST", "enemies/_/battle", doc);
+			try
+			{
+				ToRaidTop("炎の魔獣イフリート");
+				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				// 台本の後にラストアタックを使うか聞かれる
+				GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
+				Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
+				GameRun.WaitFor(() => !Active("Raid/RaidBattleManager/last_atk_obj"), 5);
+				PlayBattleToResult("RaidResult");
+			}
+			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
+		}
+
+		[Fact]
+		public void RaidTopShowsHistory()
+		{
+			ToRaidTop("炎の魔獣イフリート");
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushHistory"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("アレン"), 20);
+		}
+
+		[Fact]
+		public void RewardOfDestroyedRaid()
+		{
+			string doc = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/GET/enemies/8002.json")).Replace("\"status\":\"Sealed\"", "\"status\":\"Destroy\",\"killedTime\":\"2014-07-06 12:30:00\"");
+			GameRun.Server.SetAnswer("GET", "enemies/8002", doc);
+			try
+			{
+				ToRaidTop("氷の巨人ヨトゥン");
+				Assert.Contains("destroy_time_text \"01:30:00\"", GameRun.Shown());
+				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReward"));
+				// 入手演出の後に報酬の窓
+				GameRun.WaitFor(() => Active("RaidTopManager/reward_window"), 60);
+				GameRun.WaitFor(() => GameRun.Shown().Contains("name_text1 \"スライムゼリー×3\""), 10);
+				Assert.Contains("name_text2 \"ウィンドボウ\"", GameRun.Shown());
+			}
+			finally { GameRun.Server.SetAnswer("GET", "enemies/8002", null); }
+		}
+
+		[Fact]
+		public void RaidTopGreetsEntrants()
+		{
+			ToRaidTop("炎の魔獣イフリート");
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushGreeting"));
+			GameRun.WaitFor(() => Active("TextFieldWindow"), 10);
+			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("挨拶したプレイヤー"), 20);
+			Assert.Contains("ミナ", GameRun.Shown());
+		}
+
+		[Fact]
+		public void AttackOnKilledRaidShowsPopup()
+		{
+			// 一覧で戦えた敵が、攻撃の前に討伐された
+			GameRun.Server.SetAnswer("POST", "enemies/_/battle", "{\"_status\":400,\"error\":\"already_killed\"}");
+			try
+			{
+				ToRaidTop("炎の魔獣イフリート");
+				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("このレイドボスはすでに討伐されています。"), 20);
+				// OK で一覧へ戻る
+				Assert.True(GameRun.Tap("PopupOk"));
+				GameRun.WaitFor(() => Host.LoadedScene == "RaidList", 20);
+			}
+			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
+		}
+
+		[Fact]
+		public void AttackAfterTimeUpShowsPopup()
+		{
+			GameRun.Server.SetAnswer("POST", "enemies/_/battle", "{\"_status\":400,\"error\":\"time_up\"}");
+			try
+			{
+				ToRaidTop("炎の魔獣イフリート");
+				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("制限時間を過ぎました。"), 20);
+			}
+			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
+		}
+
+		[Fact]
+		public void BpRecoveryWithSupply()
+		{
+			string doc = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/GET/enemies/_.json")).Replace("\"battleCost\":3", "\"battleCost\":0");
+			GameRun.Server.SetAnswer("GET", "enemies/_", doc);
+			try
+			{
+				ToRaidTop("炎の魔獣イフリート");
+				Assert.True(Active("RaidTopManager/btn_recovery1"));
+
+				// BP が足りないので回復アイテムの窓
+				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text"), 10);
+				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				GameRun.WaitFor(() => !Active("RaidTopManager/recovery_manager"), 20);
+				Assert.False(Active("RaidTopManager/btn_recovery1"));
+				Assert.False(Active("RaidTopManager/btn_recovery3"));
+			}
+			finally { GameRun.Server.SetAnswer("GET", "enemies/_", null); }
+		}
+
+		[Fact]
+		public void AttackWithoutBpOpensRecovery()
+		{
+			ToRaidTop("古の石碑");
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			GameRun.WaitFor(() => Active("RaidTopManager/recovery_manager"), 20);
+			Assert.Equal("RaidTop", Host.LoadedScene);
+		}
+	}
+}

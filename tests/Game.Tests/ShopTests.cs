@@ -1,0 +1,180 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// ショップ・コイン購入・ガチャ・プレゼント
+	public class ShopTests
+	{
+		// LoginToMyPage と同じ道のり。お知らせはページが開いてから閉じる
+		static void ToMyPage()
+		{
+			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			// お知らせは同じプロセスで一度だけ出る
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage" || Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
+			if (Host.LoadedScene == "Notice") Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			GameRun.Wait(1);
+		}
+
+		static void Open(string footer, string scene)
+		{
+			ToMyPage();
+			Assert.True(GameRun.Tap("Footer_" + footer));
+			GameRun.WaitFor(() => Host.LoadedScene == scene, 20);
+		}
+
+		static void WaitShown(string text, float seconds = 10) { GameRun.WaitFor(() => GameRun.Shown().Contains(text), seconds); }
+
+		// Instantiate で場面の根に置かれた窓
+		static GameObject Root(string name) { return Host.AllActiveObjects().Last(g => Host.PathOf(g) == name); }
+
+		static void Send(string obj, string method, string arg = null) { Assert.True(Player.Program.Send(obj, method, arg), "send " + obj + " " + method + "\n" + GameRun.Shown()); }
+
+		[Fact]
+		public void ShopBuysChosenQuantity()
+		{
+			Open("Shop", "Shop");
+			WaitShown("Mover/shop_sp_container/txt_name \"伝説の武器セット\"");
+			Assert.Contains("txt_have_jc \"300\"", GameRun.Shown());
+
+			Send("ShopMain", "touchItem");
+			WaitShown("Mover/shop_container/txt_name \"スタミナ回復薬\"");
+			Send("Mover/shop_container", "touchSelectNum");
+			Assert.True(GameRun.Tap("DropItem_1"));
+			Assert.Contains("txt_buy_count \"2\"", GameRun.Shown());
+
+			Send("Mover/shop_container", "touchMe");
+			WaitShown("2個　100コイン");
+			Root("detail_window").SendMessage("touchBuy");
+			WaitShown("2個購入しました。");
+			Assert.Contains("detail_window/txt_have_value \"200\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void ShopShortOfCoinShowsPopup()
+		{
+			Open("Shop", "Shop");
+			WaitShown("Mover/shop_sp_container/txt_name \"伝説の武器セット\"");
+			Send("Mover/shop_sp_container", "touchMe");
+			WaitShown("1個　5000コイン");
+			Root("detail_window").SendMessage("touchBuy");
+			WaitShown("PopupText \"コインが足りません。\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+			Assert.Equal("Shop", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void CoinPurchaseRefusedByUnpaidStore()
+		{
+			PaymentManager.is_test_paid = false;
+			Open("Shop", "Shop");
+			Send("ShopMain", "touchCoin");
+			GameRun.WaitFor(() => Host.LoadedScene == "Coin", 20);
+			WaitShown("コイン500枚");
+			Assert.Contains("txt_jc \"300\"", GameRun.Shown());
+
+			Send("Mover/coin_container", "touchMe");
+			GameRun.Wait(2);
+			string shown = GameRun.Shown();
+			Assert.Contains("txt_jc \"300\"", shown);
+			Assert.DoesNotContain("購入しました", shown);
+			Assert.Equal(300, PaymentManager.Instance.cur_coin);
+		}
+
+		[Fact]
+		public void GachaDrawShowsResults()
+		{
+			Open("Gacha", "Gacha");
+			GameRun.WaitFor(() => WebViewManager.instance.is_active, 10);
+			Send("WebViewManager", "pageEvent", "{\"type\":\"gacha_start\",\"gachaId\":1,\"possible\":true}");
+			GameRun.WaitFor(() => Host.LoadedScene == "GachaAnim", 20);
+
+			// 演出は画面に触れて進む
+			for (int i = 0; i < 40 && !GameRun.Shown().Contains("ガチャ結果"); i++)
+			{
+				Host.Press(Vector3.zero);
+				GameRun.Wait(0.1f);
+				Host.Release();
+				GameRun.Wait(0.4f);
+			}
+			string shown = GameRun.Shown();
+			Assert.Contains("アイアンランス（R）", shown);
+			Assert.Contains("ナイトシールド（R）", shown);
+			Assert.Contains("所持ポイント 150　3回 / 100pt", shown);
+
+			// もう一度引く
+			Send("result_manager", "cb_pushContinue");
+			WaitShown("PopupText \"もう一度ガチャを引きますか？\"");
+			Assert.True(GameRun.Tap("PopupYes"));
+			GameRun.WaitFor(() => !GameRun.Shown().Contains("ガチャ結果"), 10);
+			Assert.Equal("GachaAnim", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void GachaShortOfCoinLeadsToCoinScreen()
+		{
+			Open("Gacha", "Gacha");
+			GameRun.WaitFor(() => WebViewManager.instance.is_active, 10);
+			Send("WebViewManager", "pageEvent", "{\"type\":\"gacha_start\",\"gachaId\":2,\"possible\":true}");
+			WaitShown("コインが足りません。");
+			Assert.Equal("Gacha", Host.LoadedScene);
+
+			Send("WebViewManager", "pageEvent", "{\"type\":\"buy_coin\"}");
+			GameRun.WaitFor(() => Host.LoadedScene == "Coin", 20);
+			WaitShown("コイン1000枚");
+		}
+
+		[Fact]
+		public void PresentReceiveOne()
+		{
+			ToMyPage();
+			Send("MyPageManager", "cb_pushPresent");
+			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
+			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+			Assert.Contains("have_value \"3\"", GameRun.Shown());
+
+			Send("Mover/present_container", "touchMe");
+			WaitShown("PopupText \"スタミナ回復薬を受け取りました。\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+			Assert.Contains("have_value \"2\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void PresentReceiveAll()
+		{
+			ToMyPage();
+			Send("MyPageManager", "cb_pushPresent");
+			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
+			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+
+			Send("PresentMain", "startAllRecieveConnect");
+			WaitShown("PopupText \"3件のプレゼントを受け取りました。\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+		}
+
+		[Fact]
+		public void PresentOverLimitShowsPopup()
+		{
+			ToMyPage();
+			Send("MyPageManager", "cb_pushPresent");
+			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
+			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+
+			// 9103（アバター）は所持数の上限
+			var avatar = Host.AllActiveObjects().First(g => Host.PathOf(g).EndsWith("Mover/present_container")
+				&& g.GetComponentsInChildren<SpriteText>().Any(t => t.Text == "剣士の衣装"));
+			avatar.SendMessage("touchMe");
+			WaitShown("PopupText \"所持数が上限に達しています。\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+			Assert.Contains("have_value \"3\"", GameRun.Shown());
+		}
+	}
+}

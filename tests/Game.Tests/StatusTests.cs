@@ -1,0 +1,170 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// ジョブ・お気に入り・ステータス・称号・アルバム/ランキング/ヘルプ・招待・オプション
+	public class StatusTests
+	{
+		static void Open(string footer, string scene)
+		{
+			DeckTests.ToMyPage();
+			Assert.True(GameRun.Tap("Footer_" + footer));
+			GameRun.WaitFor(() => Host.LoadedScene == scene, 20);
+			GameRun.Wait(1);
+		}
+
+		static void WaitShown(string text, float seconds = 10) { GameRun.WaitFor(() => GameRun.Shown().Contains(text), seconds); }
+
+		static void Send(string obj, string method) { Assert.True(Player.Program.Send(obj, method), "send " + obj + " " + method); GameRun.Wait(1); }
+
+		// 一覧の i 番目の項目（同じ名前が並ぶ）のボタンが呼ぶもの
+		static void SendNth(string name, int i, string method)
+		{
+			Host.AllActiveObjects().Where(g => g.name == name).ElementAt(i).SendMessage(method);
+			GameRun.Wait(1);
+		}
+
+		static void Ok(string text)
+		{
+			WaitShown("PopupText \"" + text + "\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.Wait(1);
+		}
+
+		[Fact]
+		public void JobChangeChangesAvatar()
+		{
+			Open("Job", "Job");
+			WaitShown("txt_job_name \"アーチャー\"");
+			SendNth("job_container", 1, "touchMe");
+			WaitShown("JobDetail/txt_name \"アーチャー\"");
+			Send("JobDetail", "startChangeConnect");
+			Ok("アバターを変更しました。");
+			Assert.True(Player.Program.Find("JobDetail").GetComponent<JobDetail>().isChange);
+		}
+
+		[Fact]
+		public void FavoriteSortedAndRemoved()
+		{
+			Open("Favorite", "Favorite");
+			WaitShown("txt_user_name \"ミナ\"");
+			Send("FavoriteMain", "showSortWindow");
+			Assert.True(GameRun.Tap("DropItem_2"));
+			GameRun.Wait(1);
+			WaitShown("sort_text \"最大ダメージが大きい順\"");
+			var names = Host.AllActiveObjects().Where(g => g.name == "txt_user_name").Select(g => g.GetComponent<SpriteText>().Text).ToArray();
+			Assert.Equal(new[] { "ゴウ", "ミナ", "アレン" }, names);
+			SendNth("favorite_container_prefab", 1, "touchRemove");
+			WaitShown("PopupText \"ミナさんをお気に入りから外しますか？\"");
+			Assert.True(GameRun.Tap("PopupYes"));
+			Ok("ミナさんをお気に入りから外しました。");
+			Assert.DoesNotContain("\"ミナ\"", GameRun.Shown());
+			Assert.Contains("\"ゴウ\"", GameRun.Shown());
+			Assert.Contains("\"アレン\"", GameRun.Shown());
+		}
+
+		[Fact]
+		public void StatusIntroChangedAndOtherPlayerGreeted()
+		{
+			Open("Status", "Status");
+			WaitShown("StatusInfo/txt_user_name \"リオ\"");
+			Send("StatusMain", "showIntroWindow");
+			Assert.True(Player.Program.Type("TextFieldWindow", "よろしくお願いします"));
+			GameRun.Wait(2);
+			WaitShown("StatusMain/txt_introduce \"よろしくお願いします\"");
+			// 挨拶一覧
+			Send("StatusInfo", "touchGreetList");
+			WaitShown("txt_title \"挨拶一覧\"");
+			WaitShown("txt_description \"ありがとう！\"");
+			// 挨拶をくれた人のステータスへ行って挨拶する
+			SendNth("container_prefab", 0, "touchDetail");
+			GameRun.WaitFor(() => GameRun.Shown().Contains("StatusInfo/txt_user_name \"アレン\""), 20);
+			Send("StatusInfo", "touchGreet");
+			Assert.True(Player.Program.Type("TextFieldWindow", "こんにちは"));
+			GameRun.Wait(2);
+			WaitShown("PopupText \"挨拶しました！");
+		}
+
+		[Fact]
+		public void TitleChanged()
+		{
+			Open("Award", "Award");
+			WaitShown("txt_name \"レイドハンター\"");
+			SendNth("award_item_prefab", 1, "touchMe");
+			var item = Host.AllActiveObjects().Where(g => g.name == "award_item_prefab").ElementAt(1);
+			Assert.Contains("レイド", GameRun.Shown().Split('\n').First(l => l.StartsWith("AwardMain/txt_get")));
+			Send("AwardMain", "startChangeConnect");
+			GameRun.Wait(1);
+			Assert.Same(item.transform, Player.Program.Find("equip_mark").transform.parent);
+		}
+
+		[Fact]
+		public void AlbumRankingHelpOpenTheirPages()
+		{
+			Open("Album", "Album");
+			WaitShown("WebViewManager/view \"https://localhost/web/album\"");
+			Assert.True(GameRun.Tap("Footer_Ranking"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Ranking", 20);
+			WaitShown("WebViewManager/view \"https://localhost/web/ranking\"");
+			Assert.True(GameRun.Tap("Footer_Help"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Help", 20);
+			WaitShown("WebViewManager/view \"https://localhost/web/help\"");
+		}
+
+		static void SendInviteCode(string code)
+		{
+			Open("Invite", "Invite");
+			Send("InviteManager", "cbPushTextBox");
+			Assert.True(Player.Program.Type("TextFieldWindow", code));
+			GameRun.Wait(1);
+			WaitShown("txt_invite_id \"" + code + "\"");
+			Send("InviteManager", "cbPushSend");
+		}
+
+		[Fact]
+		public void InviteCodeSentOpensPresents()
+		{
+			SendInviteCode("100001002");
+			WaitShown("PopupText \"招待IDを登録しました。\\nプレゼントを受け取ってください。\"");
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
+		}
+
+		[Fact]
+		public void InviteUnknownCodeShowsError()
+		{
+			SendInviteCode("000000000");
+			Ok("招待IDが正しくありません。");
+			Assert.Equal("Invite", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void OptionsKept()
+		{
+			Open("Option", "Option");
+			WaitShown("OptionManager/transfer_id \"user1001\"");
+			// 音量をスライダーで変えて指を離す
+			Player.Program.Find("OptionManager/bgm_slider").GetComponent<UISlider>().Value = 0.25f;
+			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release(); GameRun.Wait(0.1f);
+			Assert.Equal(0.25f, PlayerPrefs.GetFloat("SoundManager_bgm_volume", 1f));
+			Send("OptionManager", "cbSoundOff");
+			Assert.Equal(0, PlayerPrefs.GetInt("SoundManager_enabled", 1));
+			Send("OptionManager", "cbLocalPushOff");
+			Ok("通知の設定は端末の設定画面から変更してください。");
+			Assert.False(PushNotificationManager.isPushActive);
+			Send("OptionManager", "cbCopyID");
+			Assert.Equal("user1001", PluginManager.clipboard);
+			// 開き直しても音は切れたまま
+			Assert.True(GameRun.Tap("Footer_MyPage"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			GameRun.Wait(1);
+			Assert.True(GameRun.Tap("Footer_Option"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Option", 20);
+			GameRun.Wait(1);
+			Assert.False(SoundManager.instance.is_sound_enabled);
+			Assert.Equal(0f, Player.Program.Find("OptionManager/bgm_slider").GetComponent<UISlider>().Value);
+		}
+	}
+}
