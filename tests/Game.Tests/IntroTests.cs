@@ -226,6 +226,8 @@ namespace Game.Tests
 				("cb_pushEnhance", new[] { "CompositionEnhancement" }),
 				("cb_pushEvolution", new[] { "CompositionEvolution" }),
 				("cb_pushBattle", new[] { "PvPList" }),
+				("cb_pushQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
+				("cb_pushEventQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
 			};
 			foreach (var (button, scenes) in screens)
 			{
