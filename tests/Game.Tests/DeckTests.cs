@@ -6,21 +6,9 @@ namespace Game.Tests
 {
 	public class DeckTests
 	{
-		// LoginToMyPage と同じ道のり。お知らせは同じプロセスで一度だけ、ページが開いてから閉じる
-		internal static void ToMyPage()
-		{
-			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
-			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage" || Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
-			if (Host.LoadedScene == "Notice") Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
-			GameRun.Wait(1);
-		}
-
 		static void Open()
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_Deck"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Deck", 20);
 			WaitShown("DeckList/txt_cost \"32/60\"");

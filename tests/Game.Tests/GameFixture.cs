@@ -69,6 +69,7 @@ namespace Game.Tests
 			WaitFor(() => Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
 			Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
 			WaitFor(() => Host.LoadedScene == "MyPage", 20);
+			Wait(2);
 		}
 
 		public static void Wait(float seconds) { Host.RunFor(seconds); }

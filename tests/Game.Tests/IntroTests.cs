@@ -55,13 +55,6 @@ namespace Game.Tests
 			Assert.Equal(Vector3.zero, Player.Program.Find("RegisterManager/create_name_obj").transform.position);
 		}
 
-		// 保存済みのプレイヤーでマイページまで
-		static void LoginToMyPage()
-		{
-			GameRun.LoginToMyPage();
-			GameRun.Wait(3);
-		}
-
 		// お知らせのページが開いたら読み込み完了を送る（マイページへ戻る）
 		static void PassNotice()
 		{
@@ -192,7 +185,8 @@ namespace Game.Tests
 		[Fact]
 		public void LoginBonusIsShownOverMyPageAndClosesToTheEventPage()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
+			GameRun.Wait(1);
 			var bonus = Spawned<LoginBonusMain>();
 			Assert.Equal("ログインボーナス", bonus.title_text.Text);
 			Assert.True(TapButton(bonus.screen_button));
@@ -212,7 +206,7 @@ namespace Game.Tests
 		[Fact]
 		public void MyPageShowsThePlayerAndItsButtonsOpenTheirScreens()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			string shown = GameRun.Shown();
 			Assert.Contains("header/txt_level \"12\"", shown);
 			Assert.Contains("header/txt_stamina \"30/40\"", shown);

@@ -9,23 +9,10 @@ namespace Game.Tests
 	// 所持品・一括売却・倉庫へ・倉庫・強化・進化
 	public class InventoryTests
 	{
-		// GameRun.LoginToMyPage と同じ道筋。同じ処理系で二度目の起動でも通るよう、お知らせの表示済みを戻し、
-		// お知らせのページが開くまで読み込み完了を送り直す
-		static void LoginToMyPage()
-		{
-			UserData.is_show_notice = false;
-			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
-			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			GameRun.WaitFor(() => Host.LoadedScene == "Notice", 20);
-			GameRun.WaitFor(() => { Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"); GameRun.Wait(0.5f); return Host.LoadedScene == "MyPage"; }, 20);
-			GameRun.Wait(2);
-		}
-
 		// 所持品画面をフッターから開く
 		static void OpenInventory()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_Inventory"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Inventory" && Host.Find("weapon_5003") != null, 20);
 		}
@@ -153,7 +140,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", stocks);
 			try
 			{
-				LoginToMyPage();
+				GameRun.LoginToMyPage();
 				Assert.True(GameRun.Tap("Footer_Storage"));
 				GameRun.WaitFor(() => Host.LoadedScene == "Storage" && Host.Find("weapon_5101") != null, 20);
 				Assert.Contains("\"3/150\"", GameRun.Shown());
@@ -179,7 +166,7 @@ namespace Game.Tests
 		[Fact]
 		public void Enhance()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(Player.Program.Send("MyPageManager", "cb_pushEnhance"));
 			GameRun.WaitFor(() => Host.LoadedScene == "CompositionEnhancement", 20);
 			GameRun.Wait(2);
@@ -204,7 +191,7 @@ namespace Game.Tests
 		[Fact]
 		public void Evolve()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(Player.Program.Send("MyPageManager", "cb_pushEvolution"));
 			GameRun.WaitFor(() => Host.LoadedScene == "CompositionEvolution" && Host.Find("weapon_5003") != null, 20);
 			Assert.Null(Host.Find("weapon_5006"));	// 進化できない武器は出ない

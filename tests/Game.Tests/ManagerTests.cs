@@ -5,12 +5,6 @@ namespace Game.Tests
 {
 	public class ManagerTests
 	{
-		static void LoginToMyPage()
-		{
-			GameRun.LoginToMyPage();
-			GameRun.Wait(1);
-		}
-
 		// what a scene's button would send; the Player's complaint is the failure message
 		static void Send(string obj, string method)
 		{
@@ -34,7 +28,7 @@ namespace Game.Tests
 		[Fact]
 		public void FooterOpensTheScreenWithItsPrefetchedData()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_Favorite"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Favorite", 20);
 			GameRun.Wait(1);
@@ -47,7 +41,7 @@ namespace Game.Tests
 		[Fact]
 		public void PopupNoAndYesRunTheScreensCallbacks()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_Favorite"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Favorite", 20);
 			GameRun.Wait(1);
@@ -74,7 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void BackReturnsToTheScreenBefore()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_Present"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
 			GameRun.Wait(1);

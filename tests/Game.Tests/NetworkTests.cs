@@ -17,16 +17,10 @@ namespace Game.Tests
 			GameRun.WaitFor(() => WebViewManager.instance.is_active, 20);
 		}
 
-		static void LoginToMyPage()
-		{
-			GameRun.LoginToMyPage();
-			GameRun.Wait(1);
-		}
-
 		[Fact]
 		public void ExpiredTokenIsRefreshedAndTheCommandRetried()
 		{
-			LoginToMyPage();
+			GameRun.LoginToMyPage();
 			string access = NwConfig.access_token, refresh = NwConfig.refresh_token;
 			GameRun.Server.ExpireTokens();
 

@@ -10,7 +10,7 @@ namespace Game.Tests
 	{
 		static void ToPvPList()
 		{
-			RaidTests.ToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_PvPList"));
 			GameRun.WaitFor(() => Host.LoadedScene == "PvPList" && RaidTests.All<PvPListItem>().Any(i => i.txt_name.Text != ""), 20);
 		}

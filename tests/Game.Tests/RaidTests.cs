@@ -8,23 +8,6 @@ namespace Game.Tests
 {
 	public class RaidTests
 	{
-		// MyPage まで（お知らせのウェブビューが開いてから読み込み完了を送る）
-		internal static void ToMyPage()
-		{
-			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
-			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			// お知らせは起動して最初の一回だけ
-			GameRun.WaitFor(() => Host.LoadedScene == "Notice" || Host.LoadedScene == "MyPage", 20);
-			if (Host.LoadedScene == "Notice")
-			{
-				GameRun.Wait(1);
-				Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-			}
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
-			GameRun.Wait(2);
-		}
-
 		internal static T[] All<T>() where T : MonoBehaviour
 		{
 			return Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<T>()).ToArray();
@@ -34,7 +17,7 @@ namespace Game.Tests
 
 		static void ToRaidList()
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_RaidList"));
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidList" && All<RaidListItem>().Any(i => i.monster_name_text.Text != ""), 20);
 		}

@@ -7,22 +7,9 @@ namespace Game.Tests
 	// ショップ・コイン購入・ガチャ・プレゼント
 	public class ShopTests
 	{
-		// LoginToMyPage と同じ道のり。お知らせはページが開いてから閉じる
-		static void ToMyPage()
-		{
-			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
-			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			// お知らせは同じプロセスで一度だけ出る
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage" || Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
-			if (Host.LoadedScene == "Notice") Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
-			GameRun.Wait(1);
-		}
-
 		static void Open(string footer, string scene)
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_" + footer));
 			GameRun.WaitFor(() => Host.LoadedScene == scene, 20);
 		}
@@ -132,7 +119,7 @@ namespace Game.Tests
 		[Fact]
 		public void PresentReceiveOne()
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
 			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
@@ -148,7 +135,7 @@ namespace Game.Tests
 		[Fact]
 		public void PresentReceiveAll()
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
 			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
@@ -162,7 +149,7 @@ namespace Game.Tests
 		[Fact]
 		public void PresentOverLimitShowsPopup()
 		{
-			ToMyPage();
+			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
 			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");

@@ -9,7 +9,7 @@ namespace Game.Tests
 	{
 		static void Open(string footer, string scene)
 		{
-			DeckTests.ToMyPage();
+			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_" + footer));
 			GameRun.WaitFor(() => Host.LoadedScene == scene, 20);
 			GameRun.Wait(1);
