@@ -48,15 +48,25 @@ public static class Program
 					if (parts.Length < 2) { Console.WriteLine("error: type OBJECT TEXT"); break; }
 					Type(parts[1], line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(2) ?? "");
 					break;
+				case "touch": Touch(); break;
+				case "slide":
+					float v;
+					if (parts.Length < 3 || !float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out v)) { Console.WriteLine("error: slide OBJECT VALUE"); break; }
+					Slide(parts[1], v);
+					break;
 				case "quit": return;
 				default: Console.WriteLine("error: unknown command " + parts[0]); break;
 			}
 		}
 	}
 
+	// NAME か末尾のパス。NAME#k は show の順で k 番目に出ている同名の物
 	public static GameObject Find(string name)
 	{
-		var go = name.Contains("/") ? Host.AllActiveObjects().FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)) : Host.Find(name);
+		int k = 1, hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash); else k = 0;
+		var go = k > 0 ? Host.AllActiveObjects().Where(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)).ElementAtOrDefault(k - 1)
+			: name.Contains("/") ? Host.AllActiveObjects().FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)) : Host.Find(name);
 		if (go == null) Console.WriteLine("error: no object " + name);
 		return go;
 	}
@@ -82,7 +92,7 @@ public static class Program
 					var text = p?.GetValue(c) as string;
 					if (!string.IsNullOrEmpty(text)) line += " \"" + text.Replace("\n", "\\n") + "\"";
 				}
-				if (Is(c, "LHButton", "UIButton", "LHCommonButton") && !line.EndsWith("[button]")) line += " [button]";
+				if (Is(c, "LHButton", "UIButton", "LHCommonButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
 			}
 			sb.AppendLine(line);
 		}
@@ -100,11 +110,44 @@ public static class Program
 		return true;
 	}
 
-	// UIButton か、LHButton が init で子に作った UIButton を押して離す
+	static bool Enabled(Component c)
+	{
+		return !(c is LHButton lh && !lh.is_enabled) && !(c is UIButton ui && !ui.controlIsEnabled);
+	}
+
+	// 画面を押して離す（指のように、間に一こま）
+	public static void Touch()
+	{
+		Host.Press(Vector3.zero);
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+	}
+
+	// スライダーに指を置き、値を動かして離す
+	public static bool Slide(string obj, float value)
+	{
+		var go = Find(obj);
+		var slider = go?.GetComponentsInChildren<UISlider>().FirstOrDefault();
+		if (slider == null) { if (go != null) Console.WriteLine("error: no slider on " + obj); return false; }
+		if (!slider.controlIsEnabled) { Console.WriteLine("error: " + obj + " did not take the slide"); return false; }
+		Host.Press(Vector3.zero);
+		Host.Frame();
+		slider.Value = value;
+		Host.Release();
+		Host.Frame();
+		return true;
+	}
+
+	// UIButton か、LHButton が init で子に作った UIButton を押して離す。
+	// 画像のない LHButton は LHSpriteManager.Awake がするように init してから押す。無効なボタンは押せない
 	public static bool Tap(string obj)
 	{
 		var go = Find(obj);
 		if (go == null) return false;
+		var lh = go.GetComponents<LHButton>().FirstOrDefault();
+		if (lh != null && !lh.is_enabled) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
+		if (lh != null && !go.GetComponentsInChildren<UIButton>().Any(b => b.transform.parent == go.transform)) lh.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
 		var button = go.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(c => Is(c, "UIButton"));
 		var tap = button?.GetType().GetMethod("SimulateTap");
 		if (tap == null) { Console.WriteLine("error: no button on " + obj); return false; }
