@@ -60,13 +60,18 @@ public static class Program
 		}
 	}
 
-	// NAME か末尾のパス。NAME#k は show の順で k 番目に出ている同名の物
+	// NAME か末尾のパス。NAME#k は show の順で k 番目に出ている同名の物、NAME#k/child はその子
 	public static GameObject Find(string name)
 	{
-		int k = 1, hash = name.LastIndexOf('#');
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash); else k = 0;
-		var go = k > 0 ? Host.AllActiveObjects().Where(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)).ElementAtOrDefault(k - 1)
-			: name.Contains("/") ? Host.AllActiveObjects().FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)) : Host.Find(name);
+		var parts = name.Split('#');
+		GameObject go = null;
+		if (parts.Length == 2 && int.TryParse(parts[1].Split('/')[0], out int k) && k > 0)
+		{
+			var row = Host.AllActiveObjects().Where(g => ("/" + Host.PathOf(g)).EndsWith("/" + parts[0])).ElementAtOrDefault(k - 1);
+			var rest = parts[1].Substring(parts[1].Split('/')[0].Length);
+			go = row == null || rest == "" ? row : row.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith(rest));
+		}
+		else go = name.Contains("/") ? Host.AllActiveObjects().FirstOrDefault(g => ("/" + Host.PathOf(g)).EndsWith("/" + name)) : Host.Find(name);
 		if (go == null) Console.WriteLine("error: no object " + name);
 		return go;
 	}

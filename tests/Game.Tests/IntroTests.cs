@@ -27,15 +27,6 @@ namespace Game.Tests
 			GameRun.Wait(0.5f);
 		}
 
-		// 場面のボタンがするように、押したときの送り先をつなぐ
-		static void Wire(string button, string target, string method)
-		{
-			var btn = Player.Program.Find(button).GetComponent<LHButton>();
-			btn.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
-			btn.cb_object = Player.Program.Find(target);
-			btn.cb_push_method = method;
-		}
-
 		// 導入の語りを最後まで進めて名前入力にする
 		static void RunIntroStory()
 		{
@@ -64,28 +55,15 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
 		}
 
-		// 場面の画像部品がするように LHButton を初期化して押す
-		static bool TapButton(LHButton btn)
-		{
-			if (btn.GetComponentsInChildren<UIButton>().Length == 0) btn.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
-			return btn.GetComponentsInChildren<UIButton>()[0].SimulateTap();
-		}
-
-		// Instantiate で場面の外に作られた部品（ルートのもの）
-		static T Spawned<T>() where T : MonoBehaviour
-		{
-			return Host.AllActiveObjects().Where(g => g.transform.parent == null).SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<T>()).Single();
-		}
-
 		// 説明の吹き出しを読み進めながら、条件が満たされるまで進める（every 秒ごとに act で画面を触る）
 		static void Until(System.Func<bool> done, float seconds = 60, System.Action act = null, float every = 8)
 		{
 			float next = 0;
 			for (float t = 0; t < seconds && !done(); t += 0.5f)
 			{
-				foreach (var help in Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<HelpMessage>()).ToList())
-					if (help.close_button.is_enabled) help.gameObject.SendMessage("cb_pushNext");
-				if (act != null && t >= next && !Host.AllActiveObjects().Any(g => g.GetComponents<MonoBehaviour>().OfType<HelpMessage>().Any()))
+				// 閉じるボタンが押せるようになった吹き出しを進める
+				if (GameRun.Shown().Contains("message_prefab/close_button [button]\n")) Send("message_prefab", "cb_pushNext");
+				if (act != null && t >= next && !GameRun.Shown().Contains("message_prefab/"))
 				{
 					act();
 					next = t + every;
@@ -96,9 +74,6 @@ namespace Game.Tests
 		}
 
 		static bool In(TutorialType type, string scene) { return TutorialManager.curTutorialType == type && Host.LoadedScenes.Contains(scene); }
-
-		// バトル画面をタッチして先へ進める
-		static void TouchScreen() { Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release(); }
 
 		[Fact]
 		public void TransferWithIdAndPasswordOpensMyPage()
@@ -139,12 +114,10 @@ namespace Game.Tests
 			BootToRegister();
 			RunIntroStory();
 			TypeInto("RegisterCreateNameManager", "pushTextBox", "Hero");
-			Wire("RegisterCreateNameManager/confirm_btn", "RegisterCreateNameManager", "pushConform");
 			Assert.True(GameRun.Tap("RegisterCreateNameManager/confirm_btn"));
 			GameRun.Wait(1);
-			Assert.Contains("local_window/name_txt \"Hero\"", GameRun.Shown());
-			var popup = Host.AllActiveObjects().Single(g => g.GetComponents<MonoBehaviour>().OfType<RegisterPopupWindow>().Any());
-			popup.SendMessage("pushConform");
+			Assert.Contains("local_window_prefab/name_txt \"Hero\"", GameRun.Shown());
+			Assert.True(Send("local_window_prefab", "pushConform"));
 			GameRun.WaitFor(() => Host.LoadedScene == "SelectJob", 20);
 			Assert.Equal("user1002", UserData.userName);
 			Assert.Equal("pass1002", UserData.password);
@@ -162,10 +135,10 @@ namespace Game.Tests
 			RunIntroStory();
 			Assert.Contains("\"" + TextManager.getText("register_warining_text") + "\"", GameRun.Shown());
 			TypeInto("RegisterCreateNameManager", "pushTextBox", "A");
-			Wire("RegisterCreateNameManager/confirm_btn", "RegisterCreateNameManager", "pushConform");
+			Assert.Contains("RegisterCreateNameManager/confirm_btn [button off]", GameRun.Shown());
 			Assert.False(GameRun.Tap("RegisterCreateNameManager/confirm_btn"));
 			GameRun.Wait(1);
-			Assert.DoesNotContain("local_window/name_txt", GameRun.Shown());
+			Assert.DoesNotContain("local_window_prefab/name_txt", GameRun.Shown());
 			Assert.True(string.IsNullOrEmpty(UserData.userName));
 			Assert.Equal("Register", Host.LoadedScene);
 		}
@@ -187,16 +160,16 @@ namespace Game.Tests
 		{
 			GameRun.LoginToMyPage();
 			GameRun.Wait(1);
-			var bonus = Spawned<LoginBonusMain>();
-			Assert.Equal("ログインボーナス", bonus.title_text.Text);
-			Assert.True(TapButton(bonus.screen_button));
+			Assert.Contains("loginbonus_prefab/title_text \"ログインボーナス\"", GameRun.Shown());
+			Assert.Contains("loginbonus_prefab/item_2/stamp", GameRun.Shown());
+			Assert.True(GameRun.Tap("loginbonus_prefab/screen_button"));
 			GameRun.Wait(1);
-			var detail = bonus.login_board.GetComponentsInChildren<LoginBonusDetail>().Single();
-			Assert.Equal(TextManager.getText("loginbonus_receive_title"), detail.title_text.Text);
-			Assert.Contains("今日もログインありがとう！", GameRun.Shown());
-			Assert.True(TapButton(bonus.screen_button));
+			Assert.Contains("detail_prefab/title_text \"" + TextManager.getText("loginbonus_receive_title") + "\"", GameRun.Shown());
+			Assert.Contains("detail_prefab/chara_board/txt_message \"今日もログインありがとう！\"", GameRun.Shown());
+			Assert.Contains("detail_prefab/text_1 \"ブロンズソード\"", GameRun.Shown());
+			Assert.True(GameRun.Tap("loginbonus_prefab/screen_button"));
 			GameRun.Wait(2);
-			Assert.Empty(Host.AllActiveObjects().Where(g => g.transform.parent == null).SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<LoginBonusMain>()));
+			Assert.DoesNotContain("loginbonus_prefab", GameRun.Shown());
 			// 開催中のイベントがあればそのページへ
 			GameRun.WaitFor(() => Host.LoadedScene == "WebViewFooter", 20);
 			GameRun.Wait(1);
@@ -211,7 +184,7 @@ namespace Game.Tests
 			Assert.Contains("header/txt_level \"12\"", shown);
 			Assert.Contains("header/txt_stamina \"30/40\"", shown);
 			Assert.Contains("header/txt_gold \"12000\"", shown);
-			Assert.Contains("news_text \"夏のイベント開催中！\"", shown);
+			Assert.Contains("news_text_prefab \"夏のイベント開催中！\"", shown);
 			Assert.Contains("num_text \"3\"", shown);
 			Assert.Equal("リオ", UserData.nickname);
 
@@ -244,9 +217,9 @@ namespace Game.Tests
 			BootToRegister();
 			RunIntroStory();
 			TypeInto("RegisterCreateNameManager", "pushTextBox", "Hero");
-			Assert.True(Send("RegisterCreateNameManager", "pushConform"));
+			Assert.True(GameRun.Tap("RegisterCreateNameManager/confirm_btn"));
 			GameRun.Wait(1);
-			Spawned<RegisterPopupWindow>().gameObject.SendMessage("pushConform");
+			Assert.True(Send("local_window_prefab", "pushConform"));
 			GameRun.WaitFor(() => Host.LoadedScene == "SelectJob", 20);
 			GameRun.Wait(2);
 
@@ -269,24 +242,23 @@ namespace Game.Tests
 			Until(() => In(TutorialType.DECK, "Deck") && TutorialManager.cur_msg_id == 21, 120);
 
 			// デッキを保存してもう一度クエスト → 勝つボス戦 → クエストクリア
-			Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<DeckEdit>()).Single().gameObject.SendMessage("requestDeckChange");
+			Assert.True(GameRun.Tap("DeckEdit/save_button"));
 			Until(() => GameRun.Shown().Contains("PopupOk"), 20);
 			Assert.True(GameRun.Tap("PopupOk"));
 			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, () => Send("QuestManager", "cb_pushQuest"));
 			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
-			Until(() => Host.LoadedScenes.Contains("QuestClear") && TutorialManager.cur_msg_id == 33, 120, TouchScreen, 3);
+			Until(() => Host.LoadedScenes.Contains("QuestClear") && TutorialManager.cur_msg_id == 33, 120, Player.Program.Touch, 3);
 			Assert.True(Send("QuestClearManager", "cb_pushClose"));
 
 			// レイドボス → 進化
 			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, () => Send("QuestManager", "cb_pushQuest"));
 			Assert.True(Send("RaidTopManager", "cb_pushBp1"));
-			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { TouchScreen(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
-			var evolution = Player.Program.Find("CompositonEvolutionManager");
-			evolution.SendMessage("selectWeaponCallback", NetworkManager.instance.getNwWeaponList().getData()[0], SendMessageOptions.RequireReceiver);
+			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { Player.Program.Touch(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
+			Assert.True(Send("weapon_5001", "touchMe"));
 			Until(() => TutorialManager.cur_msg_id == 62, 20);
-			Assert.True(Send("CompositonEvolutionManager", "pushStart"));
+			Assert.True(GameRun.Tap("CompositonEvolutionManager/start_button"));
 			Until(() => TutorialManager.cur_msg_id == 63, 30);
-			Assert.True(Send("CompositonEvolutionManager", "resultWeaponPushClose"));
+			Assert.True(Send("weapon_result_window_prefab", "pushClose"));
 
 			// 結果画面 → チュートリアル終了 → マイページ
 			Until(() => In(TutorialType.TUTORIAL, "TutorialResult"), 20);

@@ -17,12 +17,6 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "Inventory" && Host.Find("weapon_5003") != null, 20);
 		}
 
-		// 今開いた（一番新しい）同名の物に、場面のボタンと同じくメッセージを送る
-		static void SendLast(string name, string method)
-		{
-			Host.AllActiveObjects().Last(g => g.name == name).SendMessage(method);
-		}
-
 		static bool Shows(string text) { return GameRun.Shown().Contains(text); }
 
 		static string Document(string method, string name)
@@ -37,7 +31,7 @@ namespace Game.Tests
 			Assert.Contains("所持数 7/100", GameRun.Shown());
 			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
 			GameRun.WaitFor(() => Shows("売却額：2000"));
-			SendLast("detail_window_prefab", "pushSelect");
+			Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
 			GameRun.WaitFor(() => Shows("\"ウィンドボウを売却しました。\""));
 			Assert.True(GameRun.Tap("PopupOk"));
 		}
@@ -52,7 +46,7 @@ namespace Game.Tests
 				OpenInventory();
 				Assert.True(Player.Program.Send("weapon_5001", "touchMe"));
 				GameRun.Wait(1);
-				SendLast("detail_window_prefab", "pushSelect");
+				Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
 				GameRun.WaitFor(() => Shows("\"装備中の武器は売却できません。\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
@@ -63,10 +57,15 @@ namespace Game.Tests
 		{
 			OpenInventory();
 			Assert.True(Player.Program.Send("InventoryMain", "createMaterialList"));
-			GameRun.WaitFor(() => Shows("\"12\"") && Player.Program.Find("Mover/New Game Object/material_item") != null);
-			Assert.True(Player.Program.Send("Mover/New Game Object/material_item", "touchMe"));
+			GameRun.WaitFor(() => Shows("\"12\"") && Shows("material_item_prefab/txt_num \"5\""));
+			Assert.True(Player.Program.Send("material_item_prefab#1", "touchMe"));
 			GameRun.WaitFor(() => Shows("\"古びた歯車\""));
-			SendLast("material_detail_window", "showTextField");
+			// 所持数（5）より多くは売れない
+			Assert.True(GameRun.Tap("material_detail_window_prefab/btn_sell"));
+			GameRun.Wait(0.5f);
+			Assert.True(Player.Program.Type("TextFieldWindow", "6"));
+			GameRun.WaitFor(() => Shows("PopupText \"" + TextManager.getText("sell_item_warning_over") + "\""));
+			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(0.5f);
 			Assert.True(Player.Program.Type("TextFieldWindow", "2"));
 			GameRun.WaitFor(() => Shows("\"古びた歯車を売却しました。\""));
@@ -79,7 +78,7 @@ namespace Game.Tests
 			OpenInventory();
 			Assert.True(Player.Program.Send("InventoryMain", "createItemList"));
 			GameRun.WaitFor(() => Shows("\"スタミナ回復薬\""));
-			Assert.True(Player.Program.Send("Mover/supply_item", "touchMe"));
+			Assert.True(GameRun.Tap("Mover/supply_item_prefab/use_button"));
 			GameRun.WaitFor(() => Shows("スタミナ回復薬を使用しますか？（所持数 3）"));
 			Assert.True(GameRun.Tap("PopupYes"));
 			GameRun.WaitFor(() => Shows("\"スタミナ回復薬を使用しました。\""));
@@ -157,7 +156,7 @@ namespace Game.Tests
 				Assert.True(Player.Program.Send("weapon_5101", "touchMe"));
 				GameRun.WaitFor(() => Shows("\"倉庫から戻す\""));
 				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101).Replace("\"itemsMax\":50", "\"itemsMax\":150"));
-				SendLast("detail_window_prefab", "pushSelect");
+				Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
 				GameRun.WaitFor(() => Host.Find("weapon_5101") == null && Shows("\"2/150\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", null); }
@@ -182,9 +181,9 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
 			GameRun.WaitFor(() => Shows("need_money_text \"200\""));
 			// 強化して、演出の終わりに画面を押す
-			Assert.True(Player.Program.Send("CompositionEnhancementManager", "pushStart"));
+			Assert.True(GameRun.Tap("CompositionEnhancementManager/button_start"));
 			GameRun.WaitFor(() => Shows("after_lv_txt"), 20);
-			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release();
+			Player.Program.Touch();
 			GameRun.WaitFor(() => Shows("\"レベル：8/50\"") && Shows("need_money_text \"0\""), 20);
 		}
 
@@ -199,12 +198,15 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
 			GameRun.WaitFor(() => Shows("\"レベル：1/60\"") && Shows("name_text \"ドラゴンのうろこ\"") && Shows("need_money_text \"3000\""));
 			// 進化して、演出の終わりに画面を押す
-			Assert.True(Player.Program.Send("CompositonEvolutionManager", "pushStart"));
-			GameRun.WaitFor(() => Shows("after_lv_txt") || Host.Find("weapon_result_window") != null, 20);
-			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release();
-			GameRun.WaitFor(() => Host.AllActiveObjects().Any(g => Host.PathOf(g) == "weapon_result_window/status_board/txt_level") && Shows("weapon_result_window/status_board/txt_level \"レベル：1/60\""), 20);
-			SendLast("weapon_result_window", "pushClose");
-			GameRun.WaitFor(() => !Host.AllActiveObjects().Any(g => Host.PathOf(g) == "weapon_result_window"), 20);
+			Assert.True(GameRun.Tap("CompositonEvolutionManager/start_button"));
+			GameRun.WaitFor(() => Shows("after_lv_txt") || Shows("\nweapon_result_window_prefab\n"), 20);
+			Player.Program.Touch();
+			GameRun.WaitFor(() => Shows("\nweapon_result_window_prefab/status_board/txt_level \"レベル：1/60\""), 20);
+			Assert.True(Player.Program.Send("weapon_result_window_prefab", "pushClose"));
+			GameRun.WaitFor(() => !Shows("\nweapon_result_window_prefab"), 20);
+			// フッターが使える
+			Assert.True(GameRun.Tap("Footer_MyPage"));
+			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
 		}
 	}
 }

@@ -12,14 +12,14 @@ namespace Game.Tests
 		{
 			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_PvPList"));
-			GameRun.WaitFor(() => Host.LoadedScene == "PvPList" && RaidTests.All<PvPListItem>().Any(i => i.txt_name.Text != ""), 20);
+			GameRun.WaitFor(() => Host.LoadedScene == "PvPList" && GameRun.Shown().Contains("list_item_prefab/txt_name"), 20);
 		}
 
-		// 一覧の項目の「バトル」から対戦トップへ
-		static void ToPvPTop(string name)
+		// 一覧の k 番目の項目の「バトル」から対戦トップへ
+		static void ToPvPTop(int k, string name)
 		{
 			ToPvPList();
-			RaidTests.All<PvPListItem>().First(i => i.txt_name.Text == name).gameObject.SendMessage("pushBattle");
+			Assert.True(Player.Program.Send("list_item_prefab#" + k, "pushBattle"));
 			GameRun.WaitFor(() => Host.LoadedScene == "PvPTop" && GameRun.Shown().Contains("PvPTopManager/enemy_name_text \"" + name + "\""), 20);
 		}
 
@@ -38,14 +38,14 @@ namespace Game.Tests
 		[Fact]
 		public void PvPBattleToResultWithRankUp()
 		{
-			ToPvPTop("アレン");
-			Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+			ToPvPTop(1, "アレン");
+			Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("PvPVS"), 20);
 			RaidTests.PlayBattleToResult("PvPResult");
 
 			// 経験値・勝敗の後にレベルアップとランクアップの演出を終えて確定ボタン
 			GameRun.WaitFor(() => RaidTests.Active("PvPResultManager/touch_screen"), 30);
-			Assert.True(RaidTests.All<PvPResultManager>().Single().btn_fix.is_enabled);
+			Assert.Contains("PvPResultManager/btn_fix [button]\n", GameRun.Shown());
 			Assert.False(RaidTests.Active("PvPResultManager/rank_up_anim"));
 			string shown = GameRun.Shown();
 			Assert.Contains("exp_value \"60\"", shown);
@@ -54,7 +54,7 @@ namespace Game.Tests
 			Assert.Contains("lose_value \"3\"", shown);
 			Assert.False(RaidTests.Active("PvPResultManager/level_up_anim"));
 
-			Assert.True(Player.Program.Send("PvPResultManager", "pushFix"));
+			Assert.True(GameRun.Tap("PvPResultManager/btn_fix"));
 			GameRun.WaitFor(() => Host.LoadedScene == "PvPList", 20);
 		}
 
@@ -65,12 +65,12 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("GET", "users/_/pvp/battle/_", doc);
 			try
 			{
-				ToPvPTop("アレン");
+				ToPvPTop(1, "アレン");
 				Assert.True(RaidTests.Active("PvPTopManager/recovery_button"));
 				Assert.False(RaidTests.Active("PvPTopManager/icon_left"));
 
 				// コストがないので回復アイテムの窓
-				Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+				Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
 				GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);
 				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
 				GameRun.WaitFor(() => !RaidTests.Active("PvPTopManager/recovery_manager"), 20);
@@ -83,8 +83,8 @@ namespace Game.Tests
 		[Fact]
 		public void NoBattleCostShowsPopupThenRecovery()
 		{
-			ToPvPTop("ゴウ");
-			Assert.True(Player.Program.Send("PvPTopManager", "pushStart"));
+			ToPvPTop(3, "ゴウ");
+			Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("バトルコストが足りません。"), 20);
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);

@@ -14,29 +14,24 @@ namespace Game.Tests
 		{
 			GameRun.LoginToMyPage();
 			Assert.True(Player.Program.Send("MyPageManager", "cb_pushQuest"));
-			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && GameRun.Shown().Contains("area_label_text \"はじまりの草原\""), 20);
+			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && GameRun.Shown().Contains("area_label_text_prefab \"はじまりの草原\""), 20);
 		}
 
-		static GameObject[] Objects(string path)
-		{
-			return Host.AllActiveObjects().Where(g => ("/" + Host.PathOf(g)).EndsWith("/" + path)).ToArray();
-		}
-
-		// エリア（はじまりの草原）を押し、その index 番目のサブエリアを押す
-		static void OpenSubArea(int index)
+		// エリア（はじまりの草原）を押し、その k 番目のサブエリアを押す
+		static void OpenSubArea(int k)
 		{
 			Assert.True(Player.Program.Send("area_map/base_area_prefab", "cb_pushMain"));
 			GameRun.Wait(0.5f);
-			Objects("base_area_prefab/base_sub_area_prefab")[index].SendMessage("cb_pushSub");
+			Assert.True(Player.Program.Send("base_area_prefab/base_sub_area_prefab#" + k, "cb_pushSub"));
 		}
 
-		// ストーリーのないサブエリアのクエスト一覧から index 番目のクエストを始める
-		static void StartQuest(int index)
+		// ストーリーのないサブエリアのクエスト一覧から k 番目のクエストを始める
+		static void StartQuest(int k)
 		{
 			ToAreaMap();
-			OpenSubArea(1);
-			GameRun.WaitFor(() => Objects("list_item_prefab").Length == 2, 20);
-			Objects("list_item_prefab")[index].SendMessage("cb_pushQuest");
+			OpenSubArea(2);
+			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"迷いの森\""), 20);
+			Assert.True(Player.Program.Send("list_item_prefab#" + k, "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && GameRun.Shown().Contains("QuestManager/header/txt_stamina \"30/40\""), 20);
 			GameRun.Wait(2);
 		}
@@ -60,12 +55,12 @@ namespace Game.Tests
 		public void AreaMapListsQuestsAndStartsOne()
 		{
 			ToAreaMap();
-			Assert.True(Shows("area_label_text \"灼熱の火山\""));
-			OpenSubArea(1);
+			Assert.True(Shows("area_label_text_prefab \"灼熱の火山\""));
+			OpenSubArea(2);
 			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"迷いの森\""), 20);
 			Assert.True(Shows("list_item_prefab/quest_name_text \"はじまりの草原\""));
 			Assert.True(Shows("list_item_prefab/use_stamina_text \"35\""));
-			Objects("list_item_prefab")[0].SendMessage("cb_pushQuest");
+			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
 		}
 
@@ -73,11 +68,11 @@ namespace Game.Tests
 		public void StoryIsReadThroughItsBranchThenTheQuestListOpens()
 		{
 			ToAreaMap();
-			OpenSubArea(0);
+			OpenSubArea(1);
 			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"ようこそ、冒険者さん。\""), 20);
-			for (int i = 0; i < 10 && Objects("story_prefs/branch_window").Length == 0; i++)
+			for (int i = 0; i < 10 && !Shows("story_prefs/branch_window"); i++)
 			{
-				Assert.True(Player.Program.Send("story_prefs", "cb_pushNext"));
+				Assert.True(GameRun.Tap("story_prefs/next_button"));
 				GameRun.Wait(1);
 			}
 			Assert.True(Shows("story_prefs/msg_text \"一緒に行ってみる？\""));
@@ -85,42 +80,39 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"頼もしいわ！\""), 5);
 			Assert.True(Player.Program.Send("story_prefs", "cb_pushNext"));
 			// 読み終えると既読を送り、クエスト一覧を出す
-			GameRun.WaitFor(() => Objects("story_prefs").Length == 0 && Shows("AreaMapManager/list_label \"はじまりの草原 Lv2-2\""), 20);
+			GameRun.WaitFor(() => !Shows("story_prefs") && Shows("AreaMapManager/list_label \"はじまりの草原 Lv2-2\""), 20);
 			Assert.True(Shows("list_item_prefab/quest_name_text \"はじまりの草原\""));
 		}
 
 		[Fact]
 		public void ExploringStepsThroughEnemyGoldAndTreasure()
 		{
-			StartQuest(0);
-			try
-			{
-				Roll(0);
-				GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナが2回復した！\""), 40);
-				GameRun.Wait(5);
-				Roll(1);
-				GameRun.WaitFor(() => Shows("detail_manager/title_text \"120ゴールドを手に入れた！\""), 40);
-				Assert.True(Shows("detail_manager/sub_text \"所持金 12060 → 12180\""));
-				GameRun.Wait(5);
-				Roll(2);
-				GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナ回復薬を1個手に入れた！\""), 40);
-			}
-			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
+			// サーバの台本の順に一マスずつ
+			StartQuest(1);
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナが2回復した！\""), 40);
+			GameRun.Wait(5);
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Shows("detail_manager/title_text \"120ゴールドを手に入れた！\""), 40);
+			Assert.True(Shows("detail_manager/sub_text \"所持金 12060 → 12180\""));
+			GameRun.Wait(5);
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナ回復薬を1個手に入れた！\""), 40);
 		}
 
 		[Fact]
 		public void StaminaShortAnswerOpensTheRecoveryWindow()
 		{
-			StartQuest(0);
+			StartQuest(1);
 			try
 			{
 				// サーバがスタミナ不足と答える
 				GameRun.Server.SetAnswer("POST", "users/@me/quests/_", "{\"_status\":400,\"error\":\"stamina_shortage\"}");
 				Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
-				GameRun.WaitFor(() => Objects("QuestManager/recovery_manager").Length == 1 && Shows("recovery_manager/title_text \"スタミナ回復\""), 20);
+				GameRun.WaitFor(() => Shows("QuestManager/recovery_manager\n") && Shows("recovery_manager/title_text \"スタミナ回復\""), 20);
 				Assert.True(Shows("recovery_manager/num_text \"所持数：3\""));
 				Assert.True(Player.Program.Send("QuestManager/recovery_manager", "cb_pushNo"));
-				GameRun.WaitFor(() => Objects("QuestManager/recovery_manager").Length == 0, 10);
+				GameRun.WaitFor(() => !Shows("QuestManager/recovery_manager\n"), 10);
 				Assert.True(Shows("QuestManager/header/txt_stamina \"30/40\""));
 			}
 			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
@@ -129,18 +121,18 @@ namespace Game.Tests
 		[Fact]
 		public void StaminaRecoversWithAnItem()
 		{
-			StartQuest(1);
+			StartQuest(2);
 			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
-			GameRun.WaitFor(() => Objects("QuestManager/recovery_manager").Length == 1, 20);
+			GameRun.WaitFor(() => Shows("QuestManager/recovery_manager\n"), 20);
 			GameRun.Wait(2);
 			Assert.True(Player.Program.Send("QuestManager/recovery_manager", "cb_pushYes"));
-			GameRun.WaitFor(() => Objects("QuestManager/recovery_manager").Length == 0 && Shows("QuestManager/header/txt_stamina \"40/40\""), 20);
+			GameRun.WaitFor(() => !Shows("QuestManager/recovery_manager\n") && Shows("QuestManager/header/txt_stamina \"40/40\""), 20);
 		}
 
 		[Fact]
 		public void QuestBossBattleClearsTheQuestBackToAreaMap()
 		{
-			StartQuest(0);
+			StartQuest(1);
 			try
 			{
 				Roll(5);
@@ -148,17 +140,12 @@ namespace Game.Tests
 				GameRun.Wait(1);
 				Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
 				// 戦闘の台本を最後まで再生し、タッチしてクリアへ
-				GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && Objects("Raid/RaidBattleManager/touch_screen").Length == 0, 30);
-				GameRun.WaitFor(() => Objects("Raid/RaidBattleManager/touch_screen").Length == 1, 120);
-				GameRun.Wait(0.5f);
-				Host.Press(Vector3.zero);
-				GameRun.Wait(0.1f);
-				Host.Release();
-				GameRun.WaitFor(() => Host.LoadedScenes.Contains("QuestClear") && Objects("QuestClearManager/get_item_window").Length == 1, 30);
+				RaidTests.PlayBattleToResult("QuestClear");
+				GameRun.WaitFor(() => Shows("QuestClearManager/get_item_window\n"), 30);
 				Assert.True(Shows("get_item_window/item_name \"スライムゼリー\""));
 				// 手に入れた物の窓を閉じるとエリアマップへ
 				Assert.True(Player.Program.Send("QuestClearManager/get_item_window", "cb_pushClose"));
-				GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text \"はじまりの草原\""), 30);
+				GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text_prefab \"はじまりの草原\""), 30);
 			}
 			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
 		}

@@ -19,14 +19,14 @@ namespace Game.Tests
 		{
 			GameRun.LoginToMyPage();
 			Assert.True(GameRun.Tap("Footer_RaidList"));
-			GameRun.WaitFor(() => Host.LoadedScene == "RaidList" && All<RaidListItem>().Any(i => i.monster_name_text.Text != ""), 20);
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidList" && GameRun.Shown().Contains("list_item_prefab/monster_name_text"), 20);
 		}
 
-		// 一覧の項目の「次へ」ボタンからレイドトップへ
-		static void ToRaidTop(string enemyName)
+		// 一覧の k 番目の項目の「次へ」ボタンからレイドトップへ
+		static void ToRaidTop(int k, string enemyName)
 		{
 			ToRaidList();
-			All<RaidListItem>().First(i => i.monster_name_text.Text == enemyName).gameObject.SendMessage("cb_pushNext");
+			Assert.True(GameRun.Tap("list_item_prefab#" + k + "/next_button"));
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && GameRun.Shown().Contains("RaidTopManager/enemy_name_text \"" + enemyName + "\""), 20);
 		}
 
@@ -37,9 +37,7 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && !Active("Raid/RaidBattleManager/touch_screen"), 30);
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/touch_screen"), 120);
 			GameRun.Wait(0.5f);
-			Host.Press(Vector3.zero);
-			GameRun.Wait(0.1f);
-			Host.Release();
+			Player.Program.Touch();
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains(resultScene), 30);
 		}
 
@@ -60,23 +58,28 @@ namespace Game.Tests
 			GameRun.WaitFor(() => GameRun.Shown().Contains("雷鳥サンダーバード"), 20);
 			Assert.Contains("大地の竜ファフニール", GameRun.Shown());
 
-			Assert.True(Player.Program.Send("RaidListManager", "cb_pushAllRecive"));
+			Assert.True(GameRun.Tap("RaidListManager/btn_all_receive"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("2件の報酬を受け取りました。"), 20);
 			Assert.Contains("item_name \"ウィンドボウ\"", GameRun.Shown());
+			// 閉じると一覧を取り直し、フッターが戻る
+			Assert.True(Player.Program.Send("all_receive_result_window_prefab", "closeAnim"));
+			GameRun.WaitFor(() => !Active("all_receive_result_window_prefab") && Active("list_item_prefab"), 20);
+			Assert.Single(GameRun.Shown().Split('\n'), l => l.EndsWith("monster_name_text \"炎の魔獣イフリート\""));
+			Assert.True(GameRun.Tap("Footer_MyPage"));
 		}
 
 		[Fact]
 		public void AttackFromRaidTopReplaysBattleToResult()
 		{
-			ToRaidTop("炎の魔獣イフリート");
+			ToRaidTop(1, "炎の魔獣イフリート");
 			Assert.Contains("enemy_hp_text \"HP 2400/5000\"", GameRun.Shown());
 
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
 			PlayBattleToResult("RaidResult");
 			// 台本の最後の体力と報酬
-			var result = All<RaidResultManager>().Single();
 			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
+			var result = Player.Program.Find("RaidResultManager").GetComponent<RaidResultManager>();
 			Assert.Equal(500, result.boards[2].score);
 			Assert.Equal(30, result.boards[0].score);
 
@@ -91,7 +94,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("POST", "enemies/_/battle", doc);
 			try
 			{
-				ToRaidTop("炎の魔獣イフリート");
+				ToRaidTop(1, "炎の魔獣イフリート");
 				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 				// 台本の後にラストアタックを使うか聞かれる
 				GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
@@ -105,7 +108,7 @@ namespace Game.Tests
 		[Fact]
 		public void RaidTopShowsHistory()
 		{
-			ToRaidTop("炎の魔獣イフリート");
+			ToRaidTop(1, "炎の魔獣イフリート");
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushHistory"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("アレン"), 20);
 		}
@@ -117,7 +120,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("GET", "enemies/8002", doc);
 			try
 			{
-				ToRaidTop("氷の巨人ヨトゥン");
+				ToRaidTop(2, "氷の巨人ヨトゥン");
 				Assert.Contains("destroy_time_text \"01:30:00\"", GameRun.Shown());
 				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReward"));
 				// 入手演出の後に報酬の窓
@@ -131,7 +134,7 @@ namespace Game.Tests
 		[Fact]
 		public void RaidTopGreetsEntrants()
 		{
-			ToRaidTop("炎の魔獣イフリート");
+			ToRaidTop(1, "炎の魔獣イフリート");
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushGreeting"));
 			GameRun.WaitFor(() => Active("TextFieldWindow"), 10);
 			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく"));
@@ -146,7 +149,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("POST", "enemies/_/battle", "{\"_status\":400,\"error\":\"already_killed\"}");
 			try
 			{
-				ToRaidTop("炎の魔獣イフリート");
+				ToRaidTop(1, "炎の魔獣イフリート");
 				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("このレイドボスはすでに討伐されています。"), 20);
 				// OK で一覧へ戻る
@@ -162,7 +165,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("POST", "enemies/_/battle", "{\"_status\":400,\"error\":\"time_up\"}");
 			try
 			{
-				ToRaidTop("炎の魔獣イフリート");
+				ToRaidTop(1, "炎の魔獣イフリート");
 				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("制限時間を過ぎました。"), 20);
 			}
@@ -176,7 +179,7 @@ namespace Game.Tests
 			GameRun.Server.SetAnswer("GET", "enemies/_", doc);
 			try
 			{
-				ToRaidTop("炎の魔獣イフリート");
+				ToRaidTop(1, "炎の魔獣イフリート");
 				Assert.True(Active("RaidTopManager/btn_recovery1"));
 
 				// BP が足りないので回復アイテムの窓
@@ -193,7 +196,7 @@ namespace Game.Tests
 		[Fact]
 		public void AttackWithoutBpOpensRecovery()
 		{
-			ToRaidTop("古の石碑");
+			ToRaidTop(3, "古の石碑");
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
 			GameRun.WaitFor(() => Active("RaidTopManager/recovery_manager"), 20);
 			Assert.Equal("RaidTop", Host.LoadedScene);

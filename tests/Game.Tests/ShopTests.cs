@@ -16,39 +16,41 @@ namespace Game.Tests
 
 		static void WaitShown(string text, float seconds = 10) { GameRun.WaitFor(() => GameRun.Shown().Contains(text), seconds); }
 
-		// Instantiate で場面の根に置かれた窓
-		static GameObject Root(string name) { return Host.AllActiveObjects().Last(g => Host.PathOf(g) == name); }
-
 		static void Send(string obj, string method, string arg = null) { Assert.True(Player.Program.Send(obj, method, arg), "send " + obj + " " + method + "\n" + GameRun.Shown()); }
 
 		[Fact]
 		public void ShopBuysChosenQuantity()
 		{
 			Open("Shop", "Shop");
-			WaitShown("Mover/shop_sp_container/txt_name \"伝説の武器セット\"");
+			WaitShown("Mover/shop_sp_container_prefab/txt_name \"伝説の武器セット\"");
 			Assert.Contains("txt_have_jc \"300\"", GameRun.Shown());
 
 			Send("ShopMain", "touchItem");
-			WaitShown("Mover/shop_container/txt_name \"スタミナ回復薬\"");
-			Send("Mover/shop_container", "touchSelectNum");
+			WaitShown("Mover/shop_container_prefab/txt_name \"スタミナ回復薬\"");
+			Send("Mover/shop_container_prefab", "touchSelectNum");
 			Assert.True(GameRun.Tap("DropItem_1"));
 			Assert.Contains("txt_buy_count \"2\"", GameRun.Shown());
 
-			Send("Mover/shop_container", "touchMe");
+			Assert.True(GameRun.Tap("Mover/shop_container_prefab/btn_buy"));
+			GameRun.Wait(1);
 			WaitShown("2個　100コイン");
-			Root("detail_window").SendMessage("touchBuy");
+			Assert.True(GameRun.Tap("detail_window_prefab/btn_buy"));
 			WaitShown("2個購入しました。");
-			Assert.Contains("detail_window/txt_have_value \"200\"", GameRun.Shown());
+			Assert.Contains("detail_window_prefab/txt_have_value \"200\"", GameRun.Shown());
+			Assert.True(GameRun.Tap("detail_window_prefab/btn_ok"));
+			GameRun.Wait(1);
+			Assert.DoesNotContain("detail_window_prefab", GameRun.Shown());
 		}
 
 		[Fact]
 		public void ShopShortOfCoinShowsPopup()
 		{
 			Open("Shop", "Shop");
-			WaitShown("Mover/shop_sp_container/txt_name \"伝説の武器セット\"");
-			Send("Mover/shop_sp_container", "touchMe");
+			WaitShown("Mover/shop_sp_container_prefab/txt_name \"伝説の武器セット\"");
+			Assert.True(GameRun.Tap("Mover/shop_sp_container_prefab/btn_buy"));
+			GameRun.Wait(1);
 			WaitShown("1個　5000コイン");
-			Root("detail_window").SendMessage("touchBuy");
+			Assert.True(GameRun.Tap("detail_window_prefab/btn_buy"));
 			WaitShown("PopupText \"コインが足りません。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);
@@ -65,7 +67,7 @@ namespace Game.Tests
 			WaitShown("コイン500枚");
 			Assert.Contains("txt_jc \"300\"", GameRun.Shown());
 
-			Send("Mover/coin_container", "touchMe");
+			Send("Mover/coin_container_prefab", "touchMe");
 			GameRun.Wait(2);
 			string shown = GameRun.Shown();
 			Assert.Contains("txt_jc \"300\"", shown);
@@ -84,10 +86,8 @@ namespace Game.Tests
 			// 演出は画面に触れて進む
 			for (int i = 0; i < 40 && !GameRun.Shown().Contains("ガチャ結果"); i++)
 			{
-				Host.Press(Vector3.zero);
-				GameRun.Wait(0.1f);
-				Host.Release();
-				GameRun.Wait(0.4f);
+				Player.Program.Touch();
+				GameRun.Wait(0.5f);
 			}
 			string shown = GameRun.Shown();
 			Assert.Contains("アイアンランス（R）", shown);
@@ -95,7 +95,7 @@ namespace Game.Tests
 			Assert.Contains("所持ポイント 150　3回 / 100pt", shown);
 
 			// もう一度引く
-			Send("result_manager", "cb_pushContinue");
+			Assert.True(GameRun.Tap("result_manager/continue_button"));
 			WaitShown("PopupText \"もう一度ガチャを引きますか？\"");
 			Assert.True(GameRun.Tap("PopupYes"));
 			GameRun.WaitFor(() => !GameRun.Shown().Contains("ガチャ結果"), 10);
@@ -122,10 +122,10 @@ namespace Game.Tests
 			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
-			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+			WaitShown("Mover/present_container_prefab/txt_name \"剣士の衣装\"");
 			Assert.Contains("have_value \"3\"", GameRun.Shown());
 
-			Send("Mover/present_container", "touchMe");
+			Send("Mover/present_container_prefab", "touchMe");
 			WaitShown("PopupText \"スタミナ回復薬を受け取りました。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);
@@ -138,9 +138,9 @@ namespace Game.Tests
 			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
-			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+			WaitShown("Mover/present_container_prefab/txt_name \"剣士の衣装\"");
 
-			Send("PresentMain", "startAllRecieveConnect");
+			Assert.True(GameRun.Tap("PresentMain/btn_all"));
 			WaitShown("PopupText \"3件のプレゼントを受け取りました。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);
@@ -152,12 +152,10 @@ namespace Game.Tests
 			GameRun.LoginToMyPage();
 			Send("MyPageManager", "cb_pushPresent");
 			GameRun.WaitFor(() => Host.LoadedScene == "Present", 20);
-			WaitShown("Mover/present_container/txt_name \"剣士の衣装\"");
+			WaitShown("Mover/present_container_prefab/txt_name \"剣士の衣装\"");
 
 			// 9103（アバター）は所持数の上限
-			var avatar = Host.AllActiveObjects().First(g => Host.PathOf(g).EndsWith("Mover/present_container")
-				&& g.GetComponentsInChildren<SpriteText>().Any(t => t.Text == "剣士の衣装"));
-			avatar.SendMessage("touchMe");
+			Send("Mover/present_container_prefab#3", "touchMe");
 			WaitShown("PopupText \"所持数が上限に達しています。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);

@@ -19,13 +19,6 @@ namespace Game.Tests
 
 		static void Send(string obj, string method) { Assert.True(Player.Program.Send(obj, method), "send " + obj + " " + method); GameRun.Wait(1); }
 
-		// 一覧の i 番目の項目（同じ名前が並ぶ）のボタンが呼ぶもの
-		static void SendNth(string name, int i, string method)
-		{
-			Host.AllActiveObjects().Where(g => g.name == name).ElementAt(i).SendMessage(method);
-			GameRun.Wait(1);
-		}
-
 		static void Ok(string text)
 		{
 			WaitShown("PopupText \"" + text + "\"");
@@ -38,9 +31,9 @@ namespace Game.Tests
 		{
 			Open("Job", "Job");
 			WaitShown("txt_job_name \"アーチャー\"");
-			SendNth("job_container", 1, "touchMe");
+			Send("Mover/job_container_prefab#2", "touchMe");
 			WaitShown("JobDetail/txt_name \"アーチャー\"");
-			Send("JobDetail", "startChangeConnect");
+			Assert.True(GameRun.Tap("JobDetail/btn_change"));
 			Ok("アバターを変更しました。");
 			Assert.True(Player.Program.Find("JobDetail").GetComponent<JobDetail>().isChange);
 		}
@@ -56,7 +49,7 @@ namespace Game.Tests
 			WaitShown("sort_text \"最大ダメージが大きい順\"");
 			var names = Host.AllActiveObjects().Where(g => g.name == "txt_user_name").Select(g => g.GetComponent<SpriteText>().Text).ToArray();
 			Assert.Equal(new[] { "ゴウ", "ミナ", "アレン" }, names);
-			SendNth("favorite_container_prefab", 1, "touchRemove");
+			Send("favorite_container_prefab#2", "touchRemove");
 			WaitShown("PopupText \"ミナさんをお気に入りから外しますか？\"");
 			Assert.True(GameRun.Tap("PopupYes"));
 			Ok("ミナさんをお気に入りから外しました。");
@@ -79,9 +72,10 @@ namespace Game.Tests
 			WaitShown("txt_title \"挨拶一覧\"");
 			WaitShown("txt_description \"ありがとう！\"");
 			// 挨拶をくれた人のステータスへ行って挨拶する
-			SendNth("container_prefab", 0, "touchDetail");
+			Send("container_prefab#1", "touchDetail");
 			GameRun.WaitFor(() => GameRun.Shown().Contains("StatusInfo/txt_user_name \"アレン\""), 20);
-			Send("StatusInfo", "touchGreet");
+			Assert.True(GameRun.Tap("StatusInfo/btn_greet"));
+			GameRun.Wait(1);
 			Assert.True(Player.Program.Type("TextFieldWindow", "こんにちは"));
 			GameRun.Wait(2);
 			WaitShown("PopupText \"挨拶しました！");
@@ -92,10 +86,10 @@ namespace Game.Tests
 		{
 			Open("Award", "Award");
 			WaitShown("txt_name \"レイドハンター\"");
-			SendNth("award_item_prefab", 1, "touchMe");
-			var item = Host.AllActiveObjects().Where(g => g.name == "award_item_prefab").ElementAt(1);
+			Send("award_item_prefab#2", "touchMe");
+			var item = Player.Program.Find("award_item_prefab#2");
 			Assert.Contains("レイド", GameRun.Shown().Split('\n').First(l => l.StartsWith("AwardMain/txt_get")));
-			Send("AwardMain", "startChangeConnect");
+			Assert.True(GameRun.Tap("AwardMain/btn_decide"));
 			GameRun.Wait(1);
 			Assert.Same(item.transform, Player.Program.Find("equip_mark").transform.parent);
 		}
@@ -146,8 +140,7 @@ namespace Game.Tests
 			Open("Option", "Option");
 			WaitShown("OptionManager/transfer_id \"user1001\"");
 			// 音量をスライダーで変えて指を離す
-			Player.Program.Find("OptionManager/bgm_slider").GetComponent<UISlider>().Value = 0.25f;
-			Host.Press(Vector3.zero); GameRun.Wait(0.1f); Host.Release(); GameRun.Wait(0.1f);
+			Assert.True(Player.Program.Slide("OptionManager/bgm_slider", 0.25f));
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat("SoundManager_bgm_volume", 1f));
 			Send("OptionManager", "cbSoundOff");
 			Assert.Equal(0, PlayerPrefs.GetInt("SoundManager_enabled", 1));
