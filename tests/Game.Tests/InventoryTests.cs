@@ -206,5 +206,14 @@ namespace Game.Tests
 			SendLast("weapon_result_window", "pushClose");
 			GameRun.WaitFor(() => !Host.AllActiveObjects().Any(g => Host.PathOf(g) == "weapon_result_window"), 20);
 		}
+
+		[Fact]
+		public void SendToStorageShowsTheFreePlaces()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
+			// 倉庫の枠 50 に 3 本
+			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Shows("select_ctrl_prefab/money_title \"選択数 47\""), 20);
+		}
 	}
 }

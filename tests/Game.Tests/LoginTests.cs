@@ -31,5 +31,16 @@ namespace Game.Tests
 			Assert.Contains("txt_stamina \"30/40\"", shown);
 			Assert.Contains("txt_gold \"12000\"", shown);
 		}
+
+		[Fact]
+		public void MaintenanceAnswerOpensTheMaintenancePage()
+		{
+			GameRun.Boot("user_name=maintenance", "password=passmaint", "user_id=1001", "tutorial_id=-1");
+			GameRun.Wait(3);
+			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("PopupText \"ただいまメンテナンス中です。"), 20);
+			Assert.True(GameRun.Tap("PopupOk"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Maintenance" && GameRun.Shown().Contains("WebViewManager/view \"https://" + NwConfig.server_host + "/maintenance/\""), 20);
+		}
 	}
 }

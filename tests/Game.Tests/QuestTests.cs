@@ -162,5 +162,38 @@ namespace Game.Tests
 			}
 			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
 		}
+
+		[Fact]
+		public void AfterARaidBossFoundWhileExploringTheFooterAndReturnWorkAndTheQuestBossIsFought()
+		{
+			ToAreaMap();
+			Assert.True(Player.Program.Send("area_map/base_area_prefab", "cb_pushMain"));
+			GameRun.Wait(0.5f);
+			Assert.True(Player.Program.Send("base_area_prefab/base_sub_area_prefab#2", "cb_pushSub"));
+			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"はじまりの草原\""), 20);
+			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
+			GameRun.Wait(2);
+			// 台本の 5 マス目でレイドボスに出会い、レイドトップへ
+			for (int i = 0; i < 5; i++)
+			{
+				Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+				GameRun.Wait(8);
+			}
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && Shows("Footer_RaidList [button]"), 20);
+			// 戻るとクエストへ、6 マス目でクエストボスと戦う
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReturn"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
+			GameRun.Wait(2);
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Host.LoadedScene == "QuestBoss" && Shows("QuestBossManager/enemy_name_text \"草原の主ゴブリンキング\""), 60);
+			GameRun.Wait(1);
+			Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && !RaidTests.Active("Raid/RaidBattleManager/touch_screen"), 30);
+			GameRun.WaitFor(() => RaidTests.Active("Raid/RaidBattleManager/touch_screen"), 120);
+			GameRun.Wait(0.5f);
+			Player.Program.Touch();
+			GameRun.WaitFor(() => Host.LoadedScenes.Contains("QuestClear"), 30);
+		}
 	}
 }

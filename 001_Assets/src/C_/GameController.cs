@@ -40,6 +40,7 @@ public class GameController : MonoBehaviour {
 	// シーン遷移前の初期化
 	public void reset() {
 		_back_btn_del = null;
+		FooterManager.instance.unBlock();	// 演出中の遷移でもフッターのブロックを残さない
 	}
 
 	// 戻るキーのデリゲートをセット

@@ -157,6 +157,10 @@ public class WeaponListManager : MonoBehaviour
 
 		NwStorageList storage = NetworkManager.instance.getNwStorageList();
 		_select_ctrl.setPackageSendMode( storage.items_max - storage.total_results );
+
+		// 倉庫の空き数は倉庫の一覧を取ってから
+		storage.setCallBack( () => _select_ctrl.updateStorageStock( storage.items_max - storage.total_results ), ( NetworkManager.NetworkError err ) => {} );
+		storage.execCmd( 100 );
 	}
 
 	// 倉庫（100件ごとのページ）

@@ -94,5 +94,11 @@ public class AssertManager : MonoBehaviour
 		{
 			callback();
 		}
+
+		// メンテナンス中はメンテナンス画面へ
+		if (_cur_type == AssertType.ERROR_MAINTENANCE)
+		{
+			SceneManager.instance.loadAsync("Maintenance");
+		}
 	}
 }
