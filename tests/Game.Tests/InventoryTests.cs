@@ -208,5 +208,14 @@ namespace Game.Tests
 			Assert.True(GameRun.Tap("Footer_MyPage"));
 			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
 		}
+
+		[Fact]
+		public void SendToStorageShowsTheFreePlaces()
+		{
+			OpenInventory();
+			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
+			// 倉庫の枠 50 に 3 本
+			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Shows("select_ctrl_prefab/money_title \"選択数 47\""), 20);
+		}
 	}
 }
