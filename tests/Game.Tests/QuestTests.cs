@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -34,19 +31,6 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("list_item_prefab#" + k, "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && GameRun.Shown().Contains("QuestManager/header/txt_stamina \"30/40\""), 20);
 			GameRun.Wait(2);
-		}
-
-		// クエストの一マス分の答え（サーバの台本の n 番目）
-		static string Step(int n)
-		{
-			string file = Path.Combine(AppContext.BaseDirectory, "data", "POST", "users", "@me", "quests", "_.json");
-			return JsonNode.Parse(File.ReadAllText(file))["_sequence"][n].ToJsonString();
-		}
-
-		static void Roll(int n)
-		{
-			GameRun.Server.SetAnswer("POST", "users/@me/quests/_", Step(n));
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
 		}
 
 		static bool Shows(string text) { return GameRun.Shown().Contains(text); }
@@ -130,57 +114,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void QuestBossBattleClearsTheQuestBackToAreaMap()
+		public void RaidBossMetWhileExploringReturnsToTheQuestAndTheQuestBossIsCleared()
 		{
 			StartQuest(1);
-			try
-			{
-				Roll(5);
-				GameRun.WaitFor(() => Host.LoadedScene == "QuestBoss" && Shows("QuestBossManager/enemy_name_text \"草原の主ゴブリンキング\""), 60);
-				GameRun.Wait(1);
-				Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
-				// 戦闘の台本を最後まで再生し、タッチしてクリアへ
-				RaidTests.PlayBattleToResult("QuestClear");
-				GameRun.WaitFor(() => Shows("QuestClearManager/get_item_window\n"), 30);
-				Assert.True(Shows("get_item_window/item_name \"スライムゼリー\""));
-				// 手に入れた物の窓を閉じるとエリアマップへ
-				Assert.True(Player.Program.Send("QuestClearManager/get_item_window", "cb_pushClose"));
-				GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text_prefab \"はじまりの草原\""), 30);
-			}
-			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
-		}
-
-		[Fact]
-		public void AfterARaidBossFoundWhileExploringTheFooterAndReturnWorkAndTheQuestBossIsFought()
-		{
-			ToAreaMap();
-			Assert.True(Player.Program.Send("area_map/base_area_prefab", "cb_pushMain"));
-			GameRun.Wait(0.5f);
-			Assert.True(Player.Program.Send("base_area_prefab/base_sub_area_prefab#2", "cb_pushSub"));
-			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"はじまりの草原\""), 20);
-			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
-			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
-			GameRun.Wait(2);
-			// 台本の 5 マス目でレイドボスに出会い、レイドトップへ
+			// 台本の 5 マス目でレイドボスに出会い、レイドトップへ（フッターは使える）
 			for (int i = 0; i < 5; i++)
 			{
 				Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
 				GameRun.Wait(8);
 			}
-			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && Shows("Footer_RaidList [button]"), 20);
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && Shows("Footer_RaidList [button]\n"), 20);
 			// 戻るとクエストへ、6 マス目でクエストボスと戦う
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReturn"));
+			Assert.True(GameRun.Tap("RaidTopManager/return_button"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
 			GameRun.Wait(2);
 			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "QuestBoss" && Shows("QuestBossManager/enemy_name_text \"草原の主ゴブリンキング\""), 60);
 			GameRun.Wait(1);
 			Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
-			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && !RaidTests.Active("Raid/RaidBattleManager/touch_screen"), 30);
-			GameRun.WaitFor(() => RaidTests.Active("Raid/RaidBattleManager/touch_screen"), 120);
-			GameRun.Wait(0.5f);
-			Player.Program.Touch();
-			GameRun.WaitFor(() => Host.LoadedScenes.Contains("QuestClear"), 30);
+			RaidTests.PlayBattleToResult("QuestClear");
+			GameRun.WaitFor(() => Shows("QuestClearManager/get_item_window\n"), 30);
+			Assert.True(Shows("get_item_window/item_name \"スライムゼリー\""));
+			// 手に入れた物の窓を閉じるとエリアマップへ
+			Assert.True(Player.Program.Send("QuestClearManager/get_item_window", "cb_pushClose"));
+			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text_prefab \"はじまりの草原\""), 30);
 		}
 	}
 }
