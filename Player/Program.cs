@@ -124,16 +124,17 @@ public static class Program
 		Host.Frame();
 	}
 
-	// スライダーに指を置き、値を動かして離す
+	// スライダーかスクロールリストに指を置き、値（位置）を動かして離す
 	public static bool Slide(string obj, float value)
 	{
 		var go = Find(obj);
 		var slider = go?.GetComponentsInChildren<UISlider>().FirstOrDefault();
-		if (slider == null) { if (go != null) Console.WriteLine("error: no slider on " + obj); return false; }
-		if (!slider.controlIsEnabled) { Console.WriteLine("error: " + obj + " did not take the slide"); return false; }
+		var list = go?.GetComponentsInChildren<UIScrollList>().FirstOrDefault();
+		if (slider == null && list == null) { if (go != null) Console.WriteLine("error: no slider on " + obj); return false; }
+		if (slider != null ? !slider.controlIsEnabled : !list.controlIsEnabled) { Console.WriteLine("error: " + obj + " did not take the slide"); return false; }
 		Host.Press(Vector3.zero);
 		Host.Frame();
-		slider.Value = value;
+		if (slider != null) slider.Value = value; else list.ScrollListTo(value);
 		Host.Release();
 		Host.Frame();
 		return true;

@@ -33,7 +33,7 @@ public static class SceneTable
 		{ "RaidTop", new[] { "RaidTopManager player_deck.base_deck.turn_datas=turn1,turn2,turn3,turn4,turn5 battle_button=btn_bp1,btn_bp2,btn_bp3 recovery_button=btn_recovery1,btn_recovery2,btn_recovery3 reward_window.reward_board.multiple_pos=zero,zero reward_window.reward_board.frame_board=frame_board1,frame_board2 reward_window.reward_board.name_board=name_board1,name_board2 reward_window.reward_board.label_texts=label_text1,label_text2 reward_window.reward_board.name_texts=name_text1,name_text2 reward_window.reward_board.item_sprites=item_sprite1,item_sprite2" } },
 		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5" } },
 		{ "PvPTop", new[] { "PvPTopManager player_deck.base_deck.turn_datas=turn1,turn2,turn3,turn4,turn5" } },
-		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager _entry_prefab=entry_prefab:GuildJoinManager _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _setting_prefab=setting_prefab:GuildSettingManager _expuls_prefab=expuls_prefab:ExpulsionManager _post_prefab=post_prefab:PostListManager _member_prefab=member_prefab:GuildMemberListManager" } },
+		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager _create_prefab.btn_create.cb_object=/GuildTop/create_prefab _create_prefab.btn_create.cb_push_method=cb_create _entry_prefab=entry_prefab:GuildJoinManager _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _setting_prefab=setting_prefab:GuildSettingManager _expuls_prefab=expuls_prefab:ExpulsionManager _post_prefab=post_prefab:PostListManager _member_prefab=member_prefab:GuildMemberListManager" } },
 		{ "PlayerSearch", new[] { "PlayerSearchManager" } },
 		{ "Shop", new[] { "ShopMain" } },
 		{ "Coin", new[] { "CoinBoard" } },
@@ -57,7 +57,7 @@ public static class SceneTable
 		{ "Deck", new[] {
 			"DeckMain deck_header=/DeckHeader deck_list=/DeckList",
 			"DeckHeader deck_list_scr=/DeckList deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList",
-			"DeckList deck_header=/DeckHeader deck_data=deck_data_prefab deck_data.DeckDataContainer.turn_datas=turn_0,turn_1,turn_2,turn_3,turn_4",
+			"DeckList deck_header=/DeckHeader btn_delete.cb_object=/DeckList btn_delete.cb_push_method=deleteDeck deck_data=deck_data_prefab deck_data.DeckDataContainer.turn_datas=turn_0,turn_1,turn_2,turn_3,turn_4",
 			"DeckEdit deck_header=/DeckHeader deck_drag_manager=/DeckEdit deck_drag_manager.deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList detail_window=detail_window_prefab cards=card_0,card_1,card_2,card_3,card_4,card_5,card_6,card_7,card_8,card_9 turn_status=turn_0,turn_1,turn_2,turn_3,turn_4",
 			"DeckWeaponList deck_header_scr=/DeckHeader deck_edit_scr=/DeckEdit detail_window=detail_window_prefab",
 		} },

@@ -95,5 +95,17 @@ namespace Game.Tests
 			Ok("デッキを削除しました。");
 			Assert.Equal("Deck", Host.LoadedScene);
 		}
+
+		[Fact]
+		public void ThirdDeckDeletedWithItsButton()
+		{
+			Open();
+			Assert.Contains("DeckList/btn_delete [button off]", GameRun.Shown());
+			// メインでも防衛でもない三つ目のデッキへ指で送ると削除ボタンが押せる
+			Assert.True(Player.Program.Slide("DeckList/scroll_list", 1));
+			WaitShown("DeckList/txt_cost \"7/60\"");
+			Assert.True(GameRun.Tap("DeckList/btn_delete"));
+			Ok("デッキを削除しました。");
+		}
 	}
 }

@@ -60,10 +60,11 @@ namespace Game.Tests
 			NwEnemyConfig.from_webview = NwEnemyConfig.is_quest_boss = NwQuestConfig.is_area_select = false;
 		}
 
-		// Boot with the saved player of the server's data, touch the title and run until MyPage is shown.
-		public static void LoginToMyPage()
+		// Boot with a saved player of the server's data (user1001 unless named), touch the title and run until MyPage is shown.
+		public static void LoginToMyPage(string user = "user1001")
 		{
-			Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
+			string n = user.Substring(4);
+			Boot("user_name=" + user, "password=pass" + n, "user_id=" + n, "tutorial_id=-1");
 			Wait(3);
 			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
 			WaitFor(() => Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);

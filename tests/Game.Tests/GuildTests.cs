@@ -1,69 +1,136 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+	// user1001 はギルド 301 のマスター、user1002 は未加入の新しいプレイヤー、user1003 はギルド 302 の一般メンバー
 	public class GuildTests
 	{
 		[Fact]
-		public void TopShowsOwnGuildOrTheJoinMenu()
+		public void TopShowsOwnGuildOrTheJoinBoard()
 		{
 			ToGuild();
-			Assert.Equal("蒼の騎士団", Text("mine_page_manager/top_board/txt_guild_name"));
-			Assert.Equal("301", Text("mine_page_manager/guild_id"));
-			Assert.NotNull(Player.Program.Find("mine_page_manager/master_menu"));
+			Assert.True(Shows("mine_page_manager/top_board/txt_guild_name \"蒼の騎士団\""));
+			Assert.True(Shows("mine_page_manager/guild_id \"301\""));
+			Assert.True(Shows("mine_page_manager/master_menu"));
 
-			NotInGuild(() =>
-			{
-				ToGuild();
-				// 初回はギルドのヘルプが開き、閉じると未加入のメニュー
-				Assert.False(On("independece_object"));
-				Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-				GameRun.WaitFor(() => On("independece_object"));
-				Assert.False(On("mine_page_manager"));
-			});
+			// 未加入なら初回はギルドのヘルプが開き、閉じると未加入の板
+			ToGuild("user1002", false);
+			Assert.False(Shows("GuildTop/independece_object"));
+			Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
+			GameRun.WaitFor(() => Shows("GuildTop/independece_object"));
+			Assert.False(Shows("GuildTop/mine_page_manager"));
 		}
 
 		[Fact]
 		public void CreateGuild()
 		{
-			NotInGuild(() =>
-			{
-				ToGuild(true);
-				Send("GuildTop", "cb_guild_create");
-				Assert.False(Enabled("create_prefab/btn_create"));
-				Send("create_prefab", "showGuildName");
-				Assert.True(Player.Program.Type("TextFieldWindow", "白銀の翼"));
-				GameRun.Wait(0.5f);
-				Assert.Equal("白銀の翼", Text("create_prefab/txt_guild_name"));
-				Assert.True(Enabled("create_prefab/btn_create"));
-				Send("create_prefab", "cb_create");
-				Yes();
-				Assert.Equal("ギルド「白銀の翼」を作成しました。", Popup());
-			});
+			ToGuild("user1002");
+			Send("GuildTop", "cb_guild_create");
+			// 名前が空のうちは作成ボタンが押せない
+			Assert.False(GameRun.Tap("create_prefab/btn_create"));
+			Send("create_prefab", "showGuildName");
+			Assert.True(Player.Program.Type("TextFieldWindow", "白銀の翼"));
+			GameRun.Wait(0.5f);
+			Assert.True(Shows("create_prefab/txt_guild_name \"白銀の翼\""));
+			Tap("create_prefab/btn_create");
+			Yes("ギルド「白銀の翼」を作成しますか？");
+			Popup("ギルド「白銀の翼」を作成しました。");
 		}
 
 		[Fact]
-		public void MembersAndRankingWithGreet()
+		public void ApplicationCancelledInvitationsRefusedAndJoined()
+		{
+			ToGuild("user1002");
+			Send("GuildTop", "cb_invite_list");
+			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board/txt_guild_name"));
+			Tap("guild_board/btn_right_obj#1");
+			Yes("加入申請を取り消しますか？");
+			Ok("加入申請を取り消しました。");
+			Assert.Equal(new[] { "満月の宴" }, Texts("guild_board/txt_guild_name"));
+
+			Send("invite_list_prefab", "touchInvite");
+			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board/txt_guild_name"));
+			Tap("guild_board/btn_right_obj#2");
+			Yes("勧誘を断りますか？");
+			Ok("勧誘を断りました。");
+			Tap("guild_board/btn_left_obj#1");
+			Yes("このギルドに加入しますか？");
+			Ok("ギルドに加入しました。");
+		}
+
+		[Fact]
+		public void OtherGuildsPageTakesAnApplicationUnlessFull()
+		{
+			ToGuild("user1002");
+			Send("GuildTop", "cb_invite_list");
+			Send("guild_board#1", "touchGotoGuild");
+			GameRun.WaitFor(() => Shows("other_page_manager/top_board/txt_guild_name \"紅の旅団\""), 20);
+			Assert.True(Shows("other_page_manager/btn_entry [button]"));
+			Send("GuildTop", "cb_Subscription");
+			Yes("このギルドに加入申請しますか？");
+			Ok("加入申請しました。");
+			Assert.True(Shows("other_page_manager/btn_entry [button off]"));
+
+			Send("GuildTop", "backPhase");
+			GameRun.WaitFor(() => Shows("GuildTop/independece_object"), 20);
+			Send("GuildTop", "cb_invite_list");
+			Send("guild_board#2", "touchGotoGuild");
+			GameRun.WaitFor(() => Shows("other_page_manager/top_board/txt_guild_member_num \"20/20人\""), 20);
+			Send("GuildTop", "cb_Subscription");
+			Yes("このギルドに加入申請しますか？");
+			Popup("ギルドの人数が上限に達しています。");
+		}
+
+		[Fact]
+		public void SearchedPlayersGuildRefusesWhenFull()
+		{
+			ToGuild("user1002");
+			ToSearch();
+			Search("100002003");
+			Assert.True(Shows("player_board/txt_guild_name \"満月の宴\""));
+			Assert.Equal(new[] { "加入申請" }, Texts("player_board/txt_left"));
+			Tap("player_board/btn_left");
+			Yes("このギルドに加入申請しますか？");
+			Popup("ギルドの人数が上限に達しています。");
+		}
+
+		[Fact]
+		public void MemberLeavesGuild()
+		{
+			ToGuild("user1003");
+			Assert.True(Shows("mine_page_manager/top_board/txt_guild_name \"紅の旅団\""));
+			Assert.True(Shows("mine_page_manager/general_menu"));
+			Assert.False(Shows("mine_page_manager/master_menu"));
+			Send("GuildTop", "cb_drawal");
+			Yes("ギルド「紅の旅団」を脱退しますか？");
+			Ok("ギルド「紅の旅団」を脱退しました。");
+			GameRun.WaitFor(() => Shows("GuildTop/independece_object"), 20);
+		}
+
+		[Fact]
+		public void MembersLoadMoreAndRankingGreets()
 		{
 			ToGuild();
 			Send("GuildTop", "cb_member");
-			Assert.Equal(new[] { "リオ", "アレン", "サラ", "ミナ" }, Texts("member_prefab/scroll_list/Mover/player_board/name_text"));
-			Assert.Equal("サブマスター", Text(Board("アレン"), "member_post_text"));
+			Assert.Equal(new[] { "リオ", "アレン", "サラ" }, Texts("Mover/player_board/name_text"));
+			Assert.Equal("サブマスター", Texts("Mover/player_board/member_post_text")[1]);
+			// 最初のページの後は「もっと見る」で次のページ（offset 3）
+			Tap("Mover/btn_load_prefab");
+			GameRun.WaitFor(() => Texts("Mover/player_board/name_text").Length == 4);
+			Assert.Equal("ミナ", Texts("Mover/player_board/name_text")[3]);
+			Assert.True(Shows("Mover/btn_load_prefab [button off]"));
 			Send("GuildTop", "backPhase");
-			GameRun.Wait(1);
 
 			Send("GuildTop", "cb_ranking");
-			Assert.Equal("メンバーランキング", Text("member_prefab/title_text"));
-			TapIn(Board("アレン"), "btn_right_obj");
+			Assert.True(Shows("member_prefab/title_text \"メンバーランキング\""));
+			// 自分（リオ）の行には挨拶ボタンが無いので、一つ目はアレン
+			Tap("player_board/btn_right_obj#1");
 			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく！"));
-			Assert.StartsWith("挨拶しました！", Popup());
-			Ok();
-			Assert.False(On("TextFieldWindow"));
+			Ok("挨拶しました！");
+			Assert.False(Shows("TextFieldWindow"));
 		}
 
 		[Fact]
@@ -71,28 +138,29 @@ namespace Game.Tests
 		{
 			ToGuild();
 			Send("GuildTop", "cb_expulsion");
-			Assert.False(Board("リオ").transform.Find("btn_right_obj").gameObject.activeSelf);
-			TapIn(Board("サラ"), "btn_right_obj");
-			Assert.Equal("サラさんを除名しますか？", Popup());
-			Yes();
-			Assert.Equal("サラさんを除名しました。", Popup());
-			Ok();
+			// マスター（リオ）の行には除名ボタンが無いので、二つ目はサラ
+			Tap("player_board/btn_right_obj#2");
+			Yes("サラさんを除名しますか？");
+			Ok("サラさんを除名しました。");
 			Assert.True(GuildManager.IsReload);
 		}
 
 		[Fact]
-		public void SetPost()
+		public void SetAndReleasePost()
 		{
 			ToGuild();
 			Send("GuildTop", "cb_post");
-			Board("サラ").SendMessage("pushAccessPost");
-			GameRun.Wait(2);
-			Assert.Equal("サラ", Text("post_prefab/name_txt"));
-			var sub = Host.AllActiveObjects().First(g => g.name == "post_board" && Text(g, "post_txt") == "サブマスター");
-			sub.SendMessage("cb_Grant");
-			Assert.Equal("サブマスターに任命しますか？", Popup());
-			Yes();
-			Assert.Equal("サブマスターに任命しました。", Popup());
+			Send("player_board#3", "pushAccessPost");
+			Assert.True(Shows("post_prefab/name_txt \"サラ\""));
+			Assert.True(Shows("post_board/post_txt \"サブマスター\""));
+			Send("post_board#1", "cb_Grant");
+			Yes("サブマスターに任命しますか？");
+			Ok("サブマスターに任命しました。");
+
+			// 役職の一覧に戻り、アレンのサブマスターを解く
+			Assert.True(Shows("GuildTop/header/txt_title \"役職\""));
+			Send("player_board#2", "pushPostReject");
+			Yes("役職を解除しますか？");
 		}
 
 		[Fact]
@@ -101,74 +169,9 @@ namespace Game.Tests
 			ToGuild();
 			Send("GuildTop", "cb_entry");
 			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board/name_text"));
-			TapIn(Board("ゴウ"), "btn_left_obj");
-			Assert.Equal("加入を承認しますか？", Popup());
-			Yes();
-			Assert.Equal("加入を承認しました。", Popup());
-			Ok();
-		}
-
-		[Fact]
-		public void AcceptInvitation()
-		{
-			NotInGuild(() =>
-			{
-				ToGuild(true);
-				Send("GuildTop", "cb_invite_list");
-				Send("invite_list_prefab", "touchInvite");
-				Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("invite_list_prefab/scroll_list/Mover/guild_board/txt_guild_name"));
-				TapIn(GuildBoard("紅の旅団"), "btn_left_obj");
-				Assert.Equal("このギルドに加入しますか？", Popup());
-				Yes();
-				Assert.Equal("ギルドに加入しました。", Popup());
-				GameRun.Server.SetAnswer("GET", "guilds/@me", MemberOfGuild302());
-				Ok();
-				GameRun.WaitFor(() => Text("mine_page_manager/top_board/txt_guild_name") == "紅の旅団", 20);
-			});
-		}
-
-		[Fact]
-		public void ApplyAndCancel()
-		{
-			NotInGuild(() =>
-			{
-				ToGuild(true);
-				Send("GuildTop", "cb_invite_list");
-				Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("invite_list_prefab/scroll_list/Mover/guild_board/txt_guild_name"));
-				GuildBoard("紅の旅団").SendMessage("touchGotoGuild");
-				GameRun.WaitFor(() => Text("other_page_manager/top_board/txt_guild_name") == "紅の旅団", 20);
-				Assert.True(Enabled("other_page_manager/btn_entry"));
-				Send("GuildTop", "cb_Subscription");
-				Assert.Equal("このギルドに加入申請しますか？", Popup());
-				Yes();
-				Assert.Equal("加入申請しました。", Popup());
-				Ok();
-				Assert.False(Enabled("other_page_manager/btn_entry"));
-
-				Send("GuildTop", "backPhase");
-				GameRun.WaitFor(() => On("independece_object"), 20);
-				Send("GuildTop", "cb_invite_list");
-				TapIn(GuildBoard("満月の宴"), "btn_right_obj");
-				Assert.Equal("加入申請を取り消しますか？", Popup());
-				Yes();
-				Assert.Equal("加入申請を取り消しました。", Popup());
-			});
-		}
-
-		[Fact]
-		public void LeaveGuild()
-		{
-			GameRun.Server.SetAnswer("GET", "guilds/@me", MemberOfGuild302());
-			try
-			{
-				ToGuild();
-				Assert.NotNull(Player.Program.Find("mine_page_manager/general_menu"));
-				Send("GuildTop", "cb_drawal");
-				Assert.Equal("ギルド「紅の旅団」を脱退しますか？", Popup());
-				Yes();
-				Assert.Equal("ギルド「紅の旅団」を脱退しました。", Popup());
-			}
-			finally { GameRun.Server.SetAnswer("GET", "guilds/@me", null); }
+			Tap("player_board/btn_left_obj#1");
+			Yes("加入を承認しますか？");
+			Ok("加入を承認しました。");
 		}
 
 		[Fact]
@@ -180,16 +183,13 @@ namespace Game.Tests
 			Assert.True(Player.Program.Type("TextFieldWindow", "白銀の騎士団"));
 			GameRun.Wait(0.5f);
 			Send("setting_prefab", "startChangeNameConnect");
-			Assert.Equal("ギルド名を変更しました。", Popup());
-			Ok();
-			Assert.Equal("白銀の騎士団", Text("setting_prefab/txt_guild_name"));
+			Ok("ギルド名を変更しました。");
+			Assert.True(Shows("setting_prefab/txt_guild_name \"白銀の騎士団\""));
 
 			Send("setting_prefab", "cb_dismissal");
-			Assert.Equal("ギルド「白銀の騎士団」を解散しますか？", Popup());
-			Yes();
-			Assert.StartsWith("本当に解散しますか？", Popup());
-			Yes();
-			Assert.Equal("ギルド「白銀の騎士団」を解散しました。", Popup());
+			Yes("ギルド「白銀の騎士団」を解散しますか？");
+			Yes("本当に解散しますか？");
+			Popup("ギルド「白銀の騎士団」を解散しました。");
 		}
 
 		[Fact]
@@ -198,57 +198,29 @@ namespace Game.Tests
 			ToGuild();
 			ToSearch();
 			Search("000000000");
-			Assert.Equal("プレイヤーが見つかりません。", Popup());
-			Ok();
+			Ok("プレイヤーが見つかりません。");
 
 			Search("100002003");
-			Assert.Equal("ゴウ", Text("player_board/txt_name"));
-			Assert.Equal("満月の宴", Text("player_board/txt_guild_name"));
-			Assert.Equal("勧誘", Text("player_board/txt_left"));
-			Press("player_board/btn_left");
-			Assert.Equal("ゴウさんをギルドに勧誘しますか？", Popup());
-			Yes();
-			Assert.Equal("ゴウさんをギルドに勧誘しました。", Popup());
+			Assert.True(Shows("player_board/txt_name \"ゴウ\""));
+			Assert.True(Shows("player_board/txt_guild_name \"満月の宴\""));
+			Assert.Equal(new[] { "勧誘" }, Texts("player_board/txt_left"));
+			Tap("player_board/btn_left");
+			Yes("ゴウさんをギルドに勧誘しますか？");
+			Popup("ゴウさんをギルドに勧誘しました。");
 		}
 
-		[Fact]
-		public void FullGuildRefusesAnApplication()
+		// マイページからフッターでギルドへ（未加入なら closeHelp で初回のヘルプを閉じた後の画面まで）
+		static void ToGuild(string user = "user1001", bool closeHelp = true)
 		{
-			NotInGuild(() =>
-			{
-				ToGuild(true);
-				ToSearch();
-				Search("100002003");
-				Assert.Equal("加入申請", Text("player_board/txt_left"));
-				Press("player_board/btn_left");
-				Yes();
-				Assert.Equal("ギルドの人数が上限に達しています。", Popup());
-			});
-		}
-
-		// マイページからフッターでギルドへ（未加入で helpClosed ならヘルプを閉じた後の画面まで）
-		static void ToGuild(bool helpClosed = false)
-		{
-			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
-			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
-			GameRun.WaitFor(() => Host.LoadedScene == "Notice" || Host.LoadedScene == "MyPage", 20);
-			if (Host.LoadedScene == "Notice")
-			{
-				GameRun.WaitFor(() => WebViewManager.instance.is_active, 5);
-				Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-			}
-			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
-			GameRun.Wait(1);
+			GameRun.LoginToMyPage(user);
 			Assert.True(GameRun.Tap("Footer_Guild"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Guild", 20);
-			// 表示が決まると三つの板のうち一つ（ヘルプ中は無し）だけが出る
-			GameRun.WaitFor(() => new[] { "mine_page_manager", "other_page_manager", "independece_object" }.Count(On) <= 1, 20);
+			GameRun.WaitFor(() => Shows("GuildTop/mine_page_manager") || Shows("GuildTop/independece_object") || WebViewManager.instance.is_active, 20);
 			GameRun.Wait(0.5f);
-			if (helpClosed && !On("independece_object"))
+			if (closeHelp && WebViewManager.instance.is_active)
 			{
 				Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
-				GameRun.WaitFor(() => On("independece_object"));
+				GameRun.WaitFor(() => Shows("GuildTop/independece_object"));
 			}
 		}
 
@@ -266,100 +238,27 @@ namespace Game.Tests
 			Send("PlayerSearchManager", "startSearchConnect");
 		}
 
-		// ギルドに入っていないプレイヤー（@me は not_found、他のギルドの viewer もギルドなし）
-		static void NotInGuild(Action body)
-		{
-			var other = Doc("GET/guilds/_.json");
-			other["viewer"].AsObject().Remove("guild");
-			var search = Doc("POST/searches.json");
-			search["viewer"].AsObject().Remove("guild");
-			GameRun.Server.SetAnswer("GET", "guilds/@me", "{\"_status\":400,\"error\":\"not_found\"}");
-			GameRun.Server.SetAnswer("GET", "guilds/_", other.ToJsonString());
-			GameRun.Server.SetAnswer("POST", "searches", search.ToJsonString());
-			try { body(); }
-			finally
-			{
-				GameRun.Server.SetAnswer("GET", "guilds/@me", null);
-				GameRun.Server.SetAnswer("GET", "guilds/_", null);
-				GameRun.Server.SetAnswer("POST", "searches", null);
-			}
-		}
-
-		// ギルド 302 の一般メンバー（役職の権限なし）としての @me
-		static string MemberOfGuild302()
-		{
-			var doc = Doc("GET/guilds/_.json");
-			doc["entry"]["memberFlag"] = true;
-			doc["viewer"] = JsonNode.Parse("{\"id\":1001,\"guild\":{\"id\":302,\"name\":\"紅の旅団\",\"level\":3,\"maxMemberCount\":20,\"memberCount\":8},\"restGreetCount\":5}");
-			return doc.ToJsonString();
-		}
-
-		static JsonNode Doc(string path)
-		{
-			return JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", path)));
-		}
-
-		// ボタンの押下（シーンで結線されたボタンと同じ SendMessage）を送り、通信を待つ
+		// シーンで結線されたボタンと同じ SendMessage を送り、通信を待つ
 		static void Send(string obj, string method)
 		{
 			Assert.True(Player.Program.Send(obj, method));
 			GameRun.Wait(1.5f);
 		}
 
-		static string Popup()
-		{
-			GameRun.WaitFor(() => On("PopupText"), 10);
-			return Text(Host.AllActiveObjects().Last(g => g.name == "PopupText"));
-		}
+		static void Tap(string obj) { Assert.True(GameRun.Tap(obj)); GameRun.Wait(1.5f); }
 
-		static void Yes() { Assert.True(GameRun.Tap("PopupYes")); GameRun.Wait(1.5f); }
-		static void Ok() { Assert.True(GameRun.Tap("PopupOk")); GameRun.Wait(1.5f); }
+		// ポップアップがその文で始まるまで待ち、はい・OK で閉じる
+		static void Popup(string text) { GameRun.WaitFor(() => Shows("PopupText \"" + text)); }
+		static void Yes(string text) { Popup(text); Tap("PopupYes"); }
+		static void Ok(string text) { Popup(text); Tap("PopupOk"); }
 
-		static string Text(string path) { var go = Player.Program.Find(path); return go == null ? null : Text(go); }
-		static string Text(GameObject go, string child) { return Text(go.transform.Find(child).gameObject); }
-		static string Text(GameObject go)
-		{
-			// GetComponent は代役の作った物に無い部品を足すので、持っている部品から探す
-			foreach (var c in go.GetComponents<Component>())
-			{
-				if (c is LHText l) return l.Text;
-				if (c is SpriteText t) return t.Text;
-			}
-			return null;
-		}
+		static bool Shows(string text) { return GameRun.Shown().Contains(text); }
 
+		// パスがその末尾で終わる物の文字列（show の順、一覧なら上から）
 		static string[] Texts(string path)
 		{
-			return Host.AllActiveObjects().Where(g => ("/" + Host.PathOf(g)).EndsWith("/" + path)).Select(Text).ToArray();
+			var line = new Regex("(^|/)" + Regex.Escape(path) + "( \\[button[^\\]]*\\])? \"(.*)\"$");
+			return GameRun.Shown().Split('\n').Select(l => line.Match(l.TrimEnd())).Where(m => m.Success).Select(m => m.Groups[3].Value).ToArray();
 		}
-
-		static GameObject Board(string nickname)
-		{
-			return Host.AllActiveObjects().First(g => g.name == "player_board" && g.transform.parent != null && g.transform.parent.name == "Mover" && Text(g, "name_text") == nickname);
-		}
-
-		static GameObject GuildBoard(string guild)
-		{
-			return Host.AllActiveObjects().First(g => g.name == "guild_board" && Text(g, "txt_guild_name") == guild);
-		}
-
-		static void TapIn(GameObject board, string child) { Press(board.transform.Find(child).gameObject); }
-
-		// ボタンを押す（絵のないボタンは LHButton が押された時と同じく cb_object へ cb_push_method を送る）
-		static void Press(string path) { var go = Player.Program.Find(path); Assert.NotNull(go); Press(go); }
-		static void Press(GameObject go)
-		{
-			Assert.True(go.activeInHierarchy);
-			var lh = go.GetComponents<LHButton>().FirstOrDefault();
-			Assert.True(lh == null || lh.is_enabled);
-			var ui = go.GetComponentsInChildren<UIButton>().FirstOrDefault();
-			if (ui != null) Assert.True(ui.SimulateTap());
-			else lh.cb_object.SendMessage(lh.cb_push_method);
-			GameRun.Wait(1.5f);
-		}
-
-		static bool On(string name) { return Host.AllActiveObjects().Any(g => g.name == name); }
-
-		static bool Enabled(string path) { return Player.Program.Find(path).GetComponents<LHButton>().First().is_enabled; }
 	}
 }

@@ -136,8 +136,6 @@ namespace Game.Tests
 		public void TakeFromStorage()
 		{
 			// 倉庫の枠は 150（2ページ）
-			string stocks = Document("GET", "users/@me/stocks/weapons").Replace("\"itemsMax\":50", "\"itemsMax\":150");
-			GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", stocks);
 			try
 			{
 				GameRun.LoginToMyPage();
@@ -156,7 +154,7 @@ namespace Game.Tests
 
 				Assert.True(Player.Program.Send("weapon_5101", "touchMe"));
 				GameRun.WaitFor(() => Shows("\"倉庫から戻す\""));
-				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101).Replace("\"itemsMax\":50", "\"itemsMax\":150"));
+				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101));
 				SendLast("detail_window_prefab", "pushSelect");
 				GameRun.WaitFor(() => Host.Find("weapon_5101") == null && Shows("\"2/150\""));
 			}

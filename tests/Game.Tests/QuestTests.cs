@@ -162,5 +162,30 @@ namespace Game.Tests
 			}
 			finally { GameRun.Server.SetAnswer("POST", "users/@me/quests/_", null); }
 		}
+
+		[Fact]
+		public void HelperMetOnTheWayIsGreetedAndMadeAFavourite()
+		{
+			// 新しいプレイヤーの台本は助っ人（ミナ）に出会う一マス
+			GameRun.LoginToMyPage("user1002");
+			Assert.True(Player.Program.Send("MyPageManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text \"はじまりの草原\""), 20);
+			Assert.True(Player.Program.Send("area_map/base_area_prefab", "cb_pushMain"));
+			GameRun.Wait(0.5f);
+			Assert.True(Player.Program.Send("base_sub_area_prefab#2", "cb_pushSub"));
+			GameRun.WaitFor(() => Objects("list_item_prefab").Length == 2, 20);
+			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
+			GameRun.Wait(2);
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Shows("detail_manager/delete_button [button]"), 40);
+			Assert.True(Player.Program.Send("detail_manager", "cb_pushDelete"));
+			GameRun.WaitFor(() => Shows("friend_manager/name_text \"ミナ\"") && Shows("friend_manager/greeting_button [button]"), 20);
+			Assert.True(Player.Program.Send("friend_manager", "cb_pushGreeting"));
+			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく"));
+			GameRun.WaitFor(() => Shows("friend_manager/main_text \"挨拶しました！\""), 20);
+			Assert.True(Player.Program.Send("friend_manager", "cb_pushFavorite"));
+			GameRun.WaitFor(() => Shows("friend_manager/main_text \"お気に入りのプレイヤーに出会った！\"") && Shows("favorite_button [button off]"), 20);
+		}
 	}
 }

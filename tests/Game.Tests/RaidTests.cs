@@ -87,19 +87,13 @@ namespace Game.Tests
 		[Fact]
 		public void LastAttackUsedInBattle()
 		{
-			string doc = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/POST/enemies/_/battle.json")).Replace("\"useFinisherFlag\":false", "\"useFinisherFlag\":true");
-			GameRun.Server.SetAnswer("POST", "enemies/_/battle", doc);
-			try
-			{
-				ToRaidTop("炎の魔獣イフリート");
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
-				// 台本の後にラストアタックを使うか聞かれる
-				GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
-				Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
-				GameRun.WaitFor(() => !Active("Raid/RaidBattleManager/last_atk_obj"), 5);
-				PlayBattleToResult("RaidResult");
-			}
-			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
+			ToRaidTop("炎の魔獣イフリート");
+			// BP を三つ使う攻撃では、台本の後にラストアタックを使うか聞かれる
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
+			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
+			GameRun.WaitFor(() => !Active("Raid/RaidBattleManager/last_atk_obj"), 5);
+			PlayBattleToResult("RaidResult");
 		}
 
 		[Fact]
@@ -197,6 +191,22 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
 			GameRun.WaitFor(() => Active("RaidTopManager/recovery_manager"), 20);
 			Assert.Equal("RaidTop", Host.LoadedScene);
+		}
+
+		[Fact]
+		public void ResultAfterTheLastAttackPlaysTheEvolve()
+		{
+			ToRaidTop("炎の魔獣イフリート");
+			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
+			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
+			PlayBattleToResult("RaidResult");
+			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
+			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushNext"));
+			GameRun.WaitFor(() => Active("evolve_anim_pref/after_sprite"), 20);
+			// 進化の演出は一幕ごとにタッチを待ち、終わると進化した敵のレイドトップへ
+			for (int i = 0; i < 30 && Host.LoadedScene != "RaidTop"; i++) { Player.Program.Touch(); GameRun.Wait(1); }
+			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop", 30);
 		}
 	}
 }

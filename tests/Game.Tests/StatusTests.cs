@@ -166,5 +166,16 @@ namespace Game.Tests
 			Assert.False(SoundManager.instance.is_sound_enabled);
 			Assert.Equal(0f, Player.Program.Find("OptionManager/bgm_slider").GetComponent<UISlider>().Value);
 		}
+
+		[Fact]
+		public void FavoritePlayersStatusShowsThatPlayer()
+		{
+			Open("Favorite", "Favorite");
+			WaitShown("txt_user_name \"ミナ\"");
+			Assert.True(Player.Program.Send("favorite_container_prefab#3", "touchDetail"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Status", 20);
+			WaitShown("StatusInfo/txt_user_name \"ミナ\"");
+			WaitShown("StatusInfo/txt_guild_name \"紅の旅団\"");
+		}
 	}
 }
