@@ -119,7 +119,8 @@ namespace Game.Tests
 		{
 			OpenInventory();
 			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
-			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Host.Find("weapon_5006") != null, 20);
+			// 倉庫の枠 150 に 3 本：預けられるのは 147 本
+			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Host.Find("weapon_5006") != null && Shows("select_ctrl_prefab/money_title \"選択数 147\""), 20);
 			Assert.True(Player.Program.Send("weapon_5006", "touchMe"));
 			GameRun.WaitFor(() => Shows("\"1/10\""));
 			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Without("GET", "users/@me/weapons", 5006));
@@ -135,8 +136,6 @@ namespace Game.Tests
 		public void TakeFromStorage()
 		{
 			// 倉庫の枠は 150（2ページ）
-			string stocks = Document("GET", "users/@me/stocks/weapons").Replace("\"itemsMax\":50", "\"itemsMax\":150");
-			GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", stocks);
 			try
 			{
 				GameRun.LoginToMyPage();
@@ -155,7 +154,7 @@ namespace Game.Tests
 
 				Assert.True(Player.Program.Send("weapon_5101", "touchMe"));
 				GameRun.WaitFor(() => Shows("\"倉庫から戻す\""));
-				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101).Replace("\"itemsMax\":50", "\"itemsMax\":150"));
+				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101));
 				Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
 				GameRun.WaitFor(() => Host.Find("weapon_5101") == null && Shows("\"2/150\""));
 			}
@@ -207,15 +206,6 @@ namespace Game.Tests
 			// フッターが使える
 			Assert.True(GameRun.Tap("Footer_MyPage"));
 			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
-		}
-
-		[Fact]
-		public void SendToStorageShowsTheFreePlaces()
-		{
-			OpenInventory();
-			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
-			// 倉庫の枠 50 に 3 本
-			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Shows("select_ctrl_prefab/money_title \"選択数 47\""), 20);
 		}
 	}
 }

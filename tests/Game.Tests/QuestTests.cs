@@ -7,9 +7,9 @@ namespace Game.Tests
 	public class QuestTests
 	{
 		// MyPage のクエストボタンから（未完了クエストがなければ）エリアマップへ
-		static void ToAreaMap()
+		static void ToAreaMap(string user = "user1001")
 		{
-			GameRun.LoginToMyPage();
+			GameRun.LoginToMyPage(user);
 			Assert.True(Player.Program.Send("MyPageManager", "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && GameRun.Shown().Contains("area_label_text_prefab \"はじまりの草原\""), 20);
 		}
@@ -23,9 +23,9 @@ namespace Game.Tests
 		}
 
 		// ストーリーのないサブエリアのクエスト一覧から k 番目のクエストを始める
-		static void StartQuest(int k)
+		static void StartQuest(int k, string user = "user1001")
 		{
-			ToAreaMap();
+			ToAreaMap(user);
 			OpenSubArea(2);
 			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"迷いの森\""), 20);
 			Assert.True(Player.Program.Send("list_item_prefab#" + k, "cb_pushQuest"));
@@ -138,6 +138,23 @@ namespace Game.Tests
 			// 手に入れた物の窓を閉じるとエリアマップへ
 			Assert.True(Player.Program.Send("QuestClearManager/get_item_window", "cb_pushClose"));
 			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && Shows("area_label_text_prefab \"はじまりの草原\""), 30);
+		}
+
+		[Fact]
+		public void HelperMetOnTheWayIsGreetedAndMadeAFavourite()
+		{
+			// 新しいプレイヤーの台本は助っ人（ミナ）に出会う一マス
+			StartQuest(1, "user1002");
+			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			GameRun.WaitFor(() => Shows("detail_manager/delete_button [button]"), 40);
+			Assert.True(GameRun.Tap("detail_manager/delete_button"));
+			GameRun.WaitFor(() => Shows("friend_manager/name_text \"ミナ\"") && Shows("friend_manager/greeting_button [button]"), 20);
+			Assert.True(GameRun.Tap("friend_manager/greeting_button"));
+			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく"));
+			GameRun.WaitFor(() => Shows("friend_manager/main_text \"挨拶しました！\""), 20);
+			GameRun.Wait(1);
+			Assert.True(GameRun.Tap("friend_manager/favorite_button"));
+			GameRun.WaitFor(() => Shows("friend_manager/main_text \"お気に入りのプレイヤーに出会った！\"") && Shows("favorite_button [button off]"), 20);
 		}
 	}
 }
