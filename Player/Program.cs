@@ -129,17 +129,20 @@ public static class Program
 		Host.Frame();
 	}
 
-	// スライダーかスクロールリストに指を置き、値（位置）を動かして離す
+	// スライダーかスクロールリストに指を置き、値（位置 0～1。LHScrollList は指で引く長さ）を動かして離す
 	public static bool Slide(string obj, float value)
 	{
 		var go = Find(obj);
 		var slider = go?.GetComponentsInChildren<UISlider>().FirstOrDefault();
 		var list = go?.GetComponentsInChildren<UIScrollList>().FirstOrDefault();
-		if (slider == null && list == null) { if (go != null) Console.WriteLine("error: no slider on " + obj); return false; }
-		if (slider != null ? !slider.controlIsEnabled : !list.controlIsEnabled) { Console.WriteLine("error: " + obj + " did not take the slide"); return false; }
+		var lh = go?.GetComponentsInChildren<LHScrollList>().FirstOrDefault();
+		if (slider == null && list == null && lh == null) { if (go != null) Console.WriteLine("error: no slider on " + obj); return false; }
+		if (slider != null ? !slider.controlIsEnabled : list != null ? !list.controlIsEnabled : !lh.is_ready) { Console.WriteLine("error: " + obj + " did not take the slide"); return false; }
 		Host.Press(Vector3.zero);
 		Host.Frame();
-		if (slider != null) slider.Value = value; else list.ScrollListTo(value);
+		if (slider != null) slider.Value = value;
+		else if (list != null) list.ScrollListTo(value);
+		else lh.moveCamera(lh.orientation == LHScrollList.Orientation.VERTICAL ? new Vector2(0f, -value) : new Vector2(value, 0f));
 		Host.Release();
 		Host.Frame();
 		return true;

@@ -75,7 +75,14 @@ public static class SceneTable
 			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward") } },
 		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" } },
 		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
-		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager " + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create") + " _entry_prefab=entry_prefab:GuildJoinManager _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _setting_prefab=setting_prefab:GuildSettingManager _expuls_prefab=expuls_prefab:ExpulsionManager _post_prefab=post_prefab:PostListManager _member_prefab=member_prefab:GuildMemberListManager" } },
+		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
+			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
+			+ " _setting_prefab=setting_prefab:GuildSettingManager" + Wire("_setting_prefab.btn_name", "/GuildTop/setting_prefab", "cb_name_chg")
+			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
+			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
+			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
+			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
+			+ Wire("other_page_manager.btn_entry", "/GuildTop", "cb_Subscription") } },
 		{ "PlayerSearch", new[] { "PlayerSearchManager" } },
 		{ "Shop", new[] { "ShopMain shop_container=shop_container_prefab shop_sp_container=shop_sp_container_prefab detail_window=detail_window_prefab"
 			+ Wire("shop_container.btn_buy.LHButton", "/ShopMain/shop_container_prefab", "touchMe") + Wire("shop_sp_container.btn_buy.LHButton", "/ShopMain/shop_sp_container_prefab", "touchMe")

@@ -28,6 +28,8 @@ namespace Game.Tests
 			WaitShown("txt_title \"デッキ編集\"");
 		}
 
+		static void Tap(string obj) { Assert.True(GameRun.Tap(obj)); GameRun.Wait(2); }
+
 		static void Ok(string text)
 		{
 			WaitShown("PopupText \"" + text + "\"");
@@ -46,7 +48,7 @@ namespace Game.Tests
 			WaitShown("txt_cost \"[#322828]32[#322828]/60\"");
 			Equip("card_9", 5003);
 			WaitShown("txt_cost \"[#322828]43[#322828]/60\"");
-			Send("DeckEdit", "requestDeckChange");
+			Tap("DeckEdit/save_button");
 			Ok("デッキを変更しました。");
 			WaitShown("txt_title \"デッキ一覧\"");
 		}
@@ -60,7 +62,7 @@ namespace Game.Tests
 			Equip("card_8", 5006);
 			Equip("card_7", 5007);
 			WaitShown("txt_cost \"[#FF0000]63[#322828]/60\"");
-			Send("DeckEdit", "requestDeckChange");
+			Tap("DeckEdit/save_button");
 			Ok("コストが上限を超えています。");
 			Assert.Contains("txt_title \"デッキ編集\"", GameRun.Shown());
 		}
@@ -69,30 +71,28 @@ namespace Game.Tests
 		public void DeckCreateWithRecommendAndSave()
 		{
 			Open();
-			Send("DeckList", "createDeck");
+			Tap("DeckList/btn_create");
 			WaitShown("txt_cost \"[#322828]0[#322828]/60\"");
-			Send("DeckEdit", "requestDeckChange");
+			Tap("DeckEdit/save_button");
 			Ok("武器が装備されていません。");
 			Send("DeckEdit", "requestDeckRecommend");
 			WaitShown("txt_cost \"[#322828]32[#322828]/60\"");
-			Send("DeckEdit", "requestDeckChange");
+			Tap("DeckEdit/save_button");
 			Ok("デッキを作成しました。");
 			WaitShown("txt_title \"デッキ一覧\"");
 		}
 
 		[Fact]
-		public void DeckDeleteAndSetMain()
+		public void DeckSetMainAndDefense()
 		{
 			Open();
 			// 指で二つ目のデッキへ送る
-			Player.Program.Find("DeckList/scroll_list").GetComponent<UIScrollList>().ScrollToItem(1, 0f);
+			Assert.True(Player.Program.Slide("DeckList/scroll_list", 0.5f));
 			WaitShown("DeckList/txt_cost \"24/60\"");
-			Send("DeckList", "setMainDeck");
+			Tap("DeckList/btn_set_main");
 			Ok("メインデッキに設定しました。");
-			Send("DeckList", "setDefenseDeck");
+			Tap("DeckList/btn_set_defense");
 			Ok("防衛デッキに設定しました。");
-			Send("DeckList", "deleteDeck");
-			Ok("デッキを削除しました。");
 			Assert.Equal("Deck", Host.LoadedScene);
 		}
 

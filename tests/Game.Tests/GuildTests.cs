@@ -45,18 +45,18 @@ namespace Game.Tests
 		{
 			ToGuild("user1002");
 			Send("GuildTop", "cb_invite_list");
-			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board/txt_guild_name"));
-			Tap("guild_board/btn_right_obj#1");
+			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board_prefab/txt_guild_name"));
+			Tap("guild_board_prefab/btn_right_obj#1");
 			Yes("加入申請を取り消しますか？");
 			Ok("加入申請を取り消しました。");
-			Assert.Equal(new[] { "満月の宴" }, Texts("guild_board/txt_guild_name"));
+			Assert.Equal(new[] { "満月の宴" }, Texts("guild_board_prefab/txt_guild_name"));
 
 			Send("invite_list_prefab", "touchInvite");
-			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board/txt_guild_name"));
-			Tap("guild_board/btn_right_obj#2");
+			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board_prefab/txt_guild_name"));
+			Tap("guild_board_prefab/btn_right_obj#2");
 			Yes("勧誘を断りますか？");
 			Ok("勧誘を断りました。");
-			Tap("guild_board/btn_left_obj#1");
+			Tap("guild_board_prefab/btn_left_obj#1");
 			Yes("このギルドに加入しますか？");
 			Ok("ギルドに加入しました。");
 		}
@@ -66,10 +66,10 @@ namespace Game.Tests
 		{
 			ToGuild("user1002");
 			Send("GuildTop", "cb_invite_list");
-			Send("guild_board#1", "touchGotoGuild");
+			Send("guild_board_prefab#1", "touchGotoGuild");
 			GameRun.WaitFor(() => Shows("other_page_manager/top_board/txt_guild_name \"紅の旅団\""), 20);
 			Assert.True(Shows("other_page_manager/btn_entry [button]"));
-			Send("GuildTop", "cb_Subscription");
+			Tap("other_page_manager/btn_entry");
 			Yes("このギルドに加入申請しますか？");
 			Ok("加入申請しました。");
 			Assert.True(Shows("other_page_manager/btn_entry [button off]"));
@@ -77,9 +77,9 @@ namespace Game.Tests
 			Send("GuildTop", "backPhase");
 			GameRun.WaitFor(() => Shows("GuildTop/independece_object"), 20);
 			Send("GuildTop", "cb_invite_list");
-			Send("guild_board#2", "touchGotoGuild");
+			Send("guild_board_prefab#2", "touchGotoGuild");
 			GameRun.WaitFor(() => Shows("other_page_manager/top_board/txt_guild_member_num \"20/20人\""), 20);
-			Send("GuildTop", "cb_Subscription");
+			Tap("other_page_manager/btn_entry");
 			Yes("このギルドに加入申請しますか？");
 			Popup("ギルドの人数が上限に達しています。");
 		}
@@ -115,19 +115,19 @@ namespace Game.Tests
 		{
 			ToGuild();
 			Send("GuildTop", "cb_member");
-			Assert.Equal(new[] { "リオ", "アレン", "サラ" }, Texts("Mover/player_board/name_text"));
-			Assert.Equal("サブマスター", Texts("Mover/player_board/member_post_text")[1]);
+			Assert.Equal(new[] { "リオ", "アレン", "サラ" }, Texts("Mover/player_board_prefab/name_text"));
+			Assert.Equal("サブマスター", Texts("Mover/player_board_prefab/member_post_text")[1]);
 			// 最初のページの後は「もっと見る」で次のページ（offset 3）
 			Tap("Mover/btn_load_prefab");
-			GameRun.WaitFor(() => Texts("Mover/player_board/name_text").Length == 4);
-			Assert.Equal("ミナ", Texts("Mover/player_board/name_text")[3]);
+			GameRun.WaitFor(() => Texts("Mover/player_board_prefab/name_text").Length == 4);
+			Assert.Equal("ミナ", Texts("Mover/player_board_prefab/name_text")[3]);
 			Assert.True(Shows("Mover/btn_load_prefab [button off]"));
 			Send("GuildTop", "backPhase");
 
 			Send("GuildTop", "cb_ranking");
 			Assert.True(Shows("member_prefab/title_text \"メンバーランキング\""));
 			// 自分（リオ）の行には挨拶ボタンが無いので、一つ目はアレン
-			Tap("player_board/btn_right_obj#1");
+			Tap("player_board_prefab/btn_right_obj#1");
 			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく！"));
 			Ok("挨拶しました！");
 			Assert.False(Shows("TextFieldWindow"));
@@ -137,9 +137,9 @@ namespace Game.Tests
 		public void ExpelMember()
 		{
 			ToGuild();
-			Send("GuildTop", "cb_expulsion");
+			Tap("mine_page_manager/btn_purge");
 			// マスター（リオ）の行には除名ボタンが無いので、二つ目はサラ
-			Tap("player_board/btn_right_obj#2");
+			Tap("player_board_prefab/btn_right_obj#2");
 			Yes("サラさんを除名しますか？");
 			Ok("サラさんを除名しました。");
 			Assert.True(GuildManager.IsReload);
@@ -150,16 +150,16 @@ namespace Game.Tests
 		{
 			ToGuild();
 			Send("GuildTop", "cb_post");
-			Send("player_board#3", "pushAccessPost");
+			Send("player_board_prefab#3", "pushAccessPost");
 			Assert.True(Shows("post_prefab/name_txt \"サラ\""));
-			Assert.True(Shows("post_board/post_txt \"サブマスター\""));
-			Send("post_board#1", "cb_Grant");
+			Assert.True(Shows("post_board_prefab/post_txt \"サブマスター\""));
+			Send("post_board_prefab#1", "cb_Grant");
 			Yes("サブマスターに任命しますか？");
 			Ok("サブマスターに任命しました。");
 
 			// 役職の一覧に戻り、アレンのサブマスターを解く
 			Assert.True(Shows("GuildTop/header/txt_title \"役職\""));
-			Send("player_board#2", "pushPostReject");
+			Send("player_board_prefab#2", "pushPostReject");
 			Yes("役職を解除しますか？");
 		}
 
@@ -168,8 +168,8 @@ namespace Game.Tests
 		{
 			ToGuild();
 			Send("GuildTop", "cb_entry");
-			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board/name_text"));
-			Tap("player_board/btn_left_obj#1");
+			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
+			Tap("player_board_prefab/btn_left_obj#1");
 			Yes("加入を承認しますか？");
 			Ok("加入を承認しました。");
 		}
@@ -178,15 +178,15 @@ namespace Game.Tests
 		public void RenameAndDissolve()
 		{
 			ToGuild();
-			Send("GuildTop", "cb_master_cmd");
-			Send("setting_prefab", "cb_name_chg");
+			Tap("mine_page_manager/btn_setting");
+			Tap("setting_prefab/btn_name");
 			Assert.True(Player.Program.Type("TextFieldWindow", "白銀の騎士団"));
 			GameRun.Wait(0.5f);
 			Send("setting_prefab", "startChangeNameConnect");
 			Ok("ギルド名を変更しました。");
 			Assert.True(Shows("setting_prefab/txt_guild_name \"白銀の騎士団\""));
 
-			Send("setting_prefab", "cb_dismissal");
+			Tap("setting_prefab/btn_dissolve");
 			Yes("ギルド「白銀の騎士団」を解散しますか？");
 			Yes("本当に解散しますか？");
 			Popup("ギルド「白銀の騎士団」を解散しました。");

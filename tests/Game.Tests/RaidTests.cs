@@ -8,11 +8,6 @@ namespace Game.Tests
 {
 	public class RaidTests
 	{
-		internal static T[] All<T>() where T : MonoBehaviour
-		{
-			return Host.AllActiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>().OfType<T>()).ToArray();
-		}
-
 		internal static bool Active(string path) { return Host.AllActiveObjects().Any(g => ("/" + Host.PathOf(g)).EndsWith("/" + path)); }
 
 		static void ToRaidList()
@@ -54,7 +49,7 @@ namespace Game.Tests
 			Assert.Contains("残り60分", shown);
 
 			// 一覧の終わりを越えてめくると次のページ
-			Player.Program.Find("RaidListManager").GetComponent<RaidListManager>().scroll_list.moveCamera(new Vector2(0, -100000));
+			Assert.True(Player.Program.Slide("RaidListManager/scroll_list", 2000));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("雷鳥サンダーバード"), 20);
 			Assert.Contains("大地の竜ファフニール", GameRun.Shown());
 
