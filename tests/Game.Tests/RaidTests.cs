@@ -71,6 +71,8 @@ namespace Game.Tests
 
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
+			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
+			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
 			PlayBattleToResult("RaidResult");
 			// 台本の最後の体力と報酬
 			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
