@@ -83,7 +83,7 @@ namespace Game.Tests
 			GameRun.Wait(1);
 			TypeInto("TransferInputManager", "pushTextBoxID", "100001001");
 			TypeInto("TransferInputManager", "pushTextBoxPwd", "pass1001");
-			Assert.True(Send("TransferInputManager", "pushTransfer"));
+			Assert.True(GameRun.Tap("TransferInputManager/btn_transfer"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains(TextManager.getText("register_popup_success_transfer")), 20);
 			Assert.Equal("100001001", UserData.userName);
 			Assert.Equal("pass1001", UserData.password);
@@ -100,7 +100,7 @@ namespace Game.Tests
 			GameRun.Wait(1);
 			TypeInto("TransferInputManager", "pushTextBoxID", "100001001");
 			TypeInto("TransferInputManager", "pushTextBoxPwd", "wrong");
-			Assert.True(Send("TransferInputManager", "pushTransfer"));
+			Assert.True(GameRun.Tap("TransferInputManager/btn_transfer"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains(TextManager.getText("register_popup_failed_transfer").Replace("\n", "\\n")), 20);
 			Assert.True(string.IsNullOrEmpty(UserData.userName));
 			Assert.True(GameRun.Tap("PopupOk"));
