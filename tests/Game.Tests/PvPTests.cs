@@ -41,7 +41,7 @@ namespace Game.Tests
 			ToPvPTop(1, "アレン");
 			Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("PvPVS"), 20);
-			RaidTests.PlayBattleToResult("PvPResult");
+			Assert.Contains("ui_manager/enemy_hp_text \"0/1200\"", RaidTests.PlayBattleToResult("PvPResult"));
 
 			// 経験値・勝敗の後にレベルアップとランクアップの演出を終えて確定ボタン
 			GameRun.WaitFor(() => RaidTests.Active("PvPResultManager/touch_screen"), 30);

@@ -132,7 +132,7 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "QuestBoss" && Shows("QuestBossManager/enemy_name_text \"草原の主ゴブリンキング\""), 60);
 			GameRun.Wait(1);
 			Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
-			RaidTests.PlayBattleToResult("QuestClear");
+			Assert.Contains("ui_manager/enemy_hp_text \"0/3000\"", RaidTests.PlayBattleToResult("QuestClear"));
 			GameRun.WaitFor(() => Shows("QuestClearManager/get_item_window\n"), 30);
 			Assert.True(Shows("get_item_window/item_name \"スライムゼリー\""));
 			// 手に入れた物の窓を閉じるとエリアマップへ

@@ -25,15 +25,17 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && GameRun.Shown().Contains("RaidTopManager/enemy_name_text \"" + enemyName + "\""), 20);
 		}
 
-		// 戦闘の台本を最後まで再生し、タッチしてリザルトへ
-		internal static void PlayBattleToResult(string resultScene)
+		// 戦闘の台本を最後まで再生し、タッチしてリザルトへ（返すのは戦闘の終わりの画面）
+		internal static string PlayBattleToResult(string resultScene)
 		{
 			// 再生が始まるとタッチ待ちの幕は消え、台本を終えると出る
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle") && !Active("Raid/RaidBattleManager/touch_screen"), 30);
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/touch_screen"), 120);
 			GameRun.Wait(0.5f);
+			string end = GameRun.Shown();
 			Player.Program.Touch();
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains(resultScene), 30);
+			return end;
 		}
 
 		[Fact]
@@ -73,12 +75,15 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
-			PlayBattleToResult("RaidResult");
-			// 台本の最後の体力と報酬
-			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
-			var result = Player.Program.Find("RaidResultManager").GetComponent<RaidResultManager>();
-			Assert.Equal(500, result.boards[2].score);
-			Assert.Equal(30, result.boards[0].score);
+			// 勝った台本はボスの体力を使い切る
+			Assert.Contains("ui_manager/enemy_hp_text \"0/5000\"", PlayBattleToResult("RaidResult"));
+			// 報酬のジョブ経験値・ギルド経験値・ゴールド・BP は数字の絵で数え上げる
+			GameRun.WaitFor(() => GameRun.Shown().Contains("board_point/num_text \"20\""), 20);
+			string shown = GameRun.Shown();
+			Assert.Contains("board_job/num_text \"30\"", shown);
+			Assert.Contains("board_guild/num_text \"10\"", shown);
+			Assert.Contains("board_gold/num_text \"500\"", shown);
+			Assert.True(Active("Raid/RaidResultManager/button_quest"));
 
 			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushMypage"));
 			GameRun.WaitFor(() => Host.LoadedScene == "MyPage", 20);
@@ -91,9 +96,11 @@ namespace Game.Tests
 			// BP を三つ使う攻撃では、台本の後にラストアタックを使うか聞かれる
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
+			// ボスは台本を生き延び、ラストアタックで倒れる
+			Assert.Contains("ui_manager/enemy_hp_text \"120/5000\"", GameRun.Shown());
 			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
 			GameRun.WaitFor(() => !Active("Raid/RaidBattleManager/last_atk_obj"), 5);
-			PlayBattleToResult("RaidResult");
+			Assert.Contains("ui_manager/enemy_hp_text \"0/5000\"", PlayBattleToResult("RaidResult"));
 		}
 
 		[Fact]
