@@ -31,6 +31,13 @@ namespace Game.Tests
 		{
 			Open("Job", "Job");
 			WaitShown("txt_job_name \"アーチャー\"");
+			// まだ得ていないメイジは解放の条件を見せ、変えられない
+			Send("Mover/job_container_prefab#3", "touchMe");
+			WaitShown("JobDetail/txt_name \"メイジ\"");
+			Assert.Contains("JobDetail/txt_avatar_get_description \"レベル20で解放\"", GameRun.Shown());
+			Assert.Contains("JobDetail/btn_change [button off]", GameRun.Shown());
+			Assert.True(GameRun.Tap("JobMain/header/btn_back"));
+			GameRun.Wait(1);
 			Send("Mover/job_container_prefab#2", "touchMe");
 			WaitShown("JobDetail/txt_name \"アーチャー\"");
 			Assert.True(GameRun.Tap("JobDetail/btn_change"));
