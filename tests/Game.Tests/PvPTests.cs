@@ -33,6 +33,10 @@ namespace Game.Tests
 			Assert.Contains("txt_name \"ゴウ\"", shown);
 			Assert.True(RaidTests.Active("PvPListManager/cost_star3"));
 			Assert.False(RaidTests.Active("PvPListManager/cost_star4"));
+			// 二人目の「バトル」はミナの対戦トップ
+			Assert.True(Player.Program.Send("list_item_prefab#2", "pushBattle"));
+			GameRun.WaitFor(() => Host.LoadedScene == "PvPTop" && GameRun.Shown().Contains("PvPTopManager/enemy_name_text \"ミナ\""), 20);
+			Assert.Contains("PvPTopManager/enemy_level_text \"Lv10\"", GameRun.Shown());
 		}
 
 		[Fact]
