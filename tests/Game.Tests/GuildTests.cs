@@ -131,6 +131,14 @@ namespace Game.Tests
 			Assert.True(Player.Program.Type("TextFieldWindow", "よろしく！"));
 			Ok("挨拶しました！");
 			Assert.False(Shows("TextFieldWindow"));
+
+			// 行からメンバーのステータスへ。お気に入りでないサラは追加でき、追加すると押せなくなる
+			Send("player_board_prefab#3", "loadStatus");
+			GameRun.WaitFor(() => Shows("StatusInfo/txt_user_name \"サラ\""), 20);
+			Tap("StatusInfo/favorite_button");
+			Yes("サラさんをお気に入りに追加しますか？");
+			Ok("サラさんをお気に入りに追加しました。");
+			Assert.True(Shows("StatusInfo/favorite_button [button off]"));
 		}
 
 		[Fact]

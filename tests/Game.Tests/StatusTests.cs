@@ -176,6 +176,8 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "Status", 20);
 			WaitShown("StatusInfo/txt_user_name \"ミナ\"");
 			WaitShown("StatusInfo/txt_guild_name \"紅の旅団\"");
+			// もうお気に入りにいるので追加ボタンは押せない
+			Assert.Contains("StatusInfo/favorite_button [button off]", GameRun.Shown());
 		}
 	}
 }
