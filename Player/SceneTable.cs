@@ -77,6 +77,7 @@ public static class SceneTable
 		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
+			+ " _entry_prefab.player_board.scroll_item=/GuildTop/entry_prefab/player_board_prefab _invite_list_prefab.guild_board.scroll_item=/GuildTop/invite_list_prefab/guild_board_prefab"
 			+ " _setting_prefab=setting_prefab:GuildSettingManager" + Wire("_setting_prefab.btn_name", "/GuildTop/setting_prefab", "cb_name_chg")
 			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"

@@ -56,6 +56,7 @@ namespace Game.Tests
 			Tap("guild_board_prefab/btn_right_obj#2");
 			Yes("勧誘を断りますか？");
 			Ok("勧誘を断りました。");
+			Assert.Equal(new[] { "紅の旅団" }, Texts("guild_board_prefab/txt_guild_name"));
 			Tap("guild_board_prefab/btn_left_obj#1");
 			Yes("このギルドに加入しますか？");
 			Ok("ギルドに加入しました。");
@@ -169,9 +170,10 @@ namespace Game.Tests
 			ToGuild();
 			Send("GuildTop", "cb_entry");
 			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
-			Tap("player_board_prefab/btn_left_obj#1");
+			Tap("player_board_prefab/btn_left_obj#2");
 			Yes("加入を承認しますか？");
 			Ok("加入を承認しました。");
+			Assert.Equal(new[] { "ゴウ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
 		}
 
 		[Fact]
