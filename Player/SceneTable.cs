@@ -82,6 +82,7 @@ public static class SceneTable
 			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
 			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
+			+ " mine_page_manager.btn_purge=/GuildTop/mine_page_manager/master_menu/btn_purge mine_page_manager.btn_setting=/GuildTop/mine_page_manager/master_menu/btn_setting mine_page_manager.btn_invite=/GuildTop/mine_page_manager/master_menu/btn_invite"
 			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
 			+ Wire("other_page_manager.btn_entry", "/GuildTop", "cb_Subscription") } },
 		{ "PlayerSearch", new[] { "PlayerSearchManager" } },

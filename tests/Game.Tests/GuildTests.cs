@@ -105,6 +105,8 @@ namespace Game.Tests
 			Assert.True(Shows("mine_page_manager/top_board/txt_guild_name \"紅の旅団\""));
 			Assert.True(Shows("mine_page_manager/general_menu"));
 			Assert.False(Shows("mine_page_manager/master_menu"));
+			// 除名・設定・勧誘のボタンはマスターのメニューの中
+			foreach (var button in new[] { "btn_purge", "btn_setting", "btn_invite" }) Assert.False(Shows(button));
 			Send("GuildTop", "cb_drawal");
 			Yes("ギルド「紅の旅団」を脱退しますか？");
 			Ok("ギルド「紅の旅団」を脱退しました。");
@@ -138,7 +140,7 @@ namespace Game.Tests
 		public void ExpelMember()
 		{
 			ToGuild();
-			Tap("mine_page_manager/btn_purge");
+			Tap("master_menu/btn_purge");
 			// マスター（リオ）の行には除名ボタンが無いので、二つ目はサラ
 			Tap("player_board_prefab/btn_right_obj#2");
 			Yes("サラさんを除名しますか？");
@@ -180,7 +182,7 @@ namespace Game.Tests
 		public void RenameAndDissolve()
 		{
 			ToGuild();
-			Tap("mine_page_manager/btn_setting");
+			Tap("master_menu/btn_setting");
 			Tap("setting_prefab/btn_name");
 			Assert.True(Player.Program.Type("TextFieldWindow", "白銀の騎士団"));
 			GameRun.Wait(0.5f);
