@@ -67,6 +67,7 @@ public static class SceneTable
 		{ "GetItemAnim", new[] { "GetItemAnimManager" } },
 		{ "RaidList", new[] { "RaidListManager show_list_num=3 scroll_list.orientation=VERTICAL list_item=list_item_prefab list_item.item=/RaidListManager/list_item_prefab list_item.enemy_label_sizes=zero,zero,zero,zero,zero,zero,zero relieve_timer.mode=RELIEVE"
 			+ " all_receive_result_window=all_receive_result_window_prefab all_receive_result_window.AllReceiveResultWindow.list_item=list_item_prefab"
+			+ " all_receive_result_window.AllReceiveResultWindow.list_item.item=/RaidListManager/all_receive_result_window_prefab/list_item_prefab"
 			+ Wire("list_item.next_button.LHButton", "/RaidListManager/list_item_prefab", "cb_pushNext") + Wire("btn_all_receive", "/RaidListManager", "cb_pushAllRecive") } },
 		{ "RaidTop", new[] { "RaidTopManager battle_button=btn_bp1,btn_bp2,btn_bp3 recovery_button=btn_recovery1,btn_recovery2,btn_recovery3 reward_window.reward_board.multiple_pos=zero,zero reward_window.reward_board.frame_board=frame_board1,frame_board2 reward_window.reward_board.name_board=name_board1,name_board2 reward_window.reward_board.label_texts=label_text1,label_text2 reward_window.reward_board.name_texts=name_text1,name_text2 reward_window.reward_board.item_sprites=item_sprite1,item_sprite2"
 			+ TopDeck + " touch_hand=touch_hand_prefab history_manager.history_item=history_item_prefab history_manager.history_item.item=/RaidTopManager/history_manager/history_item_prefab"

@@ -60,6 +60,8 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("all_receive_result_window_prefab", "closeAnim"));
 			GameRun.WaitFor(() => !Active("all_receive_result_window_prefab") && Active("list_item_prefab"), 20);
 			Assert.Single(GameRun.Shown().Split('\n'), l => l.EndsWith("monster_name_text \"炎の魔獣イフリート\""));
+			// 報酬の行は窓と一緒に消える
+			Assert.DoesNotContain("ウィンドボウ", GameRun.Shown());
 			Assert.True(GameRun.Tap("Footer_MyPage"));
 		}
 
