@@ -32,7 +32,7 @@ public static class SceneTable
 			"RegisterCreateNameManager local_window=local_window_prefab" + Wire("confirm_btn", "/RegisterCreateNameManager", "pushConform") } },
 		{ "Maintenance", new[] { "MaintenanceManager" } },
 		{ "SelectJob", new[] { "SelectJobManager job_container=job_container_prefab" } },
-		{ "TutorialResult", new[] { "TutorialResult base_item=base_item_prefab base_item.item=/TutorialResult/base_item_prefab touch_hand=touch_hand_prefab" } },
+		{ "TutorialResult", new[] { "TutorialResult item_num=3 base_item=base_item_prefab base_item.item=/TutorialResult/base_item_prefab touch_hand=touch_hand_prefab" } },
 		{ "Notice", new[] { "NoticeManager" } },
 		{ "MyPage", new[] { "MyPageManager base_badge=base_badge_prefab news_text=news_text_prefab card_manager.base_card=base_card_prefab card_manager.base_card.card_shining=card_shining_prefab"
 			+ " loginbonus_manager=loginbonus_prefab loginbonus_manager.items=item_1,item_2,item_3,item_4,item_5" + Wire("loginbonus_manager.detail_button", "/MyPageManager/loginbonus_prefab", "cb_pushDetail")

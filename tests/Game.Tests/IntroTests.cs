@@ -264,6 +264,8 @@ namespace Game.Tests
 			Until(() => In(TutorialType.TUTORIAL, "TutorialResult"), 20);
 			GameRun.Wait(1);
 			Assert.Contains("\"" + TextManager.getText("tutorial_result_title") + "\"", GameRun.Shown());
+			// 結果の絵の行（TUTORIAL_RESULT の枚数）
+			Assert.Equal(3, GameRun.Shown().Split('\n').Count(l => l.TrimEnd().EndsWith("Mover/base_item_prefab")));
 			Assert.True(Send("TutorialResult", "cb_pushNext"));
 			Assert.Contains("\"" + TextManager.getText("tutorial_result_end_title") + "\"", GameRun.Shown());
 			Assert.True(Send("TutorialResult", "cb_pushEnd"));
