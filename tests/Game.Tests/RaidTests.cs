@@ -206,9 +206,9 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
 			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushNext"));
 			GameRun.WaitFor(() => Active("evolve_anim_pref/after_sprite"), 20);
-			// 進化の演出は一幕ごとにタッチを待ち、終わると進化した敵のレイドトップへ
-			for (int i = 0; i < 30 && Host.LoadedScene != "RaidTop"; i++) { Player.Program.Touch(); GameRun.Wait(1); }
+			// 進化の演出は幕ごとの時間で進み、速めた時の流れを戻して進化した敵のレイドトップへ
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop", 30);
+			Assert.Equal(1f, Time.timeScale);
 		}
 	}
 }
