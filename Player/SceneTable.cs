@@ -1,6 +1,7 @@
 // The scenes the Unity player would load: scene name -> its root objects ("Type" or "ObjectName:Type"), each followed by the
 // values the scene had stored in it ("field.path=value,..."; "/Name" refers to another root, a "pref" field makes a prefab).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Player;
 
@@ -14,6 +15,12 @@ public static class SceneTable
 
 	// the deck board of the battle tops (RaidTop, QuestBoss, PvPTop)
 	const string TopDeck = " player_deck.base_deck=base_deck_prefab player_deck.base_deck.turn_datas=turn1,turn2,turn3,turn4,turn5 player_deck.skill_window=skill_window_prefab";
+
+	// a bad-status board's icons in the raid battle, kept under its UI
+	static string Icons(string field, string name, int n)
+	{
+		return " ui_manager.buf_manager." + field + "=" + string.Join(",", Enumerable.Range(1, n).Select(i => "/RaidBattleManager/ui_manager/" + name + i));
+	}
 
 	const string StatusText = "txt_level,txt_exp,txt_type,txt_element,txt_cost,txt_attack,txt_critical,txt_skill_name,txt_skill_description,txt_sell_price,txt_limitbreak_count,txt_heavy";
 
@@ -32,7 +39,7 @@ public static class SceneTable
 			"RegisterCreateNameManager local_window=local_window_prefab" + Wire("confirm_btn", "/RegisterCreateNameManager", "pushConform") } },
 		{ "Maintenance", new[] { "MaintenanceManager" } },
 		{ "SelectJob", new[] { "SelectJobManager job_container=job_container_prefab" } },
-		{ "TutorialResult", new[] { "TutorialResult base_item=base_item_prefab base_item.item=/TutorialResult/base_item_prefab touch_hand=touch_hand_prefab" } },
+		{ "TutorialResult", new[] { "TutorialResult item_num=3 base_item=base_item_prefab base_item.item=/TutorialResult/base_item_prefab touch_hand=touch_hand_prefab" } },
 		{ "Notice", new[] { "NoticeManager" } },
 		{ "MyPage", new[] { "MyPageManager base_badge=base_badge_prefab news_text=news_text_prefab card_manager.base_card=base_card_prefab card_manager.base_card.card_shining=card_shining_prefab"
 			+ " loginbonus_manager=loginbonus_prefab loginbonus_manager.items=item_1,item_2,item_3,item_4,item_5" + Wire("loginbonus_manager.detail_button", "/MyPageManager/loginbonus_prefab", "cb_pushDetail")
@@ -60,13 +67,18 @@ public static class SceneTable
 		{ "Raid", new[] { "Raid:RaidManager" } },
 		{ "RaidVS", new[] { "RaidVSManager debug_manager=debug_manager_pref" } },
 		{ "PvPVS", new[] { "PvPVSManager" } },
-		{ "RaidBattle", new[] { "RaidBattleManager debug_manager=debug_manager_pref skip_time_scale_rate=3 destroy_time_scale_rate=0.25 wait_for_slow=0.2 slow_time=0.4 cutin_anim.play_on_awake=False first_sel_anim=first_sel_anim_prefab first_sel_anim.anim_logic.play_on_awake=False last_atk_anim=last_atk_anim_prefab last_atk_anim.damage_effect=damage_effect_prefab last_atk_anim.anim_logic.play_on_awake=False help_message=help_message_prefab ui_manager.raid_battle_manager=/RaidBattleManager ui_manager.raid_card_manager=/RaidBattleManager/card_manager card_manager.effect_manager=/RaidBattleManager/effect_manager effect_manager.card_manager=/RaidBattleManager/card_manager buf_manager=/RaidBattleManager/ui_manager/buf_manager ui_manager.buf_manager.raid_battle_manager=/RaidBattleManager ui_manager.buf_manager.cure_effect=cure_effect_prefab ui_manager.skill_label=skill_label_prefab ui_manager.player_bar=player_bar_front,player_bar_back ui_manager.enemy_bar=enemy_bar_front,enemy_bar_back ui_manager.skill_targets=skill_target1,skill_target2,skill_target3,skill_target4 ui_manager.damage_dealts=damage_first,damage_second,damage_whole ui_manager.dealt_critical_labels=critical_first,critical_second,critical_whole ui_manager.buf_manager.buffDatas=buff1,buff2,buff3,buff4,buff5,buff6,buff7,buff8,buff9,buff10 ui_manager.buf_manager.effect_target_pos=zero,zero,zero,zero card_manager.player_cards=player_card1,player_card2,player_card3,player_card4,player_card5,player_card6,player_card7,player_card8,player_card9,player_card10 card_manager.enemy_cards=enemy_card1,enemy_card2,enemy_card3,enemy_card4,enemy_card5,enemy_card6,enemy_card7,enemy_card8,enemy_card9,enemy_card10 effect_manager.particle_types=particle_common,particle_decrease,particle_skill effect_manager.particle_elements=particle_element1,particle_element2,particle_element3,particle_element4,particle_element5,particle_element6 effect_manager.dot_particle=dot_particle_prefab effect_manager.tex_particle=tex_particle_prefab effect_manager.star_particle=star_particle_prefab" } },
+		{ "RaidBattle", new[] { "RaidBattleManager debug_manager=debug_manager_pref skip_time_scale_rate=3 destroy_time_scale_rate=0.25 wait_for_slow=0.2 slow_time=0.4 cutin_anim.play_on_awake=False first_sel_anim=first_sel_anim_prefab first_sel_anim.anim_logic.play_on_awake=False last_atk_anim=last_atk_anim_prefab last_atk_anim.damage_effect=damage_effect_prefab last_atk_anim.anim_logic.play_on_awake=False help_message=help_message_prefab ui_manager.raid_battle_manager=/RaidBattleManager ui_manager.raid_card_manager=/RaidBattleManager/card_manager card_manager.effect_manager=/RaidBattleManager/effect_manager effect_manager.card_manager=/RaidBattleManager/card_manager buf_manager=/RaidBattleManager/ui_manager/buf_manager ui_manager.buf_manager.raid_battle_manager=/RaidBattleManager ui_manager.buf_manager.cure_effect=cure_effect_prefab ui_manager.skill_label=skill_label_prefab ui_manager.player_bar=player_bar_front,player_bar_back ui_manager.enemy_bar=enemy_bar_front,enemy_bar_back ui_manager.skill_targets=skill_target1,skill_target2,skill_target3,skill_target4 ui_manager.damage_dealts=damage_first,damage_second,damage_whole ui_manager.dealt_critical_labels=critical_first,critical_second,critical_whole ui_manager.buf_manager.buffDatas=buff1,buff2,buff3,buff4,buff5,buff6,buff7,buff8,buff9,buff10 ui_manager.buf_manager.effect_target_pos=zero,zero,zero,zero card_manager.player_cards=player_card1,player_card2,player_card3,player_card4,player_card5,player_card6,player_card7,player_card8,player_card9,player_card10 card_manager.enemy_cards=enemy_card1,enemy_card2,enemy_card3,enemy_card4,enemy_card5,enemy_card6,enemy_card7,enemy_card8,enemy_card9,enemy_card10 effect_manager.particle_types=particle_common,particle_decrease,particle_skill effect_manager.particle_elements=particle_element1,particle_element2,particle_element3,particle_element4,particle_element5,particle_element6 effect_manager.dot_particle=dot_particle_prefab effect_manager.tex_particle=tex_particle_prefab effect_manager.star_particle=star_particle_prefab"
+			+ " player_shake_anim=player_shake_anim player_avoid_anim=player_avoid_anim enemy_shake_anim=enemy_shake_anim enemy_wait_anims=enemy_wait_anim1,enemy_wait_anim2,enemy_wait_anim3,enemy_wait_anim4 recovery_chara_anim=recovery_chara_anim"
+			+ Icons("player_bad_status.bad_status_obj", "player_bad", 4) + Icons("player_bad_status.def_status_obj", "player_def", 3)
+			+ Icons("enemy_bad_status.bad_status_obj", "enemy_bad", 4) + Icons("enemy_bad_status.def_status_obj", "enemy_def", 3) } },
 		{ "RaidResult", new[] { "RaidResultManager debug_manager=debug_manager_pref evolve_anim=evolve_anim_pref skillup_window=skillup_window_pref help_message=help_message_prefab boards=board_job,board_guild,board_gold,board_point top_labels=label_win,label_lose reward_window.multiple_pos=zero,zero reward_window.frame_board=frame_board1,frame_board2 reward_window.name_board=name_board1,name_board2 reward_window.label_texts=label_text1,label_text2 reward_window.name_texts=name_text1,name_text2 reward_window.item_sprites=item_sprite1,item_sprite2"
+			+ " evolve_anim.evolve_first_anim.wait_time=1 evolve_anim.evolve_second_anim.wait_time=1 evolve_anim.evolve_loop_anim.wait_time=12 evolve_anim.evolve_stop_anim.wait_time=1 evolve_anim.evolve_finish_anim.wait_time=2"
 			+ Wire("button_quest.LHButton", "/RaidResultManager", "cb_pushNext") + Wire("button_retry.LHButton", "/RaidResultManager", "cb_pushNext") } },
 		{ "PvPResult", new[] { "PvPResultManager level_up_anim.play_on_awake=False rank_up_anim.play_on_awake=False" + Wire("btn_fix", "/PvPResultManager", "pushFix") } },
 		{ "GetItemAnim", new[] { "GetItemAnimManager" } },
 		{ "RaidList", new[] { "RaidListManager show_list_num=3 scroll_list.orientation=VERTICAL list_item=list_item_prefab list_item.item=/RaidListManager/list_item_prefab list_item.enemy_label_sizes=zero,zero,zero,zero,zero,zero,zero relieve_timer.mode=RELIEVE"
 			+ " all_receive_result_window=all_receive_result_window_prefab all_receive_result_window.AllReceiveResultWindow.list_item=list_item_prefab"
+			+ " all_receive_result_window.AllReceiveResultWindow.list_item.item=/RaidListManager/all_receive_result_window_prefab/list_item_prefab"
 			+ Wire("list_item.next_button.LHButton", "/RaidListManager/list_item_prefab", "cb_pushNext") + Wire("btn_all_receive", "/RaidListManager", "cb_pushAllRecive") } },
 		{ "RaidTop", new[] { "RaidTopManager battle_button=btn_bp1,btn_bp2,btn_bp3 recovery_button=btn_recovery1,btn_recovery2,btn_recovery3 reward_window.reward_board.multiple_pos=zero,zero reward_window.reward_board.frame_board=frame_board1,frame_board2 reward_window.reward_board.name_board=name_board1,name_board2 reward_window.reward_board.label_texts=label_text1,label_text2 reward_window.reward_board.name_texts=name_text1,name_text2 reward_window.reward_board.item_sprites=item_sprite1,item_sprite2"
 			+ TopDeck + " touch_hand=touch_hand_prefab history_manager.history_item=history_item_prefab history_manager.history_item.item=/RaidTopManager/history_manager/history_item_prefab"
@@ -77,10 +89,12 @@ public static class SceneTable
 		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
+			+ " _entry_prefab.player_board.scroll_item=/GuildTop/entry_prefab/player_board_prefab _invite_list_prefab.guild_board.scroll_item=/GuildTop/invite_list_prefab/guild_board_prefab"
 			+ " _setting_prefab=setting_prefab:GuildSettingManager" + Wire("_setting_prefab.btn_name", "/GuildTop/setting_prefab", "cb_name_chg")
 			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
 			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
+			+ " mine_page_manager.btn_purge=/GuildTop/mine_page_manager/master_menu/btn_purge mine_page_manager.btn_setting=/GuildTop/mine_page_manager/master_menu/btn_setting mine_page_manager.btn_invite=/GuildTop/mine_page_manager/master_menu/btn_invite"
 			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
 			+ Wire("other_page_manager.btn_entry", "/GuildTop", "cb_Subscription") } },
 		{ "PlayerSearch", new[] { "PlayerSearchManager" } },

@@ -56,6 +56,7 @@ namespace Game.Tests
 			Tap("guild_board_prefab/btn_right_obj#2");
 			Yes("勧誘を断りますか？");
 			Ok("勧誘を断りました。");
+			Assert.Equal(new[] { "紅の旅団" }, Texts("guild_board_prefab/txt_guild_name"));
 			Tap("guild_board_prefab/btn_left_obj#1");
 			Yes("このギルドに加入しますか？");
 			Ok("ギルドに加入しました。");
@@ -104,6 +105,8 @@ namespace Game.Tests
 			Assert.True(Shows("mine_page_manager/top_board/txt_guild_name \"紅の旅団\""));
 			Assert.True(Shows("mine_page_manager/general_menu"));
 			Assert.False(Shows("mine_page_manager/master_menu"));
+			// 除名・設定・勧誘のボタンはマスターのメニューの中
+			foreach (var button in new[] { "btn_purge", "btn_setting", "btn_invite" }) Assert.False(Shows(button));
 			Send("GuildTop", "cb_drawal");
 			Yes("ギルド「紅の旅団」を脱退しますか？");
 			Ok("ギルド「紅の旅団」を脱退しました。");
@@ -145,7 +148,7 @@ namespace Game.Tests
 		public void ExpelMember()
 		{
 			ToGuild();
-			Tap("mine_page_manager/btn_purge");
+			Tap("master_menu/btn_purge");
 			// マスター（リオ）の行には除名ボタンが無いので、二つ目はサラ
 			Tap("player_board_prefab/btn_right_obj#2");
 			Yes("サラさんを除名しますか？");
@@ -177,16 +180,17 @@ namespace Game.Tests
 			ToGuild();
 			Send("GuildTop", "cb_entry");
 			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
-			Tap("player_board_prefab/btn_left_obj#1");
+			Tap("player_board_prefab/btn_left_obj#2");
 			Yes("加入を承認しますか？");
 			Ok("加入を承認しました。");
+			Assert.Equal(new[] { "ゴウ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
 		}
 
 		[Fact]
 		public void RenameAndDissolve()
 		{
 			ToGuild();
-			Tap("mine_page_manager/btn_setting");
+			Tap("master_menu/btn_setting");
 			Tap("setting_prefab/btn_name");
 			Assert.True(Player.Program.Type("TextFieldWindow", "白銀の騎士団"));
 			GameRun.Wait(0.5f);

@@ -62,6 +62,8 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("all_receive_result_window_prefab", "closeAnim"));
 			GameRun.WaitFor(() => !Active("all_receive_result_window_prefab") && Active("list_item_prefab"), 20);
 			Assert.Single(GameRun.Shown().Split('\n'), l => l.EndsWith("monster_name_text \"炎の魔獣イフリート\""));
+			// 報酬の行は窓と一緒に消える
+			Assert.DoesNotContain("ウィンドボウ", GameRun.Shown());
 			Assert.True(GameRun.Tap("Footer_MyPage"));
 		}
 
@@ -73,6 +75,18 @@ namespace Game.Tests
 
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
+			// 敵の番の一撃はプレイヤーの体力から引かれ（台本の 150、90、60 で残り 900）、毒を受けた敵には毒の絵。戦闘中に例外は出ない
+			var log = new StringWriter(); var err = Console.Error;
+			Console.SetError(log); Host.LogEnabled = true;
+			try
+			{
+				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"1050/1200\""), 60);
+				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"960/1200\""), 30);
+				Assert.True(Active("ui_manager/enemy_bad1"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"900/1200\""), 60);
+			}
+			finally { Console.SetError(err); Host.LogEnabled = false; }
+			Assert.DoesNotContain("Exception", log.ToString());
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
 			// 勝った台本はボスの体力を使い切る
@@ -211,9 +225,9 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
 			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushNext"));
 			GameRun.WaitFor(() => Active("evolve_anim_pref/after_sprite"), 20);
-			// 進化の演出は一幕ごとにタッチを待ち、終わると進化した敵のレイドトップへ
-			for (int i = 0; i < 30 && Host.LoadedScene != "RaidTop"; i++) { Player.Program.Touch(); GameRun.Wait(1); }
+			// 進化の演出は幕ごとの時間で進み、速めた時の流れを戻して進化した敵のレイドトップへ
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop", 30);
+			Assert.Equal(1f, Time.timeScale);
 		}
 	}
 }
