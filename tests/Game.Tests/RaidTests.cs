@@ -75,7 +75,7 @@ namespace Game.Tests
 
 			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
-			// 敵の番の一撃はプレイヤーの体力から引かれ（台本の 150、90、60 で残り 900）、毒を受けた敵には毒の絵。戦闘中に例外は出ない
+			// 敵の番の一撃はプレイヤーの体力から引かれ（台本の 150、90 で残り 960。4 ターン目は敵が先に倒れる）、毒を受けた敵には毒の絵。戦闘中に例外は出ない
 			var log = new StringWriter(); var err = Console.Error;
 			Console.SetError(log); Host.LogEnabled = true;
 			try
@@ -83,14 +83,15 @@ namespace Game.Tests
 				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"1050/1200\""), 60);
 				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"960/1200\""), 30);
 				Assert.True(Active("ui_manager/enemy_bad1"));
-				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"900/1200\""), 60);
 			}
 			finally { Console.SetError(err); Host.LogEnabled = false; }
 			Assert.DoesNotContain("Exception", log.ToString());
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
 			// 勝った台本はボスの体力を使い切る
-			Assert.Contains("ui_manager/enemy_hp_text \"0/5000\"", PlayBattleToResult("RaidResult"));
+			string end = PlayBattleToResult("RaidResult");
+			Assert.Contains("ui_manager/enemy_hp_text \"0/5000\"", end);
+			Assert.Contains("ui_manager/player_hp_text \"960/1200\"", end);
 			// 報酬のジョブ経験値・ギルド経験値・ゴールド・BP は数字の絵で数え上げる
 			GameRun.WaitFor(() => GameRun.Shown().Contains("board_point/num_text \"20\""), 20);
 			string shown = GameRun.Shown();
