@@ -161,6 +161,8 @@ public static class Program
 		var tap = button?.GetType().GetMethod("SimulateTap");
 		if (tap == null) { Console.WriteLine("error: no button on " + obj); return false; }
 		if (Equals(tap.Invoke(button, null), false)) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
+		// 指を離したこま（ボタンは 1 こまに 1 回しか受け付けない）
+		Host.Frame();
 		return true;
 	}
 

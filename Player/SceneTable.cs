@@ -21,7 +21,10 @@ public static class SceneTable
 	static string WeaponList(string field, string root)
 	{
 		return " " + field + ".weapon_list_helper.scroll_list.touch_manager=touch_manager" + Wire(field + ".select_ctrl_prefab.btn_fix.LHButton", root + "/select_ctrl_prefab", "pushFix")
-			+ Wire(field + ".select_ctrl_prefab.btn_clr.LHButton", root + "/select_ctrl_prefab", "pushClear");
+			+ Wire(field + ".select_ctrl_prefab.btn_clr.LHButton", root + "/select_ctrl_prefab", "pushClear")
+			+ Wire(field + ".weapon_item_prefab.WeaponListItem.sprite.LHButton", root + "/weapon_item_prefab", "touchMe")
+			+ Wire(field + ".detail_window_prefab.btn_select", root + "/detail_window_prefab", "pushSelect") + Wire(field + ".detail_window_prefab.btn_close", root + "/detail_window_prefab", "closeAnim")
+			+ Wire(field + ".detail_window_prefab.btn_send.LHButton", root + "/detail_window_prefab", "pushSend");
 	}
 
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
@@ -78,6 +81,8 @@ public static class SceneTable
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
 			+ " _setting_prefab=setting_prefab:GuildSettingManager" + Wire("_setting_prefab.btn_name", "/GuildTop/setting_prefab", "cb_name_chg")
+			+ Wire("_entry_prefab.btn_entry.LHButton", "/GuildTop/entry_prefab", "touchEntry") + Wire("_entry_prefab.btn_invite.LHButton", "/GuildTop/entry_prefab", "touchInvite")
+			+ Wire("_invite_list_prefab.btn_entry.LHButton", "/GuildTop/invite_list_prefab", "touchEntry") + Wire("_invite_list_prefab.btn_invite.LHButton", "/GuildTop/invite_list_prefab", "touchInvite")
 			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
 			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
@@ -87,8 +92,9 @@ public static class SceneTable
 		{ "Shop", new[] { "ShopMain shop_container=shop_container_prefab shop_sp_container=shop_sp_container_prefab detail_window=detail_window_prefab"
 			+ Wire("shop_container.btn_buy.LHButton", "/ShopMain/shop_container_prefab", "touchMe") + Wire("shop_sp_container.btn_buy.LHButton", "/ShopMain/shop_sp_container_prefab", "touchMe")
 			+ Wire("detail_window.btn_buy.LHButton", "/ShopMain/detail_window_prefab", "touchBuy") + Wire("detail_window.btn_cancel.LHButton", "/ShopMain/detail_window_prefab", "touchCancel")
-			+ Wire("detail_window.btn_ok.LHButton", "/ShopMain/detail_window_prefab", "touchCancel") } },
-		{ "Coin", new[] { "CoinBoard coin_container=coin_container_prefab" } },
+			+ Wire("detail_window.btn_ok.LHButton", "/ShopMain/detail_window_prefab", "touchCancel")
+			+ Wire("btn_sp.LHButton", "/ShopMain", "touchSp") + Wire("btn_item.LHButton", "/ShopMain", "touchItem") + Wire("btn_material.LHButton", "/ShopMain", "touchMaterial") } },
+		{ "Coin", new[] { "CoinBoard coin_container=coin_container_prefab" + Wire("coin_container.LHButton", "/CoinBoard/coin_container_prefab", "touchMe") } },
 		{ "Gacha", new[] { "GachaManager" } },
 		{ "GachaAnim", new[] {
 			"GachaAnimManager skip_time_scale=4 result_manager.base_item=base_item_prefab result_manager.avatar_window=avatar_window_prefab"
@@ -101,18 +107,22 @@ public static class SceneTable
 			+ Bar("result_manager.scroll_list") + Wire("result_manager.continue_button", "/GachaAnimManager/result_manager", "cb_pushContinue")
 			+ Wire("result_manager.return_button", "/GachaAnimManager/result_manager", "_returnGachaTop"),
 		} },
-		{ "Present", new[] { "PresentMain present_container=present_container_prefab" + Wire("btn_all", "/PresentMain", "startAllRecieveConnect") } },
+		{ "Present", new[] { "PresentMain present_container=present_container_prefab" + Wire("btn_all", "/PresentMain", "startAllRecieveConnect")
+			+ Wire("present_container.sprite.LHButton", "/PresentMain/present_container_prefab", "touchMe") } },
 		{ "Inventory", new[] { "InventoryMain upper_frame_size=96,136 supply_list_scr.supply_item=supply_item_prefab"
 			+ Wire("supply_list_scr.supply_item.InventorySupplyContainer.use_button.LHButton", "/InventoryMain/supply_list_scr/supply_item_prefab", "touchMe")
 			+ " material_list_scr.main_scr=/InventoryMain material_list_scr.material_item=material_item_prefab material_list_scr.material_detail_window=material_detail_window_prefab"
 			+ Wire("material_list_scr.material_detail_window.btn_sell.LHButton", "/InventoryMain/material_list_scr/material_detail_window_prefab", "showTextField")
 			+ Wire("material_list_scr.mat_controll.left_btn", "/InventoryMain/material_list_scr/mat_controll", "pushLeft")
 			+ Wire("material_list_scr.mat_controll.right_btn", "/InventoryMain/material_list_scr/mat_controll", "pushRight")
+			+ Wire("material_list_scr.material_item.InventoryMaterialContainer.sprite.LHButton", "/InventoryMain/material_list_scr/material_item_prefab", "touchMe")
+			+ Wire("btn_weapon.LHButton", "/InventoryMain", "createWeaponList") + Wire("btn_item.LHButton", "/InventoryMain", "createItemList") + Wire("btn_material.LHButton", "/InventoryMain", "createMaterialList")
 			+ Bar("supply_list_scr.scroll_list") + Bar("material_list_scr.scroll_list") + WeaponList("weapon_list_scr", "/InventoryMain/weapon_list_scr") } },
 		{ "PackageSell", new[] { "PackageSellManager" + WeaponList("weapon_list", "/PackageSellManager/weapon_list") } },
 		{ "PackageSend", new[] { "PackSendStorageManager" + WeaponList("weapon_list", "/PackSendStorageManager/weapon_list") } },
 		{ "Storage", new[] { "StorageManager" + WeaponList("weapon_list", "/StorageManager/weapon_list")
-			+ Wire("weapon_list.storage_ctrl.left_btn", "/StorageManager/weapon_list/storage_ctrl", "pushLeft") + Wire("weapon_list.storage_ctrl.right_btn", "/StorageManager/weapon_list/storage_ctrl", "pushRight") } },
+			+ Wire("weapon_list.storage_ctrl.left_btn", "/StorageManager/weapon_list/storage_ctrl", "pushLeft") + Wire("weapon_list.storage_ctrl.right_btn", "/StorageManager/weapon_list/storage_ctrl", "pushRight")
+			+ Wire("weapon_list.storage_ctrl.btn_txt.LHButton", "/StorageManager/weapon_list/storage_ctrl", "pushPaging") } },
 		{ "CompositionEnhancement", new[] { "CompositionEnhancementManager cards=card_0,card_1,card_2,card_3,card_4 limitbreak_icon=limitbreak_0,limitbreak_1,limitbreak_2,limitbreak_3,limitbreak_4 need_money_color=white,gray status_board.status_text=" + StatusText
 			+ " base_anim=base_anim_prefab base_anim.anim_prefs=anim base_anim.anim_prefs.anim_logic=/CompositionEnhancementManager/base_anim_prefab/anim base_anim.anim_prefs.anim_logic.play_on_awake=False base_anim.anim_prefs.anim_logic.anim_data=anim_0 base_anim.anim_prefs.left_data=obj base_anim.anim_prefs.right_data=obj base_anim.skip_time_scale=4 base_anim.levelup_time=1 base_anim.wait_for_levelup_time=0.5"
 			+ WeaponList("weapon_list", "/CompositionEnhancementManager/weapon_list") + Wire("button_start", "/CompositionEnhancementManager", "pushStart") } },

@@ -29,9 +29,9 @@ namespace Game.Tests
 		{
 			OpenInventory();
 			Assert.Contains("所持数 7/100", GameRun.Shown());
-			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			Assert.True(GameRun.Tap("weapon_5003/sprite"));
 			GameRun.WaitFor(() => Shows("売却額：2000"));
-			Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
+			Assert.True(GameRun.Tap("detail_window_prefab/btn_select"));
 			GameRun.WaitFor(() => Shows("\"ウィンドボウを売却しました。\""));
 			Assert.True(GameRun.Tap("PopupOk"));
 		}
@@ -44,9 +44,9 @@ namespace Game.Tests
 			try
 			{
 				OpenInventory();
-				Assert.True(Player.Program.Send("weapon_5001", "touchMe"));
+				Assert.True(GameRun.Tap("weapon_5001/sprite"));
 				GameRun.Wait(1);
-				Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
+				Assert.True(GameRun.Tap("detail_window_prefab/btn_select"));
 				GameRun.WaitFor(() => Shows("\"装備中の武器は売却できません。\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
@@ -56,9 +56,9 @@ namespace Game.Tests
 		public void SellMaterialsByCount()
 		{
 			OpenInventory();
-			Assert.True(Player.Program.Send("InventoryMain", "createMaterialList"));
+			Assert.True(GameRun.Tap("InventoryMain/btn_material"));
 			GameRun.WaitFor(() => Shows("\"12\"") && Shows("material_item_prefab/txt_num \"5\""));
-			Assert.True(Player.Program.Send("material_item_prefab#1", "touchMe"));
+			Assert.True(GameRun.Tap("material_item_prefab#1/sprite"));
 			GameRun.WaitFor(() => Shows("\"古びた歯車\""));
 			// 所持数（5）より多くは売れない
 			Assert.True(GameRun.Tap("material_detail_window_prefab/btn_sell"));
@@ -76,7 +76,7 @@ namespace Game.Tests
 		public void UseASupply()
 		{
 			OpenInventory();
-			Assert.True(Player.Program.Send("InventoryMain", "createItemList"));
+			Assert.True(GameRun.Tap("InventoryMain/btn_item"));
 			GameRun.WaitFor(() => Shows("\"スタミナ回復薬\""));
 			Assert.True(GameRun.Tap("Mover/supply_item_prefab/use_button"));
 			GameRun.WaitFor(() => Shows("スタミナ回復薬を使用しますか？（所持数 3）"));
@@ -102,13 +102,13 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSell"));
 			GameRun.WaitFor(() => Host.LoadedScene == "PackageSell" && Host.Find("weapon_5007") != null, 20);
 			Assert.Null(Host.Find("weapon_5001"));	// 装備中は出ない
-			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
-			Assert.True(Player.Program.Send("weapon_5007", "touchMe"));
+			Assert.True(GameRun.Tap("weapon_5003/sprite"));
+			Assert.True(GameRun.Tap("weapon_5007/sprite"));
 			GameRun.WaitFor(() => Shows("\"2/10\"") && Shows("\"2200\""));
 			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Without("GET", "users/@me/weapons", 5003));
 			try
 			{
-				Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+				Assert.True(GameRun.Tap("select_ctrl_prefab/btn_fix"));
 				GameRun.WaitFor(() => Host.Find("weapon_5003") == null && Shows("\"0/10\"") && Shows("\"14200\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
@@ -121,12 +121,12 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("inventory_ctrl", "pushPackageSend"));
 			// 倉庫の枠 150 に 3 本：預けられるのは 147 本
 			GameRun.WaitFor(() => Host.LoadedScene == "PackageSend" && Host.Find("weapon_5006") != null && Shows("select_ctrl_prefab/money_title \"選択数 147\""), 20);
-			Assert.True(Player.Program.Send("weapon_5006", "touchMe"));
+			Assert.True(GameRun.Tap("weapon_5006/sprite"));
 			GameRun.WaitFor(() => Shows("\"1/10\""));
 			GameRun.Server.SetAnswer("GET", "users/@me/weapons", Without("GET", "users/@me/weapons", 5006));
 			try
 			{
-				Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+				Assert.True(GameRun.Tap("select_ctrl_prefab/btn_fix"));
 				GameRun.WaitFor(() => Host.Find("weapon_5006") == null && Shows("\"0/10\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/weapons", null); }
@@ -143,19 +143,19 @@ namespace Game.Tests
 				GameRun.WaitFor(() => Host.LoadedScene == "Storage" && Host.Find("weapon_5101") != null, 20);
 				Assert.Contains("\"3/150\"", GameRun.Shown());
 				Assert.Contains("\"1/2\"", GameRun.Shown());
-				Assert.True(Player.Program.Send("storage_ctrl", "pushRight"));
+				Assert.True(GameRun.Tap("storage_ctrl/right_btn"));
 				GameRun.WaitFor(() => Shows("\"2/2\""));
-				Assert.True(Player.Program.Send("storage_ctrl", "pushLeft"));
+				Assert.True(GameRun.Tap("storage_ctrl/left_btn"));
 				GameRun.WaitFor(() => Shows("\"1/2\""));
-				Assert.True(Player.Program.Send("storage_ctrl", "pushPaging"));	// ページ番号から選ぶ
+				Assert.True(GameRun.Tap("storage_ctrl/btn_txt"));	// ページ番号から選ぶ
 				GameRun.Wait(0.5f);
 				Assert.True(GameRun.Tap("DropItem_1"));
 				GameRun.WaitFor(() => Shows("\"2/2\""));
 
-				Assert.True(Player.Program.Send("weapon_5101", "touchMe"));
+				Assert.True(GameRun.Tap("weapon_5101/sprite"));
 				GameRun.WaitFor(() => Shows("\"倉庫から戻す\""));
 				GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", Without("GET", "users/@me/stocks/weapons", 5101));
-				Assert.True(Player.Program.Send("detail_window_prefab", "pushSelect"));
+				Assert.True(GameRun.Tap("detail_window_prefab/btn_select"));
 				GameRun.WaitFor(() => Host.Find("weapon_5101") == null && Shows("\"2/150\""));
 			}
 			finally { GameRun.Server.SetAnswer("GET", "users/@me/stocks/weapons", null); }
@@ -171,13 +171,13 @@ namespace Game.Tests
 			// ベースを選ぶ
 			Assert.True(Player.Program.Send("CompositionEnhancementManager", "pushBaseSelect"));
 			GameRun.WaitFor(() => Host.Find("weapon_5003") != null);
-			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			Assert.True(GameRun.Tap("weapon_5003/sprite"));
 			GameRun.WaitFor(() => Shows("\"レベル：5/50\""));
 			// 素材を選ぶ：装備中とベースは出ない
 			Assert.True(Player.Program.Send("card_0", "touchMe"));
 			GameRun.WaitFor(() => Host.Find("weapon_5001") == null && Host.Find("weapon_5003") == null && Host.Find("weapon_5007") != null);
-			Assert.True(Player.Program.Send("weapon_5007", "touchMe"));
-			Assert.True(Player.Program.Send("select_ctrl_prefab", "pushFix"));
+			Assert.True(GameRun.Tap("weapon_5007/sprite"));
+			Assert.True(GameRun.Tap("select_ctrl_prefab/btn_fix"));
 			GameRun.WaitFor(() => Shows("need_money_text \"200\""));
 			// 強化して、演出の終わりに画面を押す
 			Assert.True(GameRun.Tap("CompositionEnhancementManager/button_start"));
@@ -194,7 +194,7 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "CompositionEvolution" && Host.Find("weapon_5003") != null, 20);
 			Assert.Null(Host.Find("weapon_5006"));	// 進化できない武器は出ない
 			// 武器を選ぶと進化先・素材・必要ゴールド
-			Assert.True(Player.Program.Send("weapon_5003", "touchMe"));
+			Assert.True(GameRun.Tap("weapon_5003/sprite"));
 			GameRun.WaitFor(() => Shows("\"レベル：1/60\"") && Shows("name_text \"ドラゴンのうろこ\"") && Shows("need_money_text \"3000\""));
 			// 進化して、演出の終わりに画面を押す
 			Assert.True(GameRun.Tap("CompositonEvolutionManager/start_button"));

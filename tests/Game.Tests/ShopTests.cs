@@ -25,7 +25,7 @@ namespace Game.Tests
 			WaitShown("Mover/shop_sp_container_prefab/txt_name \"伝説の武器セット\"");
 			Assert.Contains("txt_have_jc \"300\"", GameRun.Shown());
 
-			Send("ShopMain", "touchItem");
+			Assert.True(GameRun.Tap("ShopMain/btn_item"));
 			WaitShown("Mover/shop_container_prefab/txt_name \"スタミナ回復薬\"");
 			Send("Mover/shop_container_prefab", "touchSelectNum");
 			Assert.True(GameRun.Tap("DropItem_1"));
@@ -67,7 +67,7 @@ namespace Game.Tests
 			WaitShown("コイン500枚");
 			Assert.Contains("txt_jc \"300\"", GameRun.Shown());
 
-			Send("Mover/coin_container_prefab", "touchMe");
+			Assert.True(GameRun.Tap("Mover/coin_container_prefab"));
 			GameRun.Wait(2);
 			string shown = GameRun.Shown();
 			Assert.Contains("txt_jc \"300\"", shown);
@@ -125,7 +125,7 @@ namespace Game.Tests
 			WaitShown("Mover/present_container_prefab/txt_name \"剣士の衣装\"");
 			Assert.Contains("have_value \"3\"", GameRun.Shown());
 
-			Send("Mover/present_container_prefab", "touchMe");
+			Assert.True(GameRun.Tap("present_container_prefab#1/sprite"));
 			WaitShown("PopupText \"スタミナ回復薬を受け取りました。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);
@@ -155,7 +155,7 @@ namespace Game.Tests
 			WaitShown("Mover/present_container_prefab/txt_name \"剣士の衣装\"");
 
 			// 9103（アバター）は所持数の上限
-			Send("Mover/present_container_prefab#3", "touchMe");
+			Assert.True(GameRun.Tap("present_container_prefab#3/sprite"));
 			WaitShown("PopupText \"所持数が上限に達しています。\"");
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.Wait(1);
