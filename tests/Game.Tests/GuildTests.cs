@@ -51,7 +51,7 @@ namespace Game.Tests
 			Ok("加入申請を取り消しました。");
 			Assert.Equal(new[] { "満月の宴" }, Texts("guild_board_prefab/txt_guild_name"));
 
-			Send("invite_list_prefab", "touchInvite");
+			Tap("invite_list_prefab/btn_invite");
 			Assert.Equal(new[] { "紅の旅団", "満月の宴" }, Texts("guild_board_prefab/txt_guild_name"));
 			Tap("guild_board_prefab/btn_right_obj#2");
 			Yes("勧誘を断りますか？");
