@@ -113,6 +113,7 @@ public static class SceneTable
 			+ Wire("supply_list_scr.supply_item.InventorySupplyContainer.use_button.LHButton", "/InventoryMain/supply_list_scr/supply_item_prefab", "touchMe")
 			+ " material_list_scr.main_scr=/InventoryMain material_list_scr.material_item=material_item_prefab material_list_scr.material_detail_window=material_detail_window_prefab"
 			+ Wire("material_list_scr.material_detail_window.btn_sell.LHButton", "/InventoryMain/material_list_scr/material_detail_window_prefab", "showTextField")
+			+ Wire("material_list_scr.material_detail_window.btn_close.LHButton", "/InventoryMain/material_list_scr/material_detail_window_prefab", "closeAnim")
 			+ Wire("material_list_scr.mat_controll.left_btn", "/InventoryMain/material_list_scr/mat_controll", "pushLeft")
 			+ Wire("material_list_scr.mat_controll.right_btn", "/InventoryMain/material_list_scr/mat_controll", "pushRight")
 			+ Wire("material_list_scr.material_item.InventoryMaterialContainer.sprite.LHButton", "/InventoryMain/material_list_scr/material_item_prefab", "touchMe")
@@ -131,27 +132,35 @@ public static class SceneTable
 			+ " weapon_result_window=weapon_result_window_prefab weapon_result_window.GetWeaponWindow.status_board.status_text=" + StatusText + " avatar_result_window=avatar_result_window_prefab touch_hand=touch_hand_prefab"
 			+ " material_board.material_detail_window=material_detail_window_prefab"
 			+ " base_anim=base_anim_prefab base_anim.anim_prefs=anim base_anim.anim_prefs.anim_logic=/CompositonEvolutionManager/base_anim_prefab/anim base_anim.anim_prefs.anim_logic.play_on_awake=False base_anim.anim_prefs.anim_logic.anim_data=anim_0 base_anim.anim_prefs.left_data=obj base_anim.anim_prefs.right_data=obj base_anim.skip_time_scale=4"
-			+ WeaponList("weapon_list_scr", "/CompositonEvolutionManager/weapon_list_scr") + Wire("start_button.LHButton", "/CompositonEvolutionManager", "pushStart") } },
+			+ WeaponList("weapon_list_scr", "/CompositonEvolutionManager/weapon_list_scr") + Wire("start_button.LHButton", "/CompositonEvolutionManager", "pushStart")
+			+ Wire("material_board.material_image.LHButton", "/CompositonEvolutionManager/material_board", "touchMaterial")
+			+ Wire("material_board.material_detail_window.btn_close.LHButton", "/CompositonEvolutionManager/material_board/material_detail_window_prefab", "closeAnim") } },
 		{ "Deck", new[] {
 			"DeckMain deck_header=/DeckHeader deck_list=/DeckList",
-			"DeckHeader deck_list_scr=/DeckList deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList skill_window=skill_window_prefab" + Bar("deck_weapon_list_scr.weapon_list_helper.scroll_list"),
+			"DeckHeader deck_list_scr=/DeckList deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList skill_window=skill_window_prefab" + Bar("deck_weapon_list_scr.weapon_list_helper.scroll_list")
+				+ Wire("deck_weapon_list_scr.weapon_item_prefab.WeaponListItem.sprite.LHButton", "/DeckWeaponList/weapon_item_prefab", "touchMe"),
 			"DeckList deck_header=/DeckHeader deck_data=deck_data_prefab deck_data.DeckDataContainer.turn_datas=turn_0,turn_1,turn_2,turn_3,turn_4 deck_dot=deck_dot_prefab"
 				+ Wire("btn_create", "/DeckList", "createDeck") + Wire("btn_delete", "/DeckList", "deleteDeck")
 				+ Wire("btn_set_main.LHButton", "/DeckList", "setMainDeck") + Wire("btn_set_defense.LHButton", "/DeckList", "setDefenseDeck"),
 			"DeckEdit deck_header=/DeckHeader deck_drag_manager=/DeckEdit deck_drag_manager.deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList detail_window=detail_window_prefab cards=card_0,card_1,card_2,card_3,card_4,card_5,card_6,card_7,card_8,card_9 turn_status=turn_0,turn_1,turn_2,turn_3,turn_4 touch_hand=touch_hand_prefab"
 				+ Wire("save_button", "/DeckEdit", "requestDeckChange"),
-			"DeckWeaponList deck_header_scr=/DeckHeader deck_edit_scr=/DeckEdit detail_window=detail_window_prefab weapon_item=weapon_item_prefab" + Bar("weapon_list_helper.scroll_list"),
+			"DeckWeaponList deck_header_scr=/DeckHeader deck_edit_scr=/DeckEdit detail_window=deck_detail_window_prefab weapon_item=weapon_item_prefab" + Bar("weapon_list_helper.scroll_list")
+				+ Wire("detail_window.deck_set_button.LHButton", "/DeckWeaponList/deck_detail_window_prefab", "touchSet"),
 		} },
-		{ "Job", new[] { "JobMain detail_scr=/JobDetail job_container=job_container_prefab", "JobDetail avatarList=/AvatarList" + Wire("btn_change", "/JobDetail", "startChangeConnect"), "AvatarList base_avatar=base_avatar_prefab" } },
-		{ "Favorite", new[] { "FavoriteMain favorite_container=favorite_container_prefab favorite_container.scroll_item=/FavoriteMain/favorite_container_prefab" } },
+		{ "Job", new[] { "JobMain detail_scr=/JobDetail job_container=job_container_prefab" + Wire("job_container.avatar_sprite.LHButton", "/JobMain/job_container_prefab", "touchMe")
+			+ Wire("equip_job.avatar_sprite.LHButton", "/JobMain/equip_job", "touchMe"), "JobDetail avatarList=/AvatarList" + Wire("btn_change", "/JobDetail", "startChangeConnect"), "AvatarList base_avatar=base_avatar_prefab" } },
+		{ "Favorite", new[] { "FavoriteMain favorite_container=favorite_container_prefab favorite_container.scroll_item=/FavoriteMain/favorite_container_prefab"
+			+ Wire("favorite_container.sprite.LHButton", "/FavoriteMain/favorite_container_prefab", "touchDetail") } },
 		{ "Status", new[] {
-			"StatusMain header_scr=/StatusHeader info_obj=/StatusInfo card_manager.base_card=base_card_prefab card_manager.base_card.card_shining=card_shining_prefab" + Wire("window_touch", "/StatusMain", "pushDetail"),
+			"StatusMain header_scr=/StatusHeader info_obj=/StatusInfo card_manager.base_card=base_card_prefab card_manager.base_card.card_shining=card_shining_prefab" + Wire("window_touch", "/StatusMain", "pushDetail")
+				+ Wire("btn_edit.LHButton", "/StatusMain", "showIntroWindow") + Wire("detail_button.LHButton", "/StatusMain", "pushDetail"),
 			"StatusHeader main_scr=/StatusMain greet_scr=/GreetList",
 			"StatusInfo" + Wire("favorite_button", "/StatusInfo", "touchFavorite") + Wire("btn_invite", "/StatusInfo", "touchInviteGuild") + Wire("btn_greet", "/StatusInfo", "touchGreet")
-				+ Wire("btn_go_guild", "/StatusInfo", "loadGuild") + Wire("btn_battle", "/StatusInfo", "pushBattle"),
-			"GreetList container_obj=container_prefab container_obj.scroll_item=/GreetList/container_prefab",
+				+ Wire("btn_go_guild", "/StatusInfo", "loadGuild") + Wire("btn_battle", "/StatusInfo", "pushBattle") + Wire("btn_id_copy.LHButton", "/StatusInfo", "pushID"),
+			"GreetList container_obj=container_prefab container_obj.scroll_item=/GreetList/container_prefab" + Wire("container_obj.sprite.LHButton", "/GreetList/container_prefab", "touchDetail")
+				+ Wire("container_obj.btn_delete.LHButton", "/GreetList/container_prefab", "touchMe"),
 		} },
-		{ "Award", new[] { "AwardMain award_item=award_item_prefab" + Wire("btn_decide", "/AwardMain", "startChangeConnect") } },
+		{ "Award", new[] { "AwardMain award_item=award_item_prefab" + Wire("btn_decide", "/AwardMain", "startChangeConnect") + Wire("award_item.LHButton", "/AwardMain/award_item_prefab", "touchMe") } },
 		{ "Option", new[] { "OptionManager snd_onoff_colors=white,gray snd_onoff_text_color=white,gray" } },
 		{ "Album", new[] { "AlbamManager" } },
 		{ "Ranking", new[] { "RankingManager" } },

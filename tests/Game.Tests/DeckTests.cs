@@ -23,8 +23,8 @@ namespace Game.Tests
 		{
 			Send(card, "touchMe");
 			WaitShown("weapon_" + weapon);
-			Send("weapon_" + weapon, "touchMe");
-			Send("detail_window_prefab", "touchSet");
+			Tap("weapon_" + weapon + "/sprite");
+			Tap("deck_detail_window_prefab/deck_set_button");
 			WaitShown("txt_title \"デッキ編集\"");
 		}
 

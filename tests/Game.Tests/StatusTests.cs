@@ -31,7 +31,7 @@ namespace Game.Tests
 		{
 			Open("Job", "Job");
 			WaitShown("txt_job_name \"アーチャー\"");
-			Send("Mover/job_container_prefab#2", "touchMe");
+			Assert.True(GameRun.Tap("Mover/job_container_prefab#2/avatar_sprite"));
 			WaitShown("JobDetail/txt_name \"アーチャー\"");
 			Assert.True(GameRun.Tap("JobDetail/btn_change"));
 			Ok("アバターを変更しました。");
@@ -63,7 +63,7 @@ namespace Game.Tests
 		{
 			Open("Status", "Status");
 			WaitShown("StatusInfo/txt_user_name \"リオ\"");
-			Send("StatusMain", "showIntroWindow");
+			Assert.True(GameRun.Tap("StatusMain/btn_edit"));
 			Assert.True(Player.Program.Type("TextFieldWindow", "よろしくお願いします"));
 			GameRun.Wait(2);
 			WaitShown("StatusMain/txt_introduce \"よろしくお願いします\"");
@@ -72,7 +72,7 @@ namespace Game.Tests
 			WaitShown("txt_title \"挨拶一覧\"");
 			WaitShown("txt_description \"ありがとう！\"");
 			// 挨拶をくれた人のステータスへ行って挨拶する
-			Send("container_prefab#1", "touchDetail");
+			Assert.True(GameRun.Tap("container_prefab#1/sprite"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("StatusInfo/txt_user_name \"アレン\""), 20);
 			Assert.True(GameRun.Tap("StatusInfo/btn_greet"));
 			GameRun.Wait(1);
@@ -86,7 +86,7 @@ namespace Game.Tests
 		{
 			Open("Award", "Award");
 			WaitShown("txt_name \"レイドハンター\"");
-			Send("award_item_prefab#2", "touchMe");
+			Assert.True(GameRun.Tap("award_item_prefab#2"));
 			var item = Player.Program.Find("award_item_prefab#2");
 			Assert.Contains("レイド", GameRun.Shown().Split('\n').First(l => l.StartsWith("AwardMain/txt_get")));
 			Assert.True(GameRun.Tap("AwardMain/btn_decide"));
@@ -165,7 +165,7 @@ namespace Game.Tests
 		{
 			Open("Favorite", "Favorite");
 			WaitShown("txt_user_name \"ミナ\"");
-			Assert.True(Player.Program.Send("favorite_container_prefab#3", "touchDetail"));
+			Assert.True(GameRun.Tap("favorite_container_prefab#3/sprite"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Status", 20);
 			WaitShown("StatusInfo/txt_user_name \"ミナ\"");
 			WaitShown("StatusInfo/txt_guild_name \"紅の旅団\"");
