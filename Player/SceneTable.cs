@@ -24,7 +24,9 @@ public static class SceneTable
 			+ Wire(field + ".select_ctrl_prefab.btn_clr.LHButton", root + "/select_ctrl_prefab", "pushClear")
 			+ Wire(field + ".weapon_item_prefab.WeaponListItem.sprite.LHButton", root + "/weapon_item_prefab", "touchMe")
 			+ Wire(field + ".detail_window_prefab.btn_select", root + "/detail_window_prefab", "pushSelect") + Wire(field + ".detail_window_prefab.btn_close", root + "/detail_window_prefab", "closeAnim")
-			+ Wire(field + ".detail_window_prefab.btn_send.LHButton", root + "/detail_window_prefab", "pushSend");
+			+ Wire(field + ".detail_window_prefab.btn_send.LHButton", root + "/detail_window_prefab", "pushSend")
+			+ Wire(field + ".storage_ctrl.left_btn", root + "/storage_ctrl", "pushLeft") + Wire(field + ".storage_ctrl.right_btn", root + "/storage_ctrl", "pushRight")
+			+ Wire(field + ".storage_ctrl.btn_txt.LHButton", root + "/storage_ctrl", "pushPaging");
 	}
 
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
@@ -107,7 +109,7 @@ public static class SceneTable
 			+ Bar("result_manager.scroll_list") + Wire("result_manager.continue_button", "/GachaAnimManager/result_manager", "cb_pushContinue")
 			+ Wire("result_manager.return_button", "/GachaAnimManager/result_manager", "_returnGachaTop"),
 		} },
-		{ "Present", new[] { "PresentMain present_container=present_container_prefab" + Wire("btn_all", "/PresentMain", "startAllRecieveConnect")
+		{ "Present", new[] { "PresentMain present_container=present_container_prefab result_window=result_window_prefab" + Wire("btn_all", "/PresentMain", "startAllRecieveConnect")
 			+ Wire("present_container.sprite.LHButton", "/PresentMain/present_container_prefab", "touchMe") } },
 		{ "Inventory", new[] { "InventoryMain upper_frame_size=96,136 supply_list_scr.supply_item=supply_item_prefab"
 			+ Wire("supply_list_scr.supply_item.InventorySupplyContainer.use_button.LHButton", "/InventoryMain/supply_list_scr/supply_item_prefab", "touchMe")
@@ -115,15 +117,13 @@ public static class SceneTable
 			+ Wire("material_list_scr.material_detail_window.btn_sell.LHButton", "/InventoryMain/material_list_scr/material_detail_window_prefab", "showTextField")
 			+ Wire("material_list_scr.material_detail_window.btn_close.LHButton", "/InventoryMain/material_list_scr/material_detail_window_prefab", "closeAnim")
 			+ Wire("material_list_scr.mat_controll.left_btn", "/InventoryMain/material_list_scr/mat_controll", "pushLeft")
-			+ Wire("material_list_scr.mat_controll.right_btn", "/InventoryMain/material_list_scr/mat_controll", "pushRight")
+			+ Wire("material_list_scr.mat_controll.right_btn", "/InventoryMain/material_list_scr/mat_controll", "pushRight") + Wire("material_list_scr.mat_controll.btn_txt.LHButton", "/InventoryMain/material_list_scr/mat_controll", "pushPaging")
 			+ Wire("material_list_scr.material_item.InventoryMaterialContainer.sprite.LHButton", "/InventoryMain/material_list_scr/material_item_prefab", "touchMe")
 			+ Wire("btn_weapon.LHButton", "/InventoryMain", "createWeaponList") + Wire("btn_item.LHButton", "/InventoryMain", "createItemList") + Wire("btn_material.LHButton", "/InventoryMain", "createMaterialList")
 			+ Bar("supply_list_scr.scroll_list") + Bar("material_list_scr.scroll_list") + WeaponList("weapon_list_scr", "/InventoryMain/weapon_list_scr") } },
 		{ "PackageSell", new[] { "PackageSellManager" + WeaponList("weapon_list", "/PackageSellManager/weapon_list") } },
 		{ "PackageSend", new[] { "PackSendStorageManager" + WeaponList("weapon_list", "/PackSendStorageManager/weapon_list") } },
-		{ "Storage", new[] { "StorageManager" + WeaponList("weapon_list", "/StorageManager/weapon_list")
-			+ Wire("weapon_list.storage_ctrl.left_btn", "/StorageManager/weapon_list/storage_ctrl", "pushLeft") + Wire("weapon_list.storage_ctrl.right_btn", "/StorageManager/weapon_list/storage_ctrl", "pushRight")
-			+ Wire("weapon_list.storage_ctrl.btn_txt.LHButton", "/StorageManager/weapon_list/storage_ctrl", "pushPaging") } },
+		{ "Storage", new[] { "StorageManager" + WeaponList("weapon_list", "/StorageManager/weapon_list") } },
 		{ "CompositionEnhancement", new[] { "CompositionEnhancementManager cards=card_0,card_1,card_2,card_3,card_4 limitbreak_icon=limitbreak_0,limitbreak_1,limitbreak_2,limitbreak_3,limitbreak_4 need_money_color=white,gray status_board.status_text=" + StatusText
 			+ " base_anim=base_anim_prefab base_anim.anim_prefs=anim base_anim.anim_prefs.anim_logic=/CompositionEnhancementManager/base_anim_prefab/anim base_anim.anim_prefs.anim_logic.play_on_awake=False base_anim.anim_prefs.anim_logic.anim_data=anim_0 base_anim.anim_prefs.left_data=obj base_anim.anim_prefs.right_data=obj base_anim.skip_time_scale=4 base_anim.levelup_time=1 base_anim.wait_for_levelup_time=0.5"
 			+ WeaponList("weapon_list", "/CompositionEnhancementManager/weapon_list") + Wire("button_start", "/CompositionEnhancementManager", "pushStart") } },
