@@ -95,7 +95,8 @@ public static class SceneTable
 			+ Wire("shop_container.btn_buy.LHButton", "/ShopMain/shop_container_prefab", "touchMe") + Wire("shop_sp_container.btn_buy.LHButton", "/ShopMain/shop_sp_container_prefab", "touchMe")
 			+ Wire("detail_window.btn_buy.LHButton", "/ShopMain/detail_window_prefab", "touchBuy") + Wire("detail_window.btn_cancel.LHButton", "/ShopMain/detail_window_prefab", "touchCancel")
 			+ Wire("detail_window.btn_ok.LHButton", "/ShopMain/detail_window_prefab", "touchCancel")
-			+ Wire("btn_sp.LHButton", "/ShopMain", "touchSp") + Wire("btn_item.LHButton", "/ShopMain", "touchItem") + Wire("btn_material.LHButton", "/ShopMain", "touchMaterial") } },
+			+ Wire("btn_sp.LHButton", "/ShopMain", "touchSp") + Wire("btn_item.LHButton", "/ShopMain", "touchItem") + Wire("btn_material.LHButton", "/ShopMain", "touchMaterial")
+			+ Wire("filter.LHButton", "/ShopMain", "showMaterialFilter") } },
 		{ "Coin", new[] { "CoinBoard coin_container=coin_container_prefab" + Wire("coin_container.LHButton", "/CoinBoard/coin_container_prefab", "touchMe") } },
 		{ "Gacha", new[] { "GachaManager" } },
 		{ "GachaAnim", new[] {
