@@ -27,7 +27,8 @@ public static class SceneTable
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "Boot", new[] { "BootManager" } },
-		{ "Login", new[] { "GameController", "LoginManager" } },
+		{ "Login", new[] { "GameController", "GameController/WebviewWindowManager:WebviewWindowManager base_window=base_window_prefab"
+			+ Wire("base_window.button_close", "/GameController/WebviewWindowManager/base_window_prefab", "cb_close"), "LoginManager" + Wire("touch_screen_obj", "/LoginManager", "cbTouchScreen") } },
 		{ "Register", new[] { "RegisterManager", "TransferInputManager" + Wire("btn_transfer", "/TransferInputManager", "pushTransfer"),
 			"RegisterCreateNameManager local_window=local_window_prefab" + Wire("confirm_btn", "/RegisterCreateNameManager", "pushConform") } },
 		{ "Maintenance", new[] { "MaintenanceManager" } },
@@ -38,7 +39,8 @@ public static class SceneTable
 			+ " loginbonus_manager=loginbonus_prefab loginbonus_manager.items=item_1,item_2,item_3,item_4,item_5" + Wire("loginbonus_manager.detail_button", "/MyPageManager/loginbonus_prefab", "cb_pushDetail")
 			+ " loginbonus_manager.detail_scr=detail_prefab loginbonus_manager.detail_scr.chara_board.txt_message=txt_message"
 			+ " loginbonus_manager.detail_scr.item_boards=board_1,board_2,board_3 loginbonus_manager.detail_scr.item_sprites=sprite_1,sprite_2,sprite_3"
-			+ " loginbonus_manager.detail_scr.item_texts=text_1,text_2,text_3 loginbonus_manager.detail_scr.board_pos=zero,zero,zero" } },
+			+ " loginbonus_manager.detail_scr.item_texts=text_1,text_2,text_3 loginbonus_manager.detail_scr.board_pos=zero,zero,zero"
+			+ Wire("quest_button", "/MyPageManager", "cb_pushQuest") + Wire("event_quest_button", "/MyPageManager", "cb_pushEventQuest") } },
 		{ "AreaMap", new[] { "AreaMapManager road_space=40 base_area=base_area_prefab base_area.base_sub_area=base_sub_area_prefab list_item=list_item_prefab list_item.item=/AreaMapManager/list_item_prefab story_prefs.left_chara.move_pos=-160,-480 story_prefs.right_chara.move_pos=160,480 story_prefs.skip_wait=0.5 stamp_manager.stamp_objects=stamp_1,stamp_2,stamp_3,stamp_4,stamp_5 stamp_manager.sprites=stamp_sprite_1,stamp_sprite_2,stamp_sprite_3,stamp_sprite_4,stamp_sprite_5"
 			+ " weapon_window=weapon_window_prefab road_trans=road_trans_prefab area_label_text=area_label_text_prefab"
 			+ Wire("change_button.LHButton", "/AreaMapManager", "cb_pushChangeContinent") + Wire("btn_reread", "/AreaMapManager", "pushReread") + Wire("story_prefs.next_button", "/AreaMapManager/story_prefs", "cb_pushNext") } },
@@ -72,8 +74,9 @@ public static class SceneTable
 			+ TopDeck + " touch_hand=touch_hand_prefab history_manager.history_item=history_item_prefab history_manager.history_item.item=/RaidTopManager/history_manager/history_item_prefab"
 			+ " greeting_manager.base_item=base_item_prefab greeting_manager.base_item.item=/RaidTopManager/greeting_manager/base_item_prefab"
 			+ " recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/RaidTopManager/recovery_manager/base_item_prefab"
-			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward") } },
-		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" } },
+			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward")
+			+ Wire("battle_button.0", "/RaidTopManager", "cb_pushBp1") + Wire("battle_button.1", "/RaidTopManager", "cb_pushBp2") + Wire("battle_button.2", "/RaidTopManager", "cb_pushBp3") } },
+		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" + Wire("list_item.sprite.LHButton", "/PvPListManager/list_item_prefab", "cb_pushDetail") } },
 		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
@@ -142,7 +145,8 @@ public static class SceneTable
 			"GreetList container_obj=container_prefab container_obj.scroll_item=/GreetList/container_prefab",
 		} },
 		{ "Award", new[] { "AwardMain award_item=award_item_prefab" + Wire("btn_decide", "/AwardMain", "startChangeConnect") } },
-		{ "Option", new[] { "OptionManager snd_onoff_colors=white,gray snd_onoff_text_color=white,gray" } },
+		{ "Option", new[] { "OptionManager snd_onoff_colors=white,gray snd_onoff_text_color=white,gray" + Wire("btn_snd_on.LHButton", "/OptionManager", "cbSoundOn") + Wire("btn_snd_off.LHButton", "/OptionManager", "cbSoundOff")
+			+ Wire("btn_local_push_on.LHButton", "/OptionManager", "cbLocalPushOn") + Wire("btn_local_push_off.LHButton", "/OptionManager", "cbLocalPushOff") } },
 		{ "Album", new[] { "AlbamManager" } },
 		{ "Ranking", new[] { "RankingManager" } },
 		{ "Help", new[] { "HelpManager" } },

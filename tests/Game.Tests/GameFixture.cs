@@ -66,7 +66,7 @@ namespace Game.Tests
 			string n = user.Substring(4);
 			Boot("user_name=" + user, "password=pass" + n, "user_id=" + n, "tutorial_id=-1");
 			Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			WaitFor(() => Host.LoadedScene == "Notice" && WebViewManager.instance.is_active, 20);
 			Assert.True(Player.Program.Send("WebViewManager", "pageEvent", "{\"type\":\"load\"}"));
 			WaitFor(() => Host.LoadedScene == "MyPage", 20);

@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot();
 			GameRun.Wait(3);
-			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Register", 20);
 			GameRun.Wait(1);
 		}
@@ -148,7 +148,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
 			GameRun.Wait(3);
-			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			PassNotice();
 			GameRun.Wait(3);
 			Assert.True(Send("MyPageManager", "cb_pushNotice"));
@@ -186,6 +186,7 @@ namespace Game.Tests
 			Assert.Contains("header/txt_gold \"12000\"", shown);
 			Assert.Contains("news_text_prefab \"夏のイベント開催中！\"", shown);
 			Assert.Contains("num_text \"3\"", shown);
+			Assert.DoesNotContain("base_window", shown);
 			Assert.Equal("リオ", UserData.nickname);
 
 			var screens = new[] {
@@ -193,12 +194,12 @@ namespace Game.Tests
 				("cb_pushEnhance", new[] { "CompositionEnhancement" }),
 				("cb_pushEvolution", new[] { "CompositionEvolution" }),
 				("cb_pushBattle", new[] { "PvPList" }),
-				("cb_pushQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
-				("cb_pushEventQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
+				// 開催中はイベントのクエストボタン
+				("MyPageManager/event_quest_button", new[] { "Quest", "QuestBoss", "AreaMap" }),
 			};
 			foreach (var (button, scenes) in screens)
 			{
-				Assert.True(Send("MyPageManager", button));
+				Assert.True(button.StartsWith("cb_") ? Send("MyPageManager", button) : GameRun.Tap(button));
 				GameRun.WaitFor(() => scenes.Contains(Host.LoadedScene), 20);
 				GameRun.Wait(2);
 				Assert.True(GameRun.Tap("Footer_MyPage"), button);
@@ -208,6 +209,11 @@ namespace Game.Tests
 			Assert.True(Send("MyPageManager", "cb_pushRecent"));
 			GameRun.Wait(1);
 			Assert.Contains("\"https://localhost/web/recent\"", GameRun.Shown());
+			// 窓の閉じるボタンで窓もページも閉じる
+			Assert.True(GameRun.Tap("base_window_prefab/button_close"));
+			GameRun.Wait(1);
+			Assert.DoesNotContain("base_window_prefab", GameRun.Shown());
+			Assert.DoesNotContain("\"https://localhost/web/recent\"", GameRun.Shown());
 			Assert.True(Send("MyPageManager", "cb_pushChat"));
 		}
 
@@ -252,7 +258,7 @@ namespace Game.Tests
 
 			// レイドボス → 進化
 			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, () => Send("QuestManager", "cb_pushQuest"));
-			Assert.True(Send("RaidTopManager", "cb_pushBp1"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { Player.Program.Touch(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
 			Assert.True(Send("weapon_5001", "touchMe"));
 			Until(() => TutorialManager.cur_msg_id == 62, 20);

@@ -12,7 +12,7 @@ namespace Game.Tests
 			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
 			GameRun.Wait(3);
 			LocalSaveManager.delete("NwConfiguration");
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 
 			// token -> configuration (saved on the device) -> Notice first
 			GameRun.WaitFor(() => WebViewManager.instance.is_active, 20);
@@ -37,7 +37,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot("user_name=maintenance", "password=passmaint", "user_id=1001", "tutorial_id=-1");
 			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			GameRun.WaitFor(() => GameRun.Shown().Contains("PopupText \"ただいまメンテナンス中です。"), 20);
 			Assert.True(GameRun.Tap("PopupOk"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Maintenance" && GameRun.Shown().Contains("WebViewManager/view \"https://" + NwConfig.server_host + "/maintenance/\""), 20);

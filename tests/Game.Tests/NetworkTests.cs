@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
 			GameRun.Wait(3);
-			Assert.True(Player.Program.Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			GameRun.WaitFor(() => WebViewManager.instance.is_active, 20);
 		}
 

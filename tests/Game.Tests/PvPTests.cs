@@ -33,6 +33,9 @@ namespace Game.Tests
 			Assert.Contains("txt_name \"ゴウ\"", shown);
 			Assert.True(RaidTests.Active("PvPListManager/cost_star3"));
 			Assert.False(RaidTests.Active("PvPListManager/cost_star4"));
+			// 項目の絵からその相手のステータスへ
+			Assert.True(GameRun.Tap("list_item_prefab#2/sprite"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Status" && GameRun.Shown().Contains("StatusInfo/txt_user_name \"ミナ\""), 20);
 		}
 
 		[Fact]

@@ -10,7 +10,7 @@ namespace Game.Tests
 		static void ToAreaMap(string user = "user1001")
 		{
 			GameRun.LoginToMyPage(user);
-			Assert.True(Player.Program.Send("MyPageManager", "cb_pushQuest"));
+			Assert.True(GameRun.Tap("MyPageManager/event_quest_button"));
 			GameRun.WaitFor(() => Host.LoadedScene == "AreaMap" && GameRun.Shown().Contains("area_label_text_prefab \"はじまりの草原\""), 20);
 		}
 

@@ -69,7 +69,7 @@ namespace Game.Tests
 			ToRaidTop(1, "炎の魔獣イフリート");
 			Assert.Contains("enemy_hp_text \"HP 2400/5000\"", GameRun.Shown());
 
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
@@ -89,7 +89,7 @@ namespace Game.Tests
 		{
 			ToRaidTop(1, "炎の魔獣イフリート");
 			// BP を三つ使う攻撃では、台本の後にラストアタックを使うか聞かれる
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
 			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
 			GameRun.WaitFor(() => !Active("Raid/RaidBattleManager/last_atk_obj"), 5);
@@ -141,7 +141,7 @@ namespace Game.Tests
 			try
 			{
 				ToRaidTop(1, "炎の魔獣イフリート");
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("このレイドボスはすでに討伐されています。"), 20);
 				// OK で一覧へ戻る
 				Assert.True(GameRun.Tap("PopupOk"));
@@ -157,7 +157,7 @@ namespace Game.Tests
 			try
 			{
 				ToRaidTop(1, "炎の魔獣イフリート");
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("制限時間を過ぎました。"), 20);
 			}
 			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
@@ -174,7 +174,7 @@ namespace Game.Tests
 				Assert.True(Active("RaidTopManager/btn_recovery1"));
 
 				// BP が足りないので回復アイテムの窓
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text"), 10);
 				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
 				GameRun.WaitFor(() => !Active("RaidTopManager/recovery_manager"), 20);
@@ -188,7 +188,7 @@ namespace Game.Tests
 		public void AttackWithoutBpOpensRecovery()
 		{
 			ToRaidTop(3, "古の石碑");
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("RaidTopManager/recovery_manager"), 20);
 			Assert.Equal("RaidTop", Host.LoadedScene);
 		}
@@ -197,7 +197,7 @@ namespace Game.Tests
 		public void ResultAfterTheLastAttackPlaysTheEvolve()
 		{
 			ToRaidTop(1, "炎の魔獣イフリート");
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
 			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
 			PlayBattleToResult("RaidResult");

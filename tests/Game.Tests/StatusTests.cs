@@ -142,9 +142,13 @@ namespace Game.Tests
 			// 音量をスライダーで変えて指を離す
 			Assert.True(Player.Program.Slide("OptionManager/bgm_slider", 0.25f));
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat("SoundManager_bgm_volume", 1f));
-			Send("OptionManager", "cbSoundOff");
+			Assert.True(GameRun.Tap("OptionManager/btn_snd_off"));
+			GameRun.Wait(1);
 			Assert.Equal(0, PlayerPrefs.GetInt("SoundManager_enabled", 1));
-			Send("OptionManager", "cbLocalPushOff");
+			// 音を切るとスライダーは指を受けない
+			Assert.False(Player.Program.Slide("OptionManager/bgm_slider", 0.5f));
+			Assert.True(GameRun.Tap("OptionManager/btn_local_push_off"));
+			GameRun.Wait(1);
 			Ok("通知の設定は端末の設定画面から変更してください。");
 			Assert.False(PushNotificationManager.isPushActive);
 			Send("OptionManager", "cbCopyID");
