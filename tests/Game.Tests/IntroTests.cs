@@ -62,7 +62,7 @@ namespace Game.Tests
 			for (float t = 0; t < seconds && !done(); t += 0.5f)
 			{
 				// 閉じるボタンが押せるようになった吹き出しを進める
-				if (GameRun.Shown().Contains("message_prefab/close_button [button]\n")) Send("message_prefab", "cb_pushNext");
+				if (GameRun.Shown().Contains("message_prefab/close_button [button]\n")) GameRun.Tap("message_prefab/close_button");
 				if (act != null && t >= next && !GameRun.Shown().Contains("message_prefab/"))
 				{
 					act();

@@ -17,9 +17,9 @@ namespace Game.Tests
 		// エリア（はじまりの草原）を押し、その k 番目のサブエリアを押す
 		static void OpenSubArea(int k)
 		{
-			Assert.True(Player.Program.Send("area_map/base_area_prefab", "cb_pushMain"));
+			Assert.True(GameRun.Tap("area_map/base_area_prefab/main_area_sprite"));
 			GameRun.Wait(0.5f);
-			Assert.True(Player.Program.Send("base_area_prefab/base_sub_area_prefab#" + k, "cb_pushSub"));
+			Assert.True(GameRun.Tap("base_area_prefab/base_sub_area_prefab#" + k + "/sprite"));
 		}
 
 		// ストーリーのないサブエリアのクエスト一覧から k 番目のクエストを始める
@@ -40,12 +40,24 @@ namespace Game.Tests
 		{
 			ToAreaMap();
 			Assert.True(Shows("area_label_text_prefab \"灼熱の火山\""));
+			// 初めての案内を閉じ、エリアを押してから覆いを押すとサブエリアは閉じる
+			for (int i = 0; i < 5 && Shows("help_msg_prefs/close_button [button]"); i++) { Assert.True(GameRun.Tap("help_msg_prefs/close_button")); GameRun.Wait(2); }
+			Assert.False(Shows("help_msg_prefs"));
+			Assert.True(GameRun.Tap("area_map/base_area_prefab/main_area_sprite"));
+			GameRun.Wait(0.5f);
+			Assert.True(GameRun.Tap("AreaMapManager/map_filter"));
+			GameRun.Wait(0.5f);
+			Assert.False(Shows("base_sub_area_prefab"));
 			OpenSubArea(2);
 			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"迷いの森\""), 20);
 			Assert.True(Shows("list_item_prefab/quest_name_text \"はじまりの草原\""));
 			Assert.True(Shows("list_item_prefab/use_stamina_text \"35\""));
 			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
+			// お知らせの帯からお知らせへ
+			GameRun.Wait(2);
+			Assert.True(GameRun.Tap("QuestManager/news_label"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Notice", 20);
 		}
 
 		[Fact]

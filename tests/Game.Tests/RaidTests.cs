@@ -60,7 +60,9 @@ namespace Game.Tests
 			Assert.True(Player.Program.Send("all_receive_result_window_prefab", "closeAnim"));
 			GameRun.WaitFor(() => !Active("all_receive_result_window_prefab") && Active("list_item_prefab"), 20);
 			Assert.Single(GameRun.Shown().Split('\n'), l => l.EndsWith("monster_name_text \"炎の魔獣イフリート\""));
-			Assert.True(GameRun.Tap("Footer_MyPage"));
+			// 見つけたプレイヤーの絵からそのステータスへ
+			Assert.True(GameRun.Tap("list_item_prefab#1/player_sprite"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Status" && GameRun.Shown().Contains("StatusInfo/txt_user_name \"アレン\""), 20);
 		}
 
 		[Fact]
@@ -71,6 +73,9 @@ namespace Game.Tests
 
 			Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
+			// 飛ばすボタンで早送り
+			Assert.True(GameRun.Tap("RaidBattleManager/skip_button"));
+			Assert.Equal(3f, Time.timeScale);
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
 			PlayBattleToResult("RaidResult");
