@@ -97,7 +97,7 @@ public static class Program
 					var text = p?.GetValue(c) as string;
 					if (!string.IsNullOrEmpty(text)) line += " \"" + text.Replace("\n", "\\n") + "\"";
 				}
-				if (Is(c, "LHButton", "UIButton", "LHCommonButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
+				if (Is(c, "LHButton", "UIButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
 			}
 			sb.AppendLine(line);
 		}

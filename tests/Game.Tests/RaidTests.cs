@@ -206,8 +206,8 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
 			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
 			PlayBattleToResult("RaidResult");
-			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
-			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushNext"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("Raid/RaidResultManager/button_quest [button]\n"), 20);
+			Assert.True(GameRun.Tap("RaidResultManager/button_quest"));
 			GameRun.WaitFor(() => Active("evolve_anim_pref/after_sprite"), 20);
 			// 進化の演出は一幕ごとにタッチを待ち、終わると進化した敵のレイドトップへ
 			for (int i = 0; i < 30 && Host.LoadedScene != "RaidTop"; i++) { Player.Program.Touch(); GameRun.Wait(1); }
