@@ -32,7 +32,7 @@ public static class SceneTable
 			"GameController/RenderTextureManager:RenderTextureManager base_sprite=base_sprite_prefab",
 			"GameController/TutorialManager:TutorialManager message_prefab.close_button.is_tutorial_use=True" + Wire("message_prefab.close_button", "/GameController/TutorialManager/message_prefab", "cb_pushNext"),
 			"GameController/FirstMessageManager:FirstMessageManager" + Wire("help_msg_prefs.close_button", "/GameController/FirstMessageManager/help_msg_prefs", "cb_pushNext"), "LoginManager" + Wire("touch_screen_obj", "/LoginManager", "cbTouchScreen") } },
-		{ "Register", new[] { "RegisterManager", "TransferInputManager" + Wire("btn_transfer", "/TransferInputManager", "pushTransfer"),
+		{ "Register", new[] { "RegisterManager" + Wire("touch_blocker.LHButton", "/RegisterManager", "touchBlocker") + " touch_blocker.LHButton.cb_press_method=pressBlocker touch_blocker.LHButton.cb_release_method=releaseBlocker", "TransferInputManager" + Wire("btn_transfer", "/TransferInputManager", "pushTransfer"),
 			"RegisterCreateNameManager local_window=local_window_prefab" + Wire("confirm_btn", "/RegisterCreateNameManager", "pushConform") } },
 		{ "Maintenance", new[] { "MaintenanceManager" } },
 		{ "SelectJob", new[] { "SelectJobManager job_container=job_container_prefab" } },
@@ -47,7 +47,7 @@ public static class SceneTable
 		{ "AreaMap", new[] { "AreaMapManager road_space=40 base_area=base_area_prefab base_area.base_sub_area=base_sub_area_prefab list_item=list_item_prefab list_item.item=/AreaMapManager/list_item_prefab story_prefs.left_chara.move_pos=-160,-480 story_prefs.right_chara.move_pos=160,480 story_prefs.skip_wait=0.5 stamp_manager.stamp_objects=stamp_1,stamp_2,stamp_3,stamp_4,stamp_5 stamp_manager.sprites=stamp_sprite_1,stamp_sprite_2,stamp_sprite_3,stamp_sprite_4,stamp_sprite_5"
 			+ " weapon_window=weapon_window_prefab road_trans=road_trans_prefab area_label_text=area_label_text_prefab"
 			+ Wire("change_button.LHButton", "/AreaMapManager", "cb_pushChangeContinent") + Wire("btn_reread", "/AreaMapManager", "pushReread") + Wire("story_prefs.next_button", "/AreaMapManager/story_prefs", "cb_pushNext")
-			+ Wire("story_prefs.skip_button.LHButton", "/AreaMapManager/story_prefs", "pushSkip") + Wire("map_filter.LHButton", "/AreaMapManager", "cb_mapFilter")
+			+ Wire("story_prefs.skip_button.LHButton", "/AreaMapManager/story_prefs", "pushSkip") + Wire("map_filter.LHButton", "/AreaMapManager", "cb_mapFilter") + Wire("btn_back.LHButton", "/AreaMapManager", "cb_backAreaSelect")
 			+ Wire("base_area.main_area_sprite.LHButton", "/AreaMapManager/base_area_prefab", "cb_pushMain") + Wire("base_area.base_sub_area.sprite.LHButton", "/AreaMapManager/base_area_prefab/base_sub_area_prefab", "cb_pushSub") } },
 		{ "Quest", new[] { "QuestManager creater=creater roulette=roulette news_stop_time=5 wait_for_start_connect=1 wait_for_min_connect=1 creater.quest_manager=/QuestManager creater.base_floor=base_floor_prefab creater.base_icon=base_icon_prefab roulette.quest_manager=/QuestManager roulette.base_dice=base_dice_prefab roulette.dice_space=60 roulette.accel_power=3000 roulette.max_power=1500 roulette.min_stop_dist=300 roulette.dice_stop_time=1 roulette.min_stop_rate=0.3 roulette.max_stop_rate=0.5 roulette.wait_for_end_anim=0.3 action_manager.quest_manager=/QuestManager action_manager.stamp_manager.stamp_objects=stamp_1,stamp_2,stamp_3,stamp_4,stamp_5 action_manager.stamp_manager.sprites=stamp_sprite_1,stamp_sprite_2,stamp_sprite_3,stamp_sprite_4,stamp_sprite_5 action_manager.battle_manager.card_move_anims=card_move_1,card_move_2,card_move_3,card_move_4 action_manager.battle_manager.card_sprite_anims=card_anim_1,card_anim_2,card_anim_3,card_anim_4 action_manager.battle_manager.card_sprites=card_sprite_1,card_sprite_2,card_sprite_3,card_sprite_4 action_manager.battle_manager.index_1=0 action_manager.battle_manager.index_2=0,1 action_manager.battle_manager.index_3=0,1,2 action_manager.battle_manager.friend_index=3 action_manager.battle_manager.particle_types=particle_bad,particle_good,particle_great,particle_excellent action_manager.levelup_anim_base=levelup_anim_prefab action_manager.detail_manager.detail_datas=detail_center,detail_get_item,detail_get_weapon,detail_levelup recovery_manager.quest_manager=/QuestManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/QuestManager/recovery_manager/base_item_prefab"
 			+ " news_text=news_text_prefab creater.get_material_particle=get_material_particle_prefab action_manager.stamp_manager.get_material_particle=get_material_particle_prefab"
@@ -56,11 +56,12 @@ public static class SceneTable
 			+ " action_manager.friend_manager.card_manager.base_card=base_card_prefab action_manager.friend_manager.card_manager.base_card.card_sprite=card_sprite"
 			+ " action_manager.friend_manager.card_manager.base_card.card_shining=card_shining_prefab action_manager.friend_manager.card_manager.base_card.front_card=front_card"
 			+ " action_manager.friend_manager.card_manager.base_card.back_card=back_card action_manager.friend_manager.card_manager.base_card.card_particle=card_particle"
-			+ Wire("retire_button", "/QuestManager", "cb_pushRetire") + Wire("action_manager.detail_manager.delete_button", "/QuestManager/action_manager/detail_manager", "cb_pushDelete")
+			+ Wire("retire_button", "/QuestManager", "cb_pushRetire") + Wire("action_manager.detail_manager.delete_button", "/QuestManager/action_manager/detail_manager", "cb_pushDelete") + " action_manager.detail_manager.delete_button.is_tutorial_use=True"
 			+ Wire("action_manager.friend_manager.continue_button", "/QuestManager/action_manager/friend_manager", "cb_pushContinue")
 			+ Wire("action_manager.friend_manager.favorite_button", "/QuestManager/action_manager/friend_manager", "cb_pushFavorite")
 			+ Wire("action_manager.friend_manager.greeting_button", "/QuestManager/action_manager/friend_manager", "cb_pushGreeting")
-			+ Wire("zoom_button.LHButton", "/QuestManager", "cb_pushZoom") + Wire("news_label.LHButton", "/QuestManager", "cb_pushNotice") } },
+			+ Wire("zoom_button.LHButton", "/QuestManager", "cb_pushZoom") + Wire("news_label.LHButton", "/QuestManager", "cb_pushNotice")
+			+ Wire("touch_screen.LHButton", "/QuestManager", "cb_pushQuest") + " touch_screen.LHButton.is_tutorial_use=True" + Wire("recovery_manager.positiveButtonCollider.LHButton", "/QuestManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/QuestManager/recovery_manager", "cb_pushNo") } },
 		{ "QuestBoss", new[] { "QuestBossManager touch_hand=touch_hand_prefab" + TopDeck } },
 		{ "QuestBossAnim", new[] { "QuestBossAnim" } },
 		{ "QuestRaidAnim", new[] { "QuestRaidAnim crack_sprite=crack_sprite_prefab" } },
@@ -84,9 +85,11 @@ public static class SceneTable
 			+ " greeting_manager.base_item=base_item_prefab greeting_manager.base_item.item=/RaidTopManager/greeting_manager/base_item_prefab"
 			+ " recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/RaidTopManager/recovery_manager/base_item_prefab"
 			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward")
-			+ Wire("battle_button.0", "/RaidTopManager", "cb_pushBp1") + Wire("battle_button.1", "/RaidTopManager", "cb_pushBp2") + Wire("battle_button.2", "/RaidTopManager", "cb_pushBp3") } },
+			+ Wire("battle_button.0", "/RaidTopManager", "cb_pushBp1") + Wire("battle_button.1", "/RaidTopManager", "cb_pushBp2") + Wire("battle_button.2", "/RaidTopManager", "cb_pushBp3")
+			+ Wire("recovery_manager.positiveButtonCollider.LHButton", "/RaidTopManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/RaidTopManager/recovery_manager", "cb_pushNo") } },
 		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" + Wire("list_item.sprite.LHButton", "/PvPListManager/list_item_prefab", "cb_pushDetail") } },
-		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
+		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart")
+			+ Wire("recovery_manager.positiveButtonCollider.LHButton", "/PvPTopManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/PvPTopManager/recovery_manager", "cb_pushNo") } },
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
 			+ " _setting_prefab=setting_prefab:GuildSettingManager" + Wire("_setting_prefab.btn_name", "/GuildTop/setting_prefab", "cb_name_chg")

@@ -33,13 +33,13 @@ namespace Game.Tests
 			Assert.True(Send("RegisterManager", "pushTransferDontHave"));
 			GameRun.Wait(2);
 			Assert.Contains("遥か昔", GameRun.Shown());
-			Assert.True(Send("RegisterManager", "touchBlocker"));
+			Assert.True(GameRun.Tap("RegisterManager/touch_blocker"));
 			GameRun.Wait(1.5f);
 			Assert.Contains("\"ようこそ、冒険者ギルドへ！", GameRun.Shown());
 			Assert.Contains("\"キャサリン\"", GameRun.Shown());
 			for (int i = 0; i < OpeningData.Length(); i++)
 			{
-				Assert.True(Send("RegisterManager", "touchBlocker"));
+				Assert.True(GameRun.Tap("RegisterManager/touch_blocker"));
 				GameRun.Wait(0.2f);
 			}
 			GameRun.Wait(1.5f);
@@ -72,6 +72,9 @@ namespace Game.Tests
 			}
 			Assert.True(done(), "tutorial stopped at " + TutorialManager.curTutorialType + " msg " + TutorialManager.cur_msg_id + " cmd " + TutorialManager.cur_cmd_id + "; scenes: " + string.Join(",", Host.LoadedScenes));
 		}
+
+		// クエストの画面を押して進める（出来事の窓が開いていれば閉じる）
+		static void Roll() { GameRun.Tap(GameRun.Shown().Contains("detail_manager/delete_button [button]") ? "detail_manager/delete_button" : "QuestManager/touch_screen"); }
 
 		static bool In(TutorialType type, string scene) { return TutorialManager.curTutorialType == type && Host.LoadedScenes.Contains(scene); }
 
@@ -242,7 +245,7 @@ namespace Game.Tests
 
 			// クエスト → 負けるボス戦 → デッキ
 			Until(() => In(TutorialType.QUEST_1, "Quest") && TutorialManager.cur_msg_id == 2, 20);
-			Until(() => In(TutorialType.QUEST_BOSS_1, "QuestBoss"), 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => In(TutorialType.QUEST_BOSS_1, "QuestBoss"), 90, Roll);
 			Until(() => TutorialManager.cur_msg_id == 11, 20);
 			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
 			Until(() => In(TutorialType.DECK, "Deck") && TutorialManager.cur_msg_id == 21, 120);
@@ -251,13 +254,13 @@ namespace Game.Tests
 			Assert.True(GameRun.Tap("DeckEdit/save_button"));
 			Until(() => GameRun.Shown().Contains("PopupOk"), 20);
 			Assert.True(GameRun.Tap("PopupOk"));
-			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, Roll);
 			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
 			Until(() => Host.LoadedScenes.Contains("QuestClear") && TutorialManager.cur_msg_id == 33, 120, Player.Program.Touch, 3);
 			Assert.True(Send("QuestClearManager", "cb_pushClose"));
 
 			// レイドボス → 進化
-			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, Roll);
 			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { Player.Program.Touch(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
 			Assert.True(Send("weapon_5001", "touchMe"));

@@ -74,8 +74,8 @@ namespace Game.Tests
 
 				// コストがないので回復アイテムの窓
 				Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
-				GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);
-				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text \"回復アイテムを使用\""), 10);
+				Assert.True(GameRun.Tap("recovery_manager/positiveButtonCollider"));
 				GameRun.WaitFor(() => !RaidTests.Active("PvPTopManager/recovery_manager"), 20);
 				Assert.True(RaidTests.Active("PvPTopManager/icon_right"));
 				Assert.False(RaidTests.Active("PvPTopManager/recovery_button"));

@@ -35,6 +35,13 @@ namespace Game.Tests
 
 		static bool Shows(string text) { return GameRun.Shown().Contains(text); }
 
+		// 出来事の窓が開いていれば閉じ、画面が押せるようになったら押して一マス進む
+		static void Roll()
+		{
+			GameRun.WaitFor(() => { if (Shows("detail_manager/delete_button [button]")) GameRun.Tap("detail_manager/delete_button"); return Shows("QuestManager/touch_screen [button]"); }, 40);
+			Assert.True(GameRun.Tap("QuestManager/touch_screen"));
+		}
+
 		[Fact]
 		public void AreaMapListsQuestsAndStartsOne()
 		{
@@ -50,6 +57,10 @@ namespace Game.Tests
 			Assert.False(Shows("base_sub_area_prefab"));
 			OpenSubArea(2);
 			GameRun.WaitFor(() => Shows("list_item_prefab/quest_name_text \"迷いの森\""), 20);
+			// 戻るボタンでエリアの選択に戻り、もう一度開く
+			Assert.True(GameRun.Tap("AreaMapManager/btn_back"));
+			GameRun.WaitFor(() => !Shows("base_sub_area_prefab"), 5);
+			OpenSubArea(2);
 			Assert.True(Shows("list_item_prefab/quest_name_text \"はじまりの草原\""));
 			Assert.True(Shows("list_item_prefab/use_stamina_text \"35\""));
 			Assert.True(Player.Program.Send("list_item_prefab#1", "cb_pushQuest"));
@@ -85,14 +96,12 @@ namespace Game.Tests
 		{
 			// サーバの台本の順に一マスずつ
 			StartQuest(1);
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Roll();
 			GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナが2回復した！\""), 40);
-			GameRun.Wait(5);
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Roll();
 			GameRun.WaitFor(() => Shows("detail_manager/title_text \"120ゴールドを手に入れた！\""), 40);
 			Assert.True(Shows("detail_manager/sub_text \"所持金 12060 → 12180\""));
-			GameRun.Wait(5);
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Roll();
 			GameRun.WaitFor(() => Shows("detail_manager/title_text \"スタミナ回復薬を1個手に入れた！\""), 40);
 		}
 
@@ -104,10 +113,10 @@ namespace Game.Tests
 			{
 				// サーバがスタミナ不足と答える
 				GameRun.Server.SetAnswer("POST", "users/@me/quests/_", "{\"_status\":400,\"error\":\"stamina_shortage\"}");
-				Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+				Assert.True(GameRun.Tap("QuestManager/touch_screen"));
 				GameRun.WaitFor(() => Shows("QuestManager/recovery_manager\n") && Shows("recovery_manager/title_text \"スタミナ回復\""), 20);
 				Assert.True(Shows("recovery_manager/num_text \"所持数：3\""));
-				Assert.True(Player.Program.Send("QuestManager/recovery_manager", "cb_pushNo"));
+				Assert.True(GameRun.Tap("QuestManager/recovery_manager/negativeButtonCollider"));
 				GameRun.WaitFor(() => !Shows("QuestManager/recovery_manager\n"), 10);
 				Assert.True(Shows("QuestManager/header/txt_stamina \"30/40\""));
 			}
@@ -118,10 +127,10 @@ namespace Game.Tests
 		public void StaminaRecoversWithAnItem()
 		{
 			StartQuest(2);
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Assert.True(GameRun.Tap("QuestManager/touch_screen"));
 			GameRun.WaitFor(() => Shows("QuestManager/recovery_manager\n"), 20);
 			GameRun.Wait(2);
-			Assert.True(Player.Program.Send("QuestManager/recovery_manager", "cb_pushYes"));
+			Assert.True(GameRun.Tap("QuestManager/recovery_manager/positiveButtonCollider"));
 			GameRun.WaitFor(() => !Shows("QuestManager/recovery_manager\n") && Shows("QuestManager/header/txt_stamina \"40/40\""), 20);
 		}
 
@@ -130,17 +139,12 @@ namespace Game.Tests
 		{
 			StartQuest(1);
 			// 台本の 5 マス目でレイドボスに出会い、レイドトップへ（フッターは使える）
-			for (int i = 0; i < 5; i++)
-			{
-				Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
-				GameRun.Wait(8);
-			}
+			for (int i = 0; i < 5; i++) Roll();
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop" && Shows("Footer_RaidList [button]\n"), 20);
 			// 戻るとクエストへ、6 マス目でクエストボスと戦う
 			Assert.True(GameRun.Tap("RaidTopManager/return_button"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Quest" && Shows("QuestManager/header/txt_stamina \"30/40\""), 20);
-			GameRun.Wait(2);
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Roll();
 			GameRun.WaitFor(() => Host.LoadedScene == "QuestBoss" && Shows("QuestBossManager/enemy_name_text \"草原の主ゴブリンキング\""), 60);
 			GameRun.Wait(1);
 			Assert.True(Player.Program.Send("QuestBossManager", "cb_pushBattle"));
@@ -157,7 +161,7 @@ namespace Game.Tests
 		{
 			// 新しいプレイヤーの台本は助っ人（ミナ）に出会う一マス
 			StartQuest(1, "user1002");
-			Assert.True(Player.Program.Send("QuestManager", "cb_pushQuest"));
+			Assert.True(GameRun.Tap("QuestManager/touch_screen"));
 			GameRun.WaitFor(() => Shows("detail_manager/delete_button [button]"), 40);
 			Assert.True(GameRun.Tap("detail_manager/delete_button"));
 			GameRun.WaitFor(() => Shows("friend_manager/name_text \"ミナ\"") && Shows("friend_manager/greeting_button [button]"), 20);

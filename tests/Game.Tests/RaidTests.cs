@@ -180,8 +180,8 @@ namespace Game.Tests
 
 				// BP が足りないので回復アイテムの窓
 				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
-				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text"), 10);
-				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text \"BP回復\""), 10);
+				Assert.True(GameRun.Tap("recovery_manager/positiveButtonCollider"));
 				GameRun.WaitFor(() => !Active("RaidTopManager/recovery_manager"), 20);
 				Assert.False(Active("RaidTopManager/btn_recovery1"));
 				Assert.False(Active("RaidTopManager/btn_recovery3"));
