@@ -85,7 +85,7 @@ namespace Game.Tests
 			Assert.True(Shows("story_prefs/msg_text \"一緒に行ってみる？\""));
 			Assert.True(Player.Program.Send("story_prefs/branch_window", "pushYes"));
 			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"頼もしいわ！\""), 5);
-			Assert.True(Player.Program.Send("story_prefs", "cb_pushNext"));
+			Assert.True(GameRun.Tap("story_prefs/next_button"));
 			// 読み終えると既読を送り、クエスト一覧を出す
 			GameRun.WaitFor(() => !Shows("story_prefs") && Shows("AreaMapManager/list_label \"はじまりの草原 Lv2-2\""), 20);
 			Assert.True(Shows("list_item_prefab/quest_name_text \"はじまりの草原\""));

@@ -118,7 +118,7 @@ namespace Game.Tests
 			{
 				ToRaidTop(2, "氷の巨人ヨトゥン");
 				Assert.Contains("destroy_time_text \"01:30:00\"", GameRun.Shown());
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReward"));
+				Assert.True(GameRun.Tap("RaidTopManager/reward_button"));
 				// 入手演出の後に報酬の窓
 				GameRun.WaitFor(() => Active("RaidTopManager/reward_window"), 60);
 				GameRun.WaitFor(() => GameRun.Shown().Contains("name_text1 \"スライムゼリー×3\""), 10);
