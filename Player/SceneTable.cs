@@ -1,5 +1,6 @@
-// The scenes the Unity player would load: scene name -> its root objects ("Type" or "ObjectName:Type"), each followed by the
-// values the scene had stored in it ("field.path=value,..."; "/Name" refers to another root, a "pref" field makes a prefab).
+// The scenes the Unity player would load: scene name -> its root objects ("Type" or "ObjectName:Type"; "Root/Name:Type" is a child
+// of an earlier root), each followed by the values the scene had stored in it ("field.path=value,..."; a number in the path is an
+// array element; "/Name" refers to another root, a "pref" field makes a prefab).
 using System.Collections.Generic;
 
 namespace Player;
