@@ -98,7 +98,7 @@ public static class Program
 					if (!string.IsNullOrEmpty(text)) line += " \"" + text.Replace("\n", "\\n") + "\"";
 				}
 				if (c is LHNumber num) line += " \"" + num.number + "\"";
-				if (Is(c, "LHButton", "UIButton", "LHCommonButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
+				if (Is(c, "LHButton", "UIButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
 			}
 			sb.AppendLine(line);
 		}

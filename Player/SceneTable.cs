@@ -1,5 +1,6 @@
-// The scenes the Unity player would load: scene name -> its root objects ("Type" or "ObjectName:Type"), each followed by the
-// values the scene had stored in it ("field.path=value,..."; "/Name" refers to another root, a "pref" field makes a prefab).
+// The scenes the Unity player would load: scene name -> its root objects ("Type" or "ObjectName:Type"; "Root/Name:Type" is a child
+// of an earlier root), each followed by the values the scene had stored in it ("field.path=value,..."; a number in the path is an
+// array element; "/Name" refers to another root, a "pref" field makes a prefab).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -39,8 +40,12 @@ public static class SceneTable
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "Boot", new[] { "BootManager" } },
-		{ "Login", new[] { "GameController", "LoginManager" } },
-		{ "Register", new[] { "RegisterManager", "TransferInputManager" + Wire("btn_transfer", "/TransferInputManager", "pushTransfer"),
+		{ "Login", new[] { "GameController", "GameController/WebviewWindowManager:WebviewWindowManager base_window=base_window_prefab"
+			+ Wire("base_window.button_close", "/GameController/WebviewWindowManager/base_window_prefab", "cb_close"),
+			"GameController/RenderTextureManager:RenderTextureManager base_sprite=base_sprite_prefab",
+			"GameController/TutorialManager:TutorialManager message_prefab.close_button.is_tutorial_use=True" + Wire("message_prefab.close_button", "/GameController/TutorialManager/message_prefab", "cb_pushNext"),
+			"GameController/FirstMessageManager:FirstMessageManager" + Wire("help_msg_prefs.close_button", "/GameController/FirstMessageManager/help_msg_prefs", "cb_pushNext"), "LoginManager" + Wire("touch_screen_obj", "/LoginManager", "cbTouchScreen") } },
+		{ "Register", new[] { "RegisterManager" + Wire("touch_blocker.LHButton", "/RegisterManager", "touchBlocker") + " touch_blocker.LHButton.cb_press_method=pressBlocker touch_blocker.LHButton.cb_release_method=releaseBlocker", "TransferInputManager" + Wire("btn_transfer", "/TransferInputManager", "pushTransfer"),
 			"RegisterCreateNameManager local_window=local_window_prefab" + Wire("confirm_btn", "/RegisterCreateNameManager", "pushConform") } },
 		{ "Maintenance", new[] { "MaintenanceManager" } },
 		{ "SelectJob", new[] { "SelectJobManager job_container=job_container_prefab" } },
@@ -50,10 +55,13 @@ public static class SceneTable
 			+ " loginbonus_manager=loginbonus_prefab loginbonus_manager.items=item_1,item_2,item_3,item_4,item_5" + Wire("loginbonus_manager.detail_button", "/MyPageManager/loginbonus_prefab", "cb_pushDetail")
 			+ " loginbonus_manager.detail_scr=detail_prefab loginbonus_manager.detail_scr.chara_board.txt_message=txt_message"
 			+ " loginbonus_manager.detail_scr.item_boards=board_1,board_2,board_3 loginbonus_manager.detail_scr.item_sprites=sprite_1,sprite_2,sprite_3"
-			+ " loginbonus_manager.detail_scr.item_texts=text_1,text_2,text_3 loginbonus_manager.detail_scr.board_pos=zero,zero,zero" } },
+			+ " loginbonus_manager.detail_scr.item_texts=text_1,text_2,text_3 loginbonus_manager.detail_scr.board_pos=zero,zero,zero"
+			+ Wire("quest_button", "/MyPageManager", "cb_pushQuest") + Wire("event_quest_button", "/MyPageManager", "cb_pushEventQuest") } },
 		{ "AreaMap", new[] { "AreaMapManager road_space=40 base_area=base_area_prefab base_area.base_sub_area=base_sub_area_prefab list_item=list_item_prefab list_item.item=/AreaMapManager/list_item_prefab story_prefs.left_chara.move_pos=-160,-480 story_prefs.right_chara.move_pos=160,480 story_prefs.skip_wait=0.5 stamp_manager.stamp_objects=stamp_1,stamp_2,stamp_3,stamp_4,stamp_5 stamp_manager.sprites=stamp_sprite_1,stamp_sprite_2,stamp_sprite_3,stamp_sprite_4,stamp_sprite_5"
 			+ " weapon_window=weapon_window_prefab road_trans=road_trans_prefab area_label_text=area_label_text_prefab"
-			+ Wire("change_button.LHButton", "/AreaMapManager", "cb_pushChangeContinent") + Wire("btn_reread", "/AreaMapManager", "pushReread") + Wire("story_prefs.next_button", "/AreaMapManager/story_prefs", "cb_pushNext") } },
+			+ Wire("change_button.LHButton", "/AreaMapManager", "cb_pushChangeContinent") + Wire("btn_reread", "/AreaMapManager", "pushReread") + Wire("story_prefs.next_button", "/AreaMapManager/story_prefs", "cb_pushNext")
+			+ Wire("story_prefs.skip_button.LHButton", "/AreaMapManager/story_prefs", "pushSkip") + Wire("map_filter.LHButton", "/AreaMapManager", "cb_mapFilter") + Wire("btn_back.LHButton", "/AreaMapManager", "cb_backAreaSelect")
+			+ Wire("base_area.main_area_sprite.LHButton", "/AreaMapManager/base_area_prefab", "cb_pushMain") + Wire("base_area.base_sub_area.sprite.LHButton", "/AreaMapManager/base_area_prefab/base_sub_area_prefab", "cb_pushSub") } },
 		{ "Quest", new[] { "QuestManager creater=creater roulette=roulette news_stop_time=5 wait_for_start_connect=1 wait_for_min_connect=1 creater.quest_manager=/QuestManager creater.base_floor=base_floor_prefab creater.base_icon=base_icon_prefab roulette.quest_manager=/QuestManager roulette.base_dice=base_dice_prefab roulette.dice_space=60 roulette.accel_power=3000 roulette.max_power=1500 roulette.min_stop_dist=300 roulette.dice_stop_time=1 roulette.min_stop_rate=0.3 roulette.max_stop_rate=0.5 roulette.wait_for_end_anim=0.3 action_manager.quest_manager=/QuestManager action_manager.stamp_manager.stamp_objects=stamp_1,stamp_2,stamp_3,stamp_4,stamp_5 action_manager.stamp_manager.sprites=stamp_sprite_1,stamp_sprite_2,stamp_sprite_3,stamp_sprite_4,stamp_sprite_5 action_manager.battle_manager.card_move_anims=card_move_1,card_move_2,card_move_3,card_move_4 action_manager.battle_manager.card_sprite_anims=card_anim_1,card_anim_2,card_anim_3,card_anim_4 action_manager.battle_manager.card_sprites=card_sprite_1,card_sprite_2,card_sprite_3,card_sprite_4 action_manager.battle_manager.index_1=0 action_manager.battle_manager.index_2=0,1 action_manager.battle_manager.index_3=0,1,2 action_manager.battle_manager.friend_index=3 action_manager.battle_manager.particle_types=particle_bad,particle_good,particle_great,particle_excellent action_manager.levelup_anim_base=levelup_anim_prefab action_manager.detail_manager.detail_datas=detail_center,detail_get_item,detail_get_weapon,detail_levelup recovery_manager.quest_manager=/QuestManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/QuestManager/recovery_manager/base_item_prefab"
 			+ " news_text=news_text_prefab creater.get_material_particle=get_material_particle_prefab action_manager.stamp_manager.get_material_particle=get_material_particle_prefab"
 			+ " action_manager.battle_manager.dot_particle=dot_particle_prefab action_manager.battle_manager.tex_particle=tex_particle_prefab action_manager.battle_manager.star_particle=star_particle_prefab"
@@ -61,10 +69,12 @@ public static class SceneTable
 			+ " action_manager.friend_manager.card_manager.base_card=base_card_prefab action_manager.friend_manager.card_manager.base_card.card_sprite=card_sprite"
 			+ " action_manager.friend_manager.card_manager.base_card.card_shining=card_shining_prefab action_manager.friend_manager.card_manager.base_card.front_card=front_card"
 			+ " action_manager.friend_manager.card_manager.base_card.back_card=back_card action_manager.friend_manager.card_manager.base_card.card_particle=card_particle"
-			+ Wire("retire_button", "/QuestManager", "cb_pushRetire") + Wire("action_manager.detail_manager.delete_button", "/QuestManager/action_manager/detail_manager", "cb_pushDelete")
+			+ Wire("retire_button", "/QuestManager", "cb_pushRetire") + Wire("action_manager.detail_manager.delete_button", "/QuestManager/action_manager/detail_manager", "cb_pushDelete") + " action_manager.detail_manager.delete_button.is_tutorial_use=True"
 			+ Wire("action_manager.friend_manager.continue_button", "/QuestManager/action_manager/friend_manager", "cb_pushContinue")
 			+ Wire("action_manager.friend_manager.favorite_button", "/QuestManager/action_manager/friend_manager", "cb_pushFavorite")
-			+ Wire("action_manager.friend_manager.greeting_button", "/QuestManager/action_manager/friend_manager", "cb_pushGreeting") } },
+			+ Wire("action_manager.friend_manager.greeting_button", "/QuestManager/action_manager/friend_manager", "cb_pushGreeting")
+			+ Wire("zoom_button.LHButton", "/QuestManager", "cb_pushZoom") + Wire("news_label.LHButton", "/QuestManager", "cb_pushNotice")
+			+ Wire("touch_screen.LHButton", "/QuestManager", "cb_pushQuest") + " touch_screen.LHButton.is_tutorial_use=True" + Wire("recovery_manager.positiveButtonCollider.LHButton", "/QuestManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/QuestManager/recovery_manager", "cb_pushNo") } },
 		{ "QuestBoss", new[] { "QuestBossManager touch_hand=touch_hand_prefab" + TopDeck } },
 		{ "QuestBossAnim", new[] { "QuestBossAnim" } },
 		{ "QuestRaidAnim", new[] { "QuestRaidAnim crack_sprite=crack_sprite_prefab" } },
@@ -75,23 +85,29 @@ public static class SceneTable
 		{ "RaidBattle", new[] { "RaidBattleManager debug_manager=debug_manager_pref skip_time_scale_rate=3 destroy_time_scale_rate=0.25 wait_for_slow=0.2 slow_time=0.4 cutin_anim.play_on_awake=False first_sel_anim=first_sel_anim_prefab first_sel_anim.anim_logic.play_on_awake=False last_atk_anim=last_atk_anim_prefab last_atk_anim.damage_effect=damage_effect_prefab last_atk_anim.anim_logic.play_on_awake=False help_message=help_message_prefab ui_manager.raid_battle_manager=/RaidBattleManager ui_manager.raid_card_manager=/RaidBattleManager/card_manager card_manager.effect_manager=/RaidBattleManager/effect_manager effect_manager.card_manager=/RaidBattleManager/card_manager buf_manager=/RaidBattleManager/ui_manager/buf_manager ui_manager.buf_manager.raid_battle_manager=/RaidBattleManager ui_manager.buf_manager.cure_effect=cure_effect_prefab ui_manager.skill_label=skill_label_prefab ui_manager.player_bar=player_bar_front,player_bar_back ui_manager.enemy_bar=enemy_bar_front,enemy_bar_back ui_manager.skill_targets=skill_target1,skill_target2,skill_target3,skill_target4 ui_manager.damage_dealts=damage_first,damage_second,damage_whole ui_manager.dealt_critical_labels=critical_first,critical_second,critical_whole ui_manager.buf_manager.buffDatas=buff1,buff2,buff3,buff4,buff5,buff6,buff7,buff8,buff9,buff10 ui_manager.buf_manager.effect_target_pos=zero,zero,zero,zero card_manager.player_cards=player_card1,player_card2,player_card3,player_card4,player_card5,player_card6,player_card7,player_card8,player_card9,player_card10 card_manager.enemy_cards=enemy_card1,enemy_card2,enemy_card3,enemy_card4,enemy_card5,enemy_card6,enemy_card7,enemy_card8,enemy_card9,enemy_card10 effect_manager.particle_types=particle_common,particle_decrease,particle_skill effect_manager.particle_elements=particle_element1,particle_element2,particle_element3,particle_element4,particle_element5,particle_element6 effect_manager.dot_particle=dot_particle_prefab effect_manager.tex_particle=tex_particle_prefab effect_manager.star_particle=star_particle_prefab"
 			+ " player_shake_anim=player_shake_anim player_avoid_anim=player_avoid_anim enemy_shake_anim=enemy_shake_anim enemy_wait_anims=enemy_wait_anim1,enemy_wait_anim2,enemy_wait_anim3,enemy_wait_anim4 recovery_chara_anim=recovery_chara_anim"
 			+ Icons("player_bad_status.bad_status_obj", "player_bad", 4) + Icons("player_bad_status.def_status_obj", "player_def", 3)
-			+ Icons("enemy_bad_status.bad_status_obj", "enemy_bad", 4) + Icons("enemy_bad_status.def_status_obj", "enemy_def", 3) } },
+			+ Icons("enemy_bad_status.bad_status_obj", "enemy_bad", 4) + Icons("enemy_bad_status.def_status_obj", "enemy_def", 3)
+			+ Wire("skip_button.LHButton", "/RaidBattleManager", "_startSkip") + Wire("help_message.HelpMessage.close_button", "/RaidBattleManager/help_message_prefab", "cb_pushNext") } },
 		{ "RaidResult", new[] { "RaidResultManager debug_manager=debug_manager_pref evolve_anim=evolve_anim_pref skillup_window=skillup_window_pref help_message=help_message_prefab boards=board_job,board_guild,board_gold,board_point top_labels=label_win,label_lose reward_window.multiple_pos=zero,zero reward_window.frame_board=frame_board1,frame_board2 reward_window.name_board=name_board1,name_board2 reward_window.label_texts=label_text1,label_text2 reward_window.name_texts=name_text1,name_text2 reward_window.item_sprites=item_sprite1,item_sprite2"
 			+ " evolve_anim.evolve_first_anim.wait_time=1 evolve_anim.evolve_second_anim.wait_time=1 evolve_anim.evolve_loop_anim.wait_time=12 evolve_anim.evolve_stop_anim.wait_time=1 evolve_anim.evolve_finish_anim.wait_time=2"
-			+ Wire("button_quest.LHButton", "/RaidResultManager", "cb_pushNext") + Wire("button_retry.LHButton", "/RaidResultManager", "cb_pushNext") } },
+			+ Wire("button_quest.LHButton", "/RaidResultManager", "cb_pushNext") + Wire("button_retry.LHButton", "/RaidResultManager", "cb_pushNext")
+			+ Wire("help_message.HelpMessage.close_button", "/RaidResultManager/help_message_prefab", "cb_pushNext") } },
 		{ "PvPResult", new[] { "PvPResultManager level_up_anim.play_on_awake=False rank_up_anim.play_on_awake=False" + Wire("btn_fix", "/PvPResultManager", "pushFix") } },
 		{ "GetItemAnim", new[] { "GetItemAnimManager" } },
 		{ "RaidList", new[] { "RaidListManager show_list_num=3 scroll_list.orientation=VERTICAL list_item=list_item_prefab list_item.item=/RaidListManager/list_item_prefab list_item.enemy_label_sizes=zero,zero,zero,zero,zero,zero,zero relieve_timer.mode=RELIEVE"
 			+ " all_receive_result_window=all_receive_result_window_prefab all_receive_result_window.AllReceiveResultWindow.list_item=list_item_prefab"
 			+ " all_receive_result_window.AllReceiveResultWindow.list_item.item=/RaidListManager/all_receive_result_window_prefab/list_item_prefab"
-			+ Wire("list_item.next_button.LHButton", "/RaidListManager/list_item_prefab", "cb_pushNext") + Wire("btn_all_receive", "/RaidListManager", "cb_pushAllRecive") } },
+			+ Wire("list_item.next_button.LHButton", "/RaidListManager/list_item_prefab", "cb_pushNext") + Wire("btn_all_receive", "/RaidListManager", "cb_pushAllRecive")
+			+ Wire("list_item.player_sprite.LHButton", "/RaidListManager/list_item_prefab", "cb_pushDetail") } },
 		{ "RaidTop", new[] { "RaidTopManager battle_button=btn_bp1,btn_bp2,btn_bp3 recovery_button=btn_recovery1,btn_recovery2,btn_recovery3 reward_window.reward_board.multiple_pos=zero,zero reward_window.reward_board.frame_board=frame_board1,frame_board2 reward_window.reward_board.name_board=name_board1,name_board2 reward_window.reward_board.label_texts=label_text1,label_text2 reward_window.reward_board.name_texts=name_text1,name_text2 reward_window.reward_board.item_sprites=item_sprite1,item_sprite2"
 			+ TopDeck + " touch_hand=touch_hand_prefab history_manager.history_item=history_item_prefab history_manager.history_item.item=/RaidTopManager/history_manager/history_item_prefab"
 			+ " greeting_manager.base_item=base_item_prefab greeting_manager.base_item.item=/RaidTopManager/greeting_manager/base_item_prefab"
 			+ " recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/RaidTopManager/recovery_manager/base_item_prefab"
-			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward") } },
-		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" } },
-		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart") } },
+			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward")
+			+ Wire("battle_button.0", "/RaidTopManager", "cb_pushBp1") + Wire("battle_button.1", "/RaidTopManager", "cb_pushBp2") + Wire("battle_button.2", "/RaidTopManager", "cb_pushBp3")
+			+ Wire("recovery_manager.positiveButtonCollider.LHButton", "/RaidTopManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/RaidTopManager/recovery_manager", "cb_pushNo") } },
+		{ "PvPList", new[] { "PvPListManager btl_cost_star=cost_star1,cost_star2,cost_star3,cost_star4,cost_star5 list_item=list_item_prefab" + Wire("list_item.sprite.LHButton", "/PvPListManager/list_item_prefab", "cb_pushDetail") } },
+		{ "PvPTop", new[] { "PvPTopManager recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/PvPTopManager/recovery_manager/base_item_prefab" + TopDeck + Wire("btn_start", "/PvPTopManager", "pushStart")
+			+ Wire("recovery_manager.positiveButtonCollider.LHButton", "/PvPTopManager/recovery_manager", "cb_pushYes") + Wire("recovery_manager.negativeButtonCollider.LHButton", "/PvPTopManager/recovery_manager", "cb_pushNo") } },
 		{ "Guild", new[] { "GuildTop:GuildManager _create_prefab=create_prefab:GuildCreateManager" + Wire("_create_prefab.btn_create", "/GuildTop/create_prefab", "cb_create")
 			+ " _entry_prefab=entry_prefab:GuildJoinManager _entry_prefab.player_board=player_board_prefab _invite_list_prefab=invite_list_prefab:GuildInvitedListManager _invite_list_prefab.guild_board=guild_board_prefab"
 			+ " _entry_prefab.player_board.scroll_item=/GuildTop/entry_prefab/player_board_prefab _invite_list_prefab.guild_board.scroll_item=/GuildTop/invite_list_prefab/guild_board_prefab"
@@ -176,7 +192,8 @@ public static class SceneTable
 				+ Wire("container_obj.btn_delete.LHButton", "/GreetList/container_prefab", "touchMe"),
 		} },
 		{ "Award", new[] { "AwardMain award_item=award_item_prefab" + Wire("btn_decide", "/AwardMain", "startChangeConnect") + Wire("award_item.LHButton", "/AwardMain/award_item_prefab", "touchMe") } },
-		{ "Option", new[] { "OptionManager snd_onoff_colors=white,gray snd_onoff_text_color=white,gray" } },
+		{ "Option", new[] { "OptionManager snd_onoff_colors=white,gray snd_onoff_text_color=white,gray" + Wire("btn_snd_on.LHButton", "/OptionManager", "cbSoundOn") + Wire("btn_snd_off.LHButton", "/OptionManager", "cbSoundOff")
+			+ Wire("btn_local_push_on.LHButton", "/OptionManager", "cbLocalPushOn") + Wire("btn_local_push_off.LHButton", "/OptionManager", "cbLocalPushOff") } },
 		{ "Album", new[] { "AlbamManager" } },
 		{ "Ranking", new[] { "RankingManager" } },
 		{ "Help", new[] { "HelpManager" } },

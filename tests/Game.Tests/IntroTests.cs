@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot();
 			GameRun.Wait(3);
-			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			GameRun.WaitFor(() => Host.LoadedScene == "Register", 20);
 			GameRun.Wait(1);
 		}
@@ -33,13 +33,13 @@ namespace Game.Tests
 			Assert.True(Send("RegisterManager", "pushTransferDontHave"));
 			GameRun.Wait(2);
 			Assert.Contains("遥か昔", GameRun.Shown());
-			Assert.True(Send("RegisterManager", "touchBlocker"));
+			Assert.True(GameRun.Tap("RegisterManager/touch_blocker"));
 			GameRun.Wait(1.5f);
 			Assert.Contains("\"ようこそ、冒険者ギルドへ！", GameRun.Shown());
 			Assert.Contains("\"キャサリン\"", GameRun.Shown());
 			for (int i = 0; i < OpeningData.Length(); i++)
 			{
-				Assert.True(Send("RegisterManager", "touchBlocker"));
+				Assert.True(GameRun.Tap("RegisterManager/touch_blocker"));
 				GameRun.Wait(0.2f);
 			}
 			GameRun.Wait(1.5f);
@@ -62,7 +62,7 @@ namespace Game.Tests
 			for (float t = 0; t < seconds && !done(); t += 0.5f)
 			{
 				// 閉じるボタンが押せるようになった吹き出しを進める
-				if (GameRun.Shown().Contains("message_prefab/close_button [button]\n")) Send("message_prefab", "cb_pushNext");
+				if (GameRun.Shown().Contains("message_prefab/close_button [button]\n")) GameRun.Tap("message_prefab/close_button");
 				if (act != null && t >= next && !GameRun.Shown().Contains("message_prefab/"))
 				{
 					act();
@@ -72,6 +72,9 @@ namespace Game.Tests
 			}
 			Assert.True(done(), "tutorial stopped at " + TutorialManager.curTutorialType + " msg " + TutorialManager.cur_msg_id + " cmd " + TutorialManager.cur_cmd_id + "; scenes: " + string.Join(",", Host.LoadedScenes));
 		}
+
+		// クエストの画面を押して進める（出来事の窓が開いていれば閉じる）
+		static void Roll() { GameRun.Tap(GameRun.Shown().Contains("detail_manager/delete_button [button]") ? "detail_manager/delete_button" : "QuestManager/touch_screen"); }
 
 		static bool In(TutorialType type, string scene) { return TutorialManager.curTutorialType == type && Host.LoadedScenes.Contains(scene); }
 
@@ -148,7 +151,7 @@ namespace Game.Tests
 		{
 			GameRun.Boot("user_name=user1001", "password=pass1001", "user_id=1001", "tutorial_id=-1");
 			GameRun.Wait(3);
-			Assert.True(Send("LoginManager", "cbTouchScreen"));
+			Assert.True(GameRun.Tap("LoginManager/touch_screen_obj"));
 			PassNotice();
 			GameRun.Wait(3);
 			Assert.True(Send("MyPageManager", "cb_pushNotice"));
@@ -186,6 +189,7 @@ namespace Game.Tests
 			Assert.Contains("header/txt_gold \"12000\"", shown);
 			Assert.Contains("news_text_prefab \"夏のイベント開催中！\"", shown);
 			Assert.Contains("num_text \"3\"", shown);
+			Assert.DoesNotContain("base_window", shown);
 			Assert.Equal("リオ", UserData.nickname);
 
 			var screens = new[] {
@@ -193,12 +197,12 @@ namespace Game.Tests
 				("cb_pushEnhance", new[] { "CompositionEnhancement" }),
 				("cb_pushEvolution", new[] { "CompositionEvolution" }),
 				("cb_pushBattle", new[] { "PvPList" }),
-				("cb_pushQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
-				("cb_pushEventQuest", new[] { "Quest", "QuestBoss", "AreaMap" }),
+				// 開催中はイベントのクエストボタン
+				("MyPageManager/event_quest_button", new[] { "Quest", "QuestBoss", "AreaMap" }),
 			};
 			foreach (var (button, scenes) in screens)
 			{
-				Assert.True(Send("MyPageManager", button));
+				Assert.True(button.StartsWith("cb_") ? Send("MyPageManager", button) : GameRun.Tap(button));
 				GameRun.WaitFor(() => scenes.Contains(Host.LoadedScene), 20);
 				GameRun.Wait(2);
 				Assert.True(GameRun.Tap("Footer_MyPage"), button);
@@ -208,6 +212,11 @@ namespace Game.Tests
 			Assert.True(Send("MyPageManager", "cb_pushRecent"));
 			GameRun.Wait(1);
 			Assert.Contains("\"https://localhost/web/recent\"", GameRun.Shown());
+			// 窓の閉じるボタンで窓もページも閉じる
+			Assert.True(GameRun.Tap("base_window_prefab/button_close"));
+			GameRun.Wait(1);
+			Assert.DoesNotContain("base_window_prefab", GameRun.Shown());
+			Assert.DoesNotContain("\"https://localhost/web/recent\"", GameRun.Shown());
 			Assert.True(Send("MyPageManager", "cb_pushChat"));
 		}
 
@@ -236,7 +245,7 @@ namespace Game.Tests
 
 			// クエスト → 負けるボス戦 → デッキ
 			Until(() => In(TutorialType.QUEST_1, "Quest") && TutorialManager.cur_msg_id == 2, 20);
-			Until(() => In(TutorialType.QUEST_BOSS_1, "QuestBoss"), 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => In(TutorialType.QUEST_BOSS_1, "QuestBoss"), 90, Roll);
 			Until(() => TutorialManager.cur_msg_id == 11, 20);
 			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
 			Until(() => In(TutorialType.DECK, "Deck") && TutorialManager.cur_msg_id == 21, 120);
@@ -245,14 +254,14 @@ namespace Game.Tests
 			Assert.True(GameRun.Tap("DeckEdit/save_button"));
 			Until(() => GameRun.Shown().Contains("PopupOk"), 20);
 			Assert.True(GameRun.Tap("PopupOk"));
-			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, () => Send("QuestManager", "cb_pushQuest"));
+			Until(() => In(TutorialType.QUEST_BOSS_2, "QuestBoss") && TutorialManager.cur_msg_id == 31, 90, Roll);
 			Assert.True(Send("QuestBossManager", "cb_pushBattle"));
 			Until(() => Host.LoadedScenes.Contains("QuestClear") && TutorialManager.cur_msg_id == 33, 120, Player.Program.Touch, 3);
 			Assert.True(Send("QuestClearManager", "cb_pushClose"));
 
 			// レイドボス → 進化
-			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, () => Send("QuestManager", "cb_pushQuest"));
-			Assert.True(Send("RaidTopManager", "cb_pushBp1"));
+			Until(() => In(TutorialType.RAID_BATTLE, "RaidTop") && TutorialManager.cur_msg_id == 51, 90, Roll);
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			Until(() => In(TutorialType.EVOLUTION, "CompositionEvolution") && TutorialManager.cur_msg_id == 61, 120, () => { Player.Program.Touch(); if (Host.LoadedScenes.Contains("RaidResult")) Send("RaidResultManager", "cb_pushNext"); }, 3);
 			Assert.True(Send("weapon_5001", "touchMe"));
 			Until(() => TutorialManager.cur_msg_id == 62, 20);

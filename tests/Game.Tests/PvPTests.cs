@@ -33,8 +33,10 @@ namespace Game.Tests
 			Assert.Contains("txt_name \"ゴウ\"", shown);
 			Assert.True(RaidTests.Active("PvPListManager/cost_star3"));
 			Assert.False(RaidTests.Active("PvPListManager/cost_star4"));
-			// 二人目の「バトル」はミナの対戦トップ
-			Assert.True(Player.Program.Send("list_item_prefab#2", "pushBattle"));
+			// 項目の絵からその相手のステータスへ、そこからミナの対戦トップ
+			Assert.True(GameRun.Tap("list_item_prefab#2/sprite"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Status" && GameRun.Shown().Contains("StatusInfo/txt_user_name \"ミナ\""), 20);
+			Assert.True(GameRun.Tap("StatusInfo/btn_battle"));
 			GameRun.WaitFor(() => Host.LoadedScene == "PvPTop" && GameRun.Shown().Contains("PvPTopManager/enemy_name_text \"ミナ\""), 20);
 			Assert.Contains("PvPTopManager/enemy_level_text \"Lv10\"", GameRun.Shown());
 		}
@@ -75,8 +77,8 @@ namespace Game.Tests
 
 				// コストがないので回復アイテムの窓
 				Assert.True(GameRun.Tap("PvPTopManager/btn_start"));
-				GameRun.WaitFor(() => RaidTests.Active("PvPTopManager/recovery_manager"), 10);
-				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text \"回復アイテムを使用\""), 10);
+				Assert.True(GameRun.Tap("recovery_manager/positiveButtonCollider"));
 				GameRun.WaitFor(() => !RaidTests.Active("PvPTopManager/recovery_manager"), 20);
 				Assert.True(RaidTests.Active("PvPTopManager/icon_right"));
 				Assert.False(RaidTests.Active("PvPTopManager/recovery_button"));

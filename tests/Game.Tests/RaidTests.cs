@@ -64,7 +64,9 @@ namespace Game.Tests
 			Assert.Single(GameRun.Shown().Split('\n'), l => l.EndsWith("monster_name_text \"炎の魔獣イフリート\""));
 			// 報酬の行は窓と一緒に消える
 			Assert.DoesNotContain("ウィンドボウ", GameRun.Shown());
-			Assert.True(GameRun.Tap("Footer_MyPage"));
+			// 見つけたプレイヤーの絵からそのステータスへ
+			Assert.True(GameRun.Tap("list_item_prefab#1/player_sprite"));
+			GameRun.WaitFor(() => Host.LoadedScene == "Status" && GameRun.Shown().Contains("StatusInfo/txt_user_name \"アレン\""), 20);
 		}
 
 		[Fact]
@@ -73,7 +75,7 @@ namespace Game.Tests
 			ToRaidTop(1, "炎の魔獣イフリート");
 			Assert.Contains("enemy_hp_text \"HP 2400/5000\"", GameRun.Shown());
 
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 			GameRun.WaitFor(() => Host.LoadedScenes.Contains("RaidBattle"), 20);
 			// 敵の番の一撃はプレイヤーの体力から引かれ（台本の 150、90 で残り 960。4 ターン目は敵が先に倒れる）、毒を受けた敵には毒の絵。戦闘中に例外は出ない
 			var log = new StringWriter(); var err = Console.Error;
@@ -86,6 +88,9 @@ namespace Game.Tests
 			}
 			finally { Console.SetError(err); Host.LogEnabled = false; }
 			Assert.DoesNotContain("Exception", log.ToString());
+			// 飛ばすボタンで早送り
+			Assert.True(GameRun.Tap("RaidBattleManager/skip_button"));
+			Assert.Equal(3f, Time.timeScale);
 			// 状態異常の演出も場面の戦闘管理を使う（二つ目は作られない）
 			Assert.DoesNotContain("/raid_battle_manager\n", GameRun.Shown());
 			// 勝った台本はボスの体力を使い切る
@@ -109,7 +114,7 @@ namespace Game.Tests
 		{
 			ToRaidTop(1, "炎の魔獣イフリート");
 			// BP を三つ使う攻撃では、台本の後にラストアタックを使うか聞かれる
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
 			// ボスは台本を生き延び、ラストアタックで倒れる
 			Assert.Contains("ui_manager/enemy_hp_text \"120/5000\"", GameRun.Shown());
@@ -135,7 +140,7 @@ namespace Game.Tests
 			{
 				ToRaidTop(2, "氷の巨人ヨトゥン");
 				Assert.Contains("destroy_time_text \"01:30:00\"", GameRun.Shown());
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushReward"));
+				Assert.True(GameRun.Tap("RaidTopManager/reward_button"));
 				// 入手演出の後に報酬の窓
 				GameRun.WaitFor(() => Active("RaidTopManager/reward_window"), 60);
 				GameRun.WaitFor(() => GameRun.Shown().Contains("name_text1 \"スライムゼリー×3\""), 10);
@@ -163,7 +168,7 @@ namespace Game.Tests
 			try
 			{
 				ToRaidTop(1, "炎の魔獣イフリート");
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("このレイドボスはすでに討伐されています。"), 20);
 				// OK で一覧へ戻る
 				Assert.True(GameRun.Tap("PopupOk"));
@@ -179,7 +184,7 @@ namespace Game.Tests
 			try
 			{
 				ToRaidTop(1, "炎の魔獣イフリート");
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
 				GameRun.WaitFor(() => GameRun.Shown().Contains("制限時間を過ぎました。"), 20);
 			}
 			finally { GameRun.Server.SetAnswer("POST", "enemies/_/battle", null); }
@@ -196,9 +201,9 @@ namespace Game.Tests
 				Assert.True(Active("RaidTopManager/btn_recovery1"));
 
 				// BP が足りないので回復アイテムの窓
-				Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp1"));
-				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text"), 10);
-				Assert.True(Player.Program.Send("recovery_manager", "cb_pushYes"));
+				Assert.True(GameRun.Tap("RaidTopManager/btn_bp1"));
+				GameRun.WaitFor(() => GameRun.Shown().Contains("recovery_manager/title_text \"BP回復\""), 10);
+				Assert.True(GameRun.Tap("recovery_manager/positiveButtonCollider"));
 				GameRun.WaitFor(() => !Active("RaidTopManager/recovery_manager"), 20);
 				Assert.False(Active("RaidTopManager/btn_recovery1"));
 				Assert.False(Active("RaidTopManager/btn_recovery3"));
@@ -210,7 +215,7 @@ namespace Game.Tests
 		public void AttackWithoutBpOpensRecovery()
 		{
 			ToRaidTop(3, "古の石碑");
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("RaidTopManager/recovery_manager"), 20);
 			Assert.Equal("RaidTop", Host.LoadedScene);
 		}
@@ -219,12 +224,12 @@ namespace Game.Tests
 		public void ResultAfterTheLastAttackPlaysTheEvolve()
 		{
 			ToRaidTop(1, "炎の魔獣イフリート");
-			Assert.True(Player.Program.Send("RaidTopManager", "cb_pushBp3"));
+			Assert.True(GameRun.Tap("RaidTopManager/btn_bp3"));
 			GameRun.WaitFor(() => Active("Raid/RaidBattleManager/last_atk_obj"), 120);
 			Assert.True(Player.Program.Send("last_atk_obj", "pushUse"));
 			PlayBattleToResult("RaidResult");
-			GameRun.WaitFor(() => Active("Raid/RaidResultManager/button_quest"), 20);
-			Assert.True(Player.Program.Send("RaidResultManager", "cb_pushNext"));
+			GameRun.WaitFor(() => GameRun.Shown().Contains("Raid/RaidResultManager/button_quest [button]\n"), 20);
+			Assert.True(GameRun.Tap("RaidResultManager/button_quest"));
 			GameRun.WaitFor(() => Active("evolve_anim_pref/after_sprite"), 20);
 			// 進化の演出は幕ごとの時間で進み、速めた時の流れを戻して進化した敵のレイドトップへ
 			GameRun.WaitFor(() => Host.LoadedScene == "RaidTop", 30);
