@@ -98,7 +98,7 @@ public static class Program
 					if (!string.IsNullOrEmpty(text)) line += " \"" + text.Replace("\n", "\\n") + "\"";
 				}
 				if (c is LHNumber num) line += " \"" + num.number + "\"";
-				if (Is(c, "LHButton", "UIButton") && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
+				if (Acts(c) && !line.EndsWith("]")) line += Enabled(c) ? " [button]" : " [button off]";
 			}
 			sb.AppendLine(line);
 		}
@@ -114,6 +114,15 @@ public static class Program
 		if (!has) { Console.WriteLine("error: " + obj + " has no " + method); return false; }
 		if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
 		return true;
+	}
+
+	// 押すと何かが起きるボタン：LHButton は場面のつなぎ先かコードが渡したデリゲート、UIButton は値の変化のデリゲート（LHButton の下のものはその LHButton）
+	static bool Acts(Component c)
+	{
+		const BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+		if (c is LHButton lh) return lh.cb_object != null && (lh.cb_push_method != "" || lh.cb_press_method != "" || lh.cb_release_method != "")
+			|| new[] { "_pushDel", "_pressDel", "_releaseDel" }.Any(n => typeof(LHButton).GetField(n, own).GetValue(lh) != null);
+		return c is UIButton ui && (c.transform.parent == null || c.transform.parent.gameObject.GetComponents<LHButton>().Length == 0) && typeof(UIButton).GetField("_changed_del", own).GetValue(ui) != null;
 	}
 
 	static bool Enabled(Component c)
@@ -155,6 +164,7 @@ public static class Program
 	{
 		var go = Find(obj);
 		if (go == null) return false;
+		if (!go.GetComponents<Component>().Any(Acts)) { Console.WriteLine("error: no button on " + obj); return false; }
 		var lh = go.GetComponents<LHButton>().FirstOrDefault();
 		if (lh != null && !lh.is_enabled) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
 		if (lh != null && !go.GetComponentsInChildren<UIButton>().Any(b => b.transform.parent == go.transform)) lh.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
