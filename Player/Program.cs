@@ -168,10 +168,10 @@ public static class Program
 		var lh = go.GetComponents<LHButton>().FirstOrDefault();
 		if (lh != null && !lh.is_enabled) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
 		if (lh != null && !go.GetComponentsInChildren<UIButton>().Any(b => b.transform.parent == go.transform)) lh.init(new Vector2(100, 50), SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER, null, null);
-		var button = go.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(c => Is(c, "UIButton"));
-		var tap = button?.GetType().GetMethod("SimulateTap");
-		if (tap == null) { Console.WriteLine("error: no button on " + obj); return false; }
-		if (Equals(tap.Invoke(button, null), false)) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
+		// その物の UIButton か、その物の LHButton が子に作ったもの（子の部品のボタンではない）
+		var button = go.GetComponents<UIButton>().FirstOrDefault() ?? go.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.transform.parent == go.transform);
+		if (button == null) { Console.WriteLine("error: no button on " + obj); return false; }
+		if (!button.SimulateTap()) { Console.WriteLine("error: " + obj + " did not take the tap"); return false; }
 		// 指を離したこま（ボタンは 1 こまに 1 回しか受け付けない）
 		Host.Frame();
 		return true;

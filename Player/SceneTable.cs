@@ -11,6 +11,9 @@ public static class SceneTable
 	// a button's link, as the scene stored it: LHButton cb_object / cb_push_method
 	static string Wire(string button, string target, string method) { return " " + button + ".cb_object=" + target + " " + button + ".cb_push_method=" + method; }
 
+	// the weapon card slots (cards=card_0,...) that call their DeckEditCard.touchMe
+	static string Cards(string root, int n) { return string.Concat(Enumerable.Range(0, n).Select(i => Wire("cards." + i + ".LHButton", root + "/card_" + i, "touchMe"))); }
+
 	// the parts a list's scroll bar reads
 	static string Bar(string list) { return " " + list + ".scroll_bar.hide_anim=hide_anim " + list + ".scroll_bar.bar_sprite=bar_sprite"; }
 
@@ -157,7 +160,7 @@ public static class SceneTable
 		{ "Storage", new[] { "StorageManager" + WeaponList("weapon_list", "/StorageManager/weapon_list") } },
 		{ "CompositionEnhancement", new[] { "CompositionEnhancementManager cards=card_0,card_1,card_2,card_3,card_4 limitbreak_icon=limitbreak_0,limitbreak_1,limitbreak_2,limitbreak_3,limitbreak_4 need_money_color=white,gray status_board.status_text=" + StatusText
 			+ " base_anim=base_anim_prefab base_anim.anim_prefs=anim base_anim.anim_prefs.anim_logic=/CompositionEnhancementManager/base_anim_prefab/anim base_anim.anim_prefs.anim_logic.play_on_awake=False base_anim.anim_prefs.anim_logic.anim_data=anim_0 base_anim.anim_prefs.left_data=obj base_anim.anim_prefs.right_data=obj base_anim.skip_time_scale=4 base_anim.levelup_time=1 base_anim.wait_for_levelup_time=0.5"
-			+ WeaponList("weapon_list", "/CompositionEnhancementManager/weapon_list") + Wire("button_start", "/CompositionEnhancementManager", "pushStart") } },
+			+ WeaponList("weapon_list", "/CompositionEnhancementManager/weapon_list") + Wire("button_start", "/CompositionEnhancementManager", "pushStart") + Cards("/CompositionEnhancementManager", 5) } },
 		{ "CompositionEvolution", new[] { "CompositonEvolutionManager money_text_color=white,gray status_board.status_text=" + StatusText
 			+ " evol_status_board=evol_status_board_prefab evol_status_board.base_select.card.DeckEditCard.sprite=sprite evol_status_board.base_select.card.DeckEditCard.shining_card=shining_card evol_status_board.base_select.card.DeckEditCard.cardBase=cardBase evol_status_board.status_board.status_text=" + StatusText
 			+ " weapon_result_window=weapon_result_window_prefab weapon_result_window.GetWeaponWindow.status_board.status_text=" + StatusText + " avatar_result_window=avatar_result_window_prefab touch_hand=touch_hand_prefab"
@@ -174,7 +177,7 @@ public static class SceneTable
 				+ Wire("btn_create", "/DeckList", "createDeck") + Wire("btn_delete", "/DeckList", "deleteDeck")
 				+ Wire("btn_set_main.LHButton", "/DeckList", "setMainDeck") + Wire("btn_set_defense.LHButton", "/DeckList", "setDefenseDeck"),
 			"DeckEdit deck_header=/DeckHeader deck_drag_manager=/DeckEdit deck_drag_manager.deck_edit_scr=/DeckEdit deck_weapon_list_scr=/DeckWeaponList detail_window=detail_window_prefab cards=card_0,card_1,card_2,card_3,card_4,card_5,card_6,card_7,card_8,card_9 turn_status=turn_0,turn_1,turn_2,turn_3,turn_4 touch_hand=touch_hand_prefab"
-				+ Wire("save_button", "/DeckEdit", "requestDeckChange"),
+				+ Wire("save_button", "/DeckEdit", "requestDeckChange") + Cards("/DeckEdit", 10),
 			"DeckWeaponList deck_header_scr=/DeckHeader deck_edit_scr=/DeckEdit detail_window=deck_detail_window_prefab weapon_item=weapon_item_prefab" + Bar("weapon_list_helper.scroll_list")
 				+ Wire("detail_window.deck_set_button.LHButton", "/DeckWeaponList/deck_detail_window_prefab", "touchSet"),
 		} },

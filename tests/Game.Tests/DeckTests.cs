@@ -21,7 +21,7 @@ namespace Game.Tests
 		// 空き枠 card を押して武器一覧から weapon を装備する
 		static void Equip(string card, long weapon)
 		{
-			Send(card, "touchMe");
+			Tap(card);
 			WaitShown("weapon_" + weapon);
 			Tap("weapon_" + weapon + "/sprite");
 			Tap("deck_detail_window_prefab/deck_set_button");

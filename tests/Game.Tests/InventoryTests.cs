@@ -174,7 +174,7 @@ namespace Game.Tests
 			Assert.True(GameRun.Tap("weapon_5003/sprite"));
 			GameRun.WaitFor(() => Shows("\"レベル：5/50\""));
 			// 素材を選ぶ：装備中とベースは出ない
-			Assert.True(Player.Program.Send("card_0", "touchMe"));
+			Assert.True(GameRun.Tap("card_0"));
 			GameRun.WaitFor(() => Host.Find("weapon_5001") == null && Host.Find("weapon_5003") == null && Host.Find("weapon_5007") != null);
 			Assert.True(GameRun.Tap("weapon_5007/sprite"));
 			Assert.True(GameRun.Tap("select_ctrl_prefab/btn_fix"));
