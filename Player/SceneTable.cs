@@ -121,7 +121,7 @@ public static class SceneTable
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
 			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
 			+ " mine_page_manager.btn_purge=/GuildTop/mine_page_manager/master_menu/btn_purge mine_page_manager.btn_setting=/GuildTop/mine_page_manager/master_menu/btn_setting mine_page_manager.btn_invite=/GuildTop/mine_page_manager/master_menu/btn_invite"
-			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
+			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_invite", "/GuildTop", "cb_entry") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
 			+ Wire("other_page_manager.btn_entry", "/GuildTop", "cb_Subscription") } },
 		{ "PlayerSearch", new[] { "PlayerSearchManager" } },
 		{ "Shop", new[] { "ShopMain shop_container=shop_container_prefab shop_sp_container=shop_sp_container_prefab detail_window=detail_window_prefab"

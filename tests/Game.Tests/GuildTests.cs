@@ -178,7 +178,7 @@ namespace Game.Tests
 		public void AcceptApplicant()
 		{
 			ToGuild();
-			Send("GuildTop", "cb_entry");
+			Tap("master_menu/btn_invite");
 			Assert.Equal(new[] { "ゴウ", "サラ" }, Texts("entry_prefab/scroll_list/Mover/player_board_prefab/name_text"));
 			Tap("player_board_prefab/btn_left_obj#2");
 			Yes("加入を承認しますか？");
