@@ -17,6 +17,9 @@ public static class SceneTable
 	// the parts a list's scroll bar reads
 	static string Bar(string list) { return " " + list + ".scroll_bar.hide_anim=hide_anim " + list + ".scroll_bar.bar_sprite=bar_sprite"; }
 
+	// a picture size for each item kind (NwItemConfig.ItemKind); zero keeps the texture's own size
+	static readonly string Kinds = string.Join(",", Enumerable.Repeat("zero", 11));
+
 	// the deck board of the battle tops (RaidTop, QuestBoss, PvPTop)
 	const string TopDeck = " player_deck.base_deck=base_deck_prefab player_deck.base_deck.turn_datas=turn1,turn2,turn3,turn4,turn5 player_deck.skill_window=skill_window_prefab";
 
@@ -98,12 +101,12 @@ public static class SceneTable
 		{ "GetItemAnim", new[] { "GetItemAnimManager" } },
 		{ "RaidList", new[] { "RaidListManager show_list_num=3 scroll_list.orientation=VERTICAL list_item=list_item_prefab list_item.item=/RaidListManager/list_item_prefab list_item.enemy_label_sizes=zero,zero,zero,zero,zero,zero,zero relieve_timer.mode=RELIEVE"
 			+ " all_receive_result_window=all_receive_result_window_prefab all_receive_result_window.AllReceiveResultWindow.list_item=list_item_prefab"
-			+ " all_receive_result_window.AllReceiveResultWindow.list_item.item=/RaidListManager/all_receive_result_window_prefab/list_item_prefab"
+			+ " all_receive_result_window.AllReceiveResultWindow.list_item.item=/RaidListManager/all_receive_result_window_prefab/list_item_prefab all_receive_result_window.AllReceiveResultWindow.list_item.pict_size=" + Kinds
 			+ Wire("list_item.next_button.LHButton", "/RaidListManager/list_item_prefab", "cb_pushNext") + Wire("btn_all_receive", "/RaidListManager", "cb_pushAllRecive")
 			+ Wire("list_item.player_sprite.LHButton", "/RaidListManager/list_item_prefab", "cb_pushDetail") } },
 		{ "RaidTop", new[] { "RaidTopManager battle_button=btn_bp1,btn_bp2,btn_bp3 recovery_button=btn_recovery1,btn_recovery2,btn_recovery3 reward_window.reward_board.multiple_pos=zero,zero reward_window.reward_board.frame_board=frame_board1,frame_board2 reward_window.reward_board.name_board=name_board1,name_board2 reward_window.reward_board.label_texts=label_text1,label_text2 reward_window.reward_board.name_texts=name_text1,name_text2 reward_window.reward_board.item_sprites=item_sprite1,item_sprite2"
 			+ TopDeck + " touch_hand=touch_hand_prefab history_manager.history_item=history_item_prefab history_manager.history_item.item=/RaidTopManager/history_manager/history_item_prefab"
-			+ " greeting_manager.base_item=base_item_prefab greeting_manager.base_item.item=/RaidTopManager/greeting_manager/base_item_prefab"
+			+ " greeting_manager.base_item=base_item_prefab greeting_manager.base_item.item=/RaidTopManager/greeting_manager/base_item_prefab" + Bar("history_manager.scroll_list") + Bar("greeting_manager.scroll_list")
 			+ " recovery_manager.base_item=base_item_prefab recovery_manager.base_item.list_container=/RaidTopManager/recovery_manager/base_item_prefab"
 			+ Wire("return_button", "/RaidTopManager", "cb_pushReturn") + Wire("reward_button", "/RaidTopManager", "cb_pushReward")
 			+ Wire("battle_button.0", "/RaidTopManager", "cb_pushBp1") + Wire("battle_button.1", "/RaidTopManager", "cb_pushBp2") + Wire("battle_button.2", "/RaidTopManager", "cb_pushBp3")
@@ -120,6 +123,7 @@ public static class SceneTable
 			+ Wire("_setting_prefab.btn_comment", "/GuildTop/setting_prefab", "cb_comment_chg") + Wire("_setting_prefab.btn_dissolve", "/GuildTop/setting_prefab", "cb_dismissal")
 			+ " _expuls_prefab=expuls_prefab:ExpulsionManager _expuls_prefab.player_board=player_board_prefab _post_prefab=post_prefab:PostListManager _post_prefab.post_board=post_board_prefab"
 			+ " _member_prefab=member_prefab:GuildMemberListManager _member_prefab.player_board=player_board_prefab"
+			+ string.Concat(new[] { "_entry_prefab", "_invite_list_prefab", "_expuls_prefab", "_post_prefab", "_member_prefab" }.Select(p => Bar(p + ".scroll_list")))
 			+ " mine_page_manager.btn_purge=/GuildTop/mine_page_manager/master_menu/btn_purge mine_page_manager.btn_setting=/GuildTop/mine_page_manager/master_menu/btn_setting mine_page_manager.btn_invite=/GuildTop/mine_page_manager/master_menu/btn_invite"
 			+ Wire("mine_page_manager.btn_setting", "/GuildTop", "cb_master_cmd") + Wire("mine_page_manager.btn_invite", "/GuildTop", "cb_entry") + Wire("mine_page_manager.btn_purge", "/GuildTop", "cb_expulsion")
 			+ Wire("other_page_manager.btn_entry", "/GuildTop", "cb_Subscription") } },
@@ -144,7 +148,7 @@ public static class SceneTable
 			+ Wire("result_manager.return_button", "/GachaAnimManager/result_manager", "_returnGachaTop"),
 		} },
 		{ "Present", new[] { "PresentMain present_container=present_container_prefab result_window=result_window_prefab" + Wire("btn_all", "/PresentMain", "startAllRecieveConnect")
-			+ Wire("present_container.sprite.LHButton", "/PresentMain/present_container_prefab", "touchMe") } },
+			+ Wire("present_container.sprite.LHButton", "/PresentMain/present_container_prefab", "touchMe") + " present_container.pict_size=" + Kinds } },
 		{ "Inventory", new[] { "InventoryMain upper_frame_size=96,136 supply_list_scr.supply_item=supply_item_prefab"
 			+ Wire("supply_list_scr.supply_item.InventorySupplyContainer.use_button.LHButton", "/InventoryMain/supply_list_scr/supply_item_prefab", "touchMe")
 			+ " material_list_scr.main_scr=/InventoryMain material_list_scr.material_item=material_item_prefab material_list_scr.material_detail_window=material_detail_window_prefab"

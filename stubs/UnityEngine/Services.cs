@@ -226,6 +226,7 @@ namespace UnityEngine
 		public AnimationClip GetClip(string name)
 		{
 			AnimationClip c;
+			if (name == null) return null;
 			if (!_clips.TryGetValue(name, out c)) _clips[name] = c = new AnimationClip { _name = name };
 			return c;
 		}

@@ -83,6 +83,12 @@ namespace Game.Tests
 			try
 			{
 				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"1050/1200\""), 60);
+				// レベルとダメージは数字の絵で出る（一撃目 420、受けた 150）
+				string turn = GameRun.Shown();
+				Assert.Contains("ui_manager/player_level_text \"12\"", turn);
+				Assert.Contains("ui_manager/enemy_level_text \"20\"", turn);
+				Assert.Contains("ui_manager/damage_first \"420\"", turn);
+				Assert.Contains("ui_manager/damage_token \"150\"", turn);
 				GameRun.WaitFor(() => GameRun.Shown().Contains("ui_manager/player_hp_text \"960/1200\""), 30);
 				Assert.True(Active("ui_manager/enemy_bad1"));
 			}
