@@ -38,6 +38,9 @@ public class NwSDataSkill
 	/// <returns>アクティブ判定</returns>
 	public bool isActive( int t_num )
 	{
+		if( this.turn == null ) {
+			return false;
+		}
 		int count = this.turn.Length;
 		for( int i = 0; i < count; i++ ) {
 			if( this.turn[i] == t_num ) {
