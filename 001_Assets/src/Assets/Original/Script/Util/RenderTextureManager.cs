@@ -38,6 +38,9 @@ public class RenderTextureManager : MonoBehaviour {
 		_created_texture = new Texture2D (cloneTex.width, cloneTex.height, TextureFormat.RGB24, false);
 		_created_texture.ReadPixels(new Rect(0f, 0f, cloneTex.width, cloneTex.height), 0, 0);
 		_created_texture.Apply();
+		RenderTexture.active = null;
+		cloneCamera.targetTexture = null;
+		Destroy(cloneTex);
 		cloneTex = null;
 		Destroy(cloneCamera.gameObject);
 
