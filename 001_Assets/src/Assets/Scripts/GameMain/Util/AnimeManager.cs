@@ -83,7 +83,7 @@ public class AnimeManager : MonoBehaviour
 
 		var v = v0;
         var diff = endPosition - startPosition;
-		while (v.sqrMagnitude > minVelocity || diff.sqrMagnitude > minVelocity)
+		while (spring > 0f && (v.sqrMagnitude > minVelocity || diff.sqrMagnitude > minVelocity))
         {
             diff = endPosition - tran.localPosition;
             v += (diff) * spring;
