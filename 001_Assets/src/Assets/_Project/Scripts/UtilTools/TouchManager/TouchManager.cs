@@ -197,7 +197,7 @@ public class TouchManager : MonoBehaviour
 		    !this._is_drag &&
 		     this._touch_one_time < one_touch_enabled_time) {
 			
-			this.targetObject.SendMessage(this._tap_method_name, GlobalHelper.FormatScreenSize(this._touch_one_pos), SendMessageOptions.DontRequireReceiver);
+			this.targetObject.SendMessage(this._tap_method_name, this._touch_one_pos, SendMessageOptions.DontRequireReceiver);
 		}
 		
 		this.targetObject.SendMessage(this._release_method_name, null, SendMessageOptions.DontRequireReceiver);
