@@ -121,6 +121,7 @@ public class LHSpriteManager : PackedSprite
         PauseAnim();
             
         curr_anim_name_id = animNameId;
+        curr_anim_name = "-NONAME-";
         curr_anim_id = animId;
 	}
 
