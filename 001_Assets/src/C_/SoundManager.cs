@@ -39,6 +39,7 @@ public class SoundManager : MonoBehaviour
 	private BgmType     _bgm_type;                                // BGMの再生タイプ
 	private float       _default_bgm_volume = 0.3f;               // BGMのデフォルト音量
 	private float       _default_fade_time = 1.0f;                // BGMのデフォルトフェード時間
+	private Coroutine   _fade_out_coroutine;                      // 実行中のフェードアウト処理
 
 	/// SE ///
 	public GameObject  sePlayer;
@@ -309,10 +310,15 @@ public class SoundManager : MonoBehaviour
 	// 完全停止
 	public void stopBgm()
 	{
-		if ( bgmPlayer.isPlaying ){
+		if (_fade_out_coroutine != null) {
+			StopCoroutine (_fade_out_coroutine);
+			_fade_out_coroutine = null;
+		}
+		if ( bgmPlayer.isPlaying || _bgm_pause ){
 			LHDebug.Log ("--->stopBgm");
 			bgmPlayer.Stop ();
 			_bgm_type = BgmType.None;
+			_bgm_pause = false;
 		}
 	}
 
@@ -323,7 +329,7 @@ public class SoundManager : MonoBehaviour
 			return;
 		}
 
-		StartCoroutine (_fadeOutBgm (fadeTime));
+		_fade_out_coroutine = StartCoroutine (_fadeOutBgm (fadeTime));
 	}
 
 	// フェードアウト処理
@@ -347,6 +353,8 @@ public class SoundManager : MonoBehaviour
 		}
 		bgmPlayer.volume = 0.0f;
 		bgmPlayer.Stop ();
+		_bgm_type = BgmType.None;
+		_fade_out_coroutine = null;
 	}
 
 	#endregion
