@@ -56,6 +56,7 @@ public class NwQuestAction : NwCmdBase
 		case "invalid_step":		_error = ErrorType.INVALID_STEP;			break;
 		case "invalid_dice":		_error = ErrorType.INVALID_DICE;			break;
 		case "boss_emerged":		_error = ErrorType.BOSS_EMERGED;			break;
+		case "no_more_step":		_error = ErrorType.NO_MORE_STEP;			break;
 		default: 
 			ret = NwCmdBase.ParseError.PARSE_ERROR;
 			break;
