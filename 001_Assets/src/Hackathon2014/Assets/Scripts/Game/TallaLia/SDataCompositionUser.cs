@@ -12,7 +12,7 @@ public class NwSDataCompositionUser {
 		default_equipment_set_id = data.ContainsKey ("defaultEquipmentSetId")
 			? long.Parse (data ["defaultEquipmentSetId"].ToString ())
 				: NwConfig.PARAM_NONE_INT;
-		game_started_time = data["nickname"].ToString();
+		game_started_time = data["gameStartedTime"].ToString();
 		detail = new NwSDataUserDetail(data["detail"] as Hashtable);
 	}
 	public long id;
