@@ -140,7 +140,7 @@ public class LHNumber : MonoBehaviour {
         Vector2 n_size = getNumberSize();
         Vector3 anchor = _parent.getAnchorRevision() + new Vector3(-n_size.x,  n_size.y)*0.5f;
         Vector3 num_anchor = _revisionNumberAnchor();
-        float shift_len = (max_num - _number_digit) * space;
+        float shift_len = is_zero_fill ? 0f : (max_num - _number_digit) * space;
         for (int i = 0; i < _verts.Length;++i)
         {
             ret[i] = _verts[i] + anchor + new Vector3(-shift_len, 0, 0) + num_anchor;
