@@ -51,7 +51,7 @@ public class LHScrollBar : MonoBehaviour
             bar_size = Mathf.Max(bar_min_size, (_bar_length + change_len));//最小サイズ更新
             change_len = 0;
         }
-        else if(_scroll_max_length < progress)
+        else if(_scroll_max_length - _scroll_length < progress)
         {
             bar_size = Mathf.Max(bar_min_size, (_scroll_length - change_len));//最小サイズ更新
             change_len = Mathf.Min(_scroll_length - bar_min_size, change_len);
