@@ -273,7 +273,7 @@ public class NetworkManager : MonoBehaviour
           yield return 0;
         }
 
-        if (!doRetryServer())
+        if (!doRetryServer() || retry_counter <= 0)
         {
           break;
         }
