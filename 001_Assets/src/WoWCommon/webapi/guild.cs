@@ -40,7 +40,7 @@ public class NwDataGuildData
 		max_member_count = result.ContainsKey("maxMemberCount") ? int.Parse( result["maxMemberCount"].ToString() ) : NwConfig.PARAM_NONE_INT;
 		member_count = result.ContainsKey("memberCount") ? int.Parse( result["memberCount"].ToString() ) : 0;
 		master_user = result.ContainsKey("masterUser") ? new NwSDataUser( result["masterUser"] as Hashtable ) : null;
-		auto_reception_flag = result.ContainsKey("") ? bool.Parse( result["autoReceptionFlag"].ToString() ) : false;
+		auto_reception_flag = result.ContainsKey("autoReceptionFlag") ? bool.Parse( result["autoReceptionFlag"].ToString() ) : false;
 		member_flag = result.ContainsKey("memberFlag") ? bool.Parse( result["memberFlag"].ToString() ) : false;
 		master_flag = result.ContainsKey("masterFlag") ? bool.Parse( result["masterFlag"].ToString() ) : false;
 		unfinished_entry_count = result.ContainsKey("unfinishedEntryCount") ? int.Parse(result["unfinishedEntryCount"].ToString()) : NwConfig.PARAM_NONE_INT;
