@@ -71,20 +71,28 @@ namespace Game.Tests
 			GameRun.WaitFor(() => Host.LoadedScene == "Notice", 20);
 		}
 
-		[Fact]
-		public void StoryIsReadThroughItsBranchThenTheQuestListOpens()
+		// 分岐の窓が出るまで読み進め、問いに答えてその返事を待つ
+		static void AnswerBranch(string question, string choice, string reply)
 		{
-			ToAreaMap();
-			OpenSubArea(1);
-			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"ようこそ、冒険者さん。\""), 20);
 			for (int i = 0; i < 10 && !Shows("story_prefs/branch_window"); i++)
 			{
 				Assert.True(GameRun.Tap("story_prefs/next_button"));
 				GameRun.Wait(1);
 			}
-			Assert.True(Shows("story_prefs/msg_text \"一緒に行ってみる？\""));
-			Assert.True(Player.Program.Send("story_prefs/branch_window", "pushYes"));
-			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"頼もしいわ！\""), 5);
+			Assert.True(Shows("story_prefs/msg_text \"" + question + "\""));
+			Assert.True(Player.Program.Send("story_prefs/branch_window", choice));
+			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"" + reply + "\""), 5);
+		}
+
+		[Fact]
+		public void StoryIsReadThroughItsBranchesThenTheQuestListOpens()
+		{
+			ToAreaMap();
+			OpenSubArea(1);
+			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"ようこそ、冒険者さん。\""), 20);
+			// 二つ目の分岐でも同じ窓が出る
+			AnswerBranch("一緒に行ってみる？", "pushYes", "頼もしいわ！");
+			AnswerBranch("薬草も持っていく？", "pushNo", "じゃあ、出発ね。");
 			Assert.True(GameRun.Tap("story_prefs/next_button"));
 			// 読み終えると既読を送り、クエスト一覧を出す
 			GameRun.WaitFor(() => !Shows("story_prefs") && Shows("AreaMapManager/list_label \"はじまりの草原 Lv2-2\""), 20);

@@ -27,8 +27,8 @@ public class StoryMsgBranchWindow : MonoBehaviour
 	/// </summary>
 	private void pushYes ()
 	{
+        gameObject.SetActive(false);
 		_selDel(true);
-        Destroy(this.gameObject);
     }
 
 	/// <summary>
@@ -36,7 +36,7 @@ public class StoryMsgBranchWindow : MonoBehaviour
 	/// </summary>
 	void pushNo ()
 	{
+        gameObject.SetActive(false);
 		_selDel(false);
-        Destroy(this.gameObject);
 	}
 }
