@@ -89,7 +89,8 @@ namespace Game.Tests
 		{
 			ToAreaMap();
 			OpenSubArea(1);
-			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"ようこそ、冒険者さん。\""), 20);
+			// キャラのいない地の文から始まる
+			GameRun.WaitFor(() => Shows("story_prefs/msg_text \"草原に朝が来た。\""), 20);
 			// 二つ目の分岐でも同じ窓が出る
 			AnswerBranch("一緒に行ってみる？", "pushYes", "頼もしいわ！");
 			AnswerBranch("薬草も持っていく？", "pushNo", "じゃあ、出発ね。");

@@ -42,6 +42,10 @@ public class StoryMsgChara : MonoBehaviour
 			iTween.MoveTo(sprite.gameObject,
 				iTween.Hash("x", move_pos[0], "time", 0.5f, "oncompletetarget", this.gameObject, "oncomplete", "startMoveEnd"));
 		}
+		else
+		{
+			startMoveEnd();
+		}
 	}
 	
 	/// <summary>
