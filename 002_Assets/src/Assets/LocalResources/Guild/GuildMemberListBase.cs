@@ -301,6 +301,10 @@ public class GuildMemberListBase : SceneBoardBase
 			// MemberList更新によるリスト再構築を行う
 			PopUpWindowManager.Instance.setCallback(() => cbPurge());
         }
+        else
+        {
+            this.scroll_list.is_enabled = true;
+        }
 	}
 
 	public void setDelegate(DefaultCallback del)
