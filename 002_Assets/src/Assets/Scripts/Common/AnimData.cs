@@ -28,10 +28,12 @@ public class AnimData {
 		return new AnimData {
 			type = tmp.type,
 			delay = tmp.delay,
+			anim_time = tmp.anim_time,
 			obj = tmp.obj,
 			target = tmp.target,
 			anim_name = tmp.anim_name,
 			particle_pos = tmp.particle_pos,
+			is_loop = tmp.is_loop,
 			is_destroy = tmp.is_destroy,
 			is_show_detail = tmp.is_show_detail
 		};
