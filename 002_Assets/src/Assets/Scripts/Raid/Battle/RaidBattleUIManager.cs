@@ -381,6 +381,9 @@ public class RaidBattleUIManager : MonoBehaviour {
 			dealt_critical_labels[1].renderer.enabled = false;
 		}
 		
+		if(!isAttack){
+			GlobalHelper.SetRendererRecursively(damage_dealt_anim.gameObject, false);
+		}
 		if(isAttack){
 			damage_dealts[2].setNumberValue(userLog.damage);
 			damage_dealt_anim.Play();
