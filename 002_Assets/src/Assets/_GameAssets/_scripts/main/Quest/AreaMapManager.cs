@@ -529,7 +529,7 @@ public class AreaMapManager : MonoBehaviour {
 	
 	private void _updateCameraY( float height ){
 		if( is_height_scroll ){
-			_target_position.y = Mathf.Clamp( height , 0 , area_map.width - _area_height );
+			_target_position.y = Mathf.Clamp( height , 0 , area_map.height - _area_height );
 			area_camera_trans.localPosition = _target_position;
 		}
 	}
