@@ -474,9 +474,8 @@ public class CompositionEnhancementManager : SceneBoardBase {
             }
         }
 
-        this.chkButtonActive();
-        
         NeedMoney = data.enhancement_gold * cnt;
+        this.chkButtonActive();
         
         _mode = CompositionMode.TOP;
     }
