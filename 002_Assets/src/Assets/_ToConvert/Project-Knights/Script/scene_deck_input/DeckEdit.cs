@@ -517,7 +517,8 @@ public class DeckEdit : SceneBoardBase
 	/// </summary>
 	public void setDeckParam(int cost, int maxCost, int attackPoint, int defensePoint, int speedPoint)
 	{
-        deck_paramater._total_equip_cost = maxCost;
+        deck_paramater._total_equip_cost = cost;
+        deck_paramater._max_equip_cost = maxCost;
         deck_paramater._total_attack_point = attackPoint;
         deck_paramater._total_defense_point = defensePoint;
         deck_paramater._total_speed_point = speedPoint;
