@@ -180,7 +180,7 @@ public class RaidCardManager : MonoBehaviour
 		_enemy_card_num = enemyWeapons != null ? Mathf.Min(enemyWeapons.Length, enemy_card_num) : 0;
 		_max_enemy_turn = _one_rotate_turn;
 		_enemy_weapon_datas = new Dictionary<int, NwDataWeaponData>();
-		for(int i = 0; i < enemyWeapons.Length; i++) {
+		for(int i = 0; enemyWeapons != null && i < enemyWeapons.Length; i++) {
 			_enemy_weapon_datas.Add(enemyWeapons[i].priority - 1, enemyWeapons[i].converWeaponData());
 		}
 
