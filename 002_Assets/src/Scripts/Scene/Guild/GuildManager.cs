@@ -457,7 +457,7 @@ public class GuildManager : SceneBoardBase
 			forwardPhase(Instantiate(_invite_list_prefab) as SceneBoardBase ,GuildPhase.ENTRY);
 		}
 		, (err)=>
-		                {}
+		                { cbExtensionLoadSceneChange(); }
 		);
 		
 		cmd.execCmd(100, -1);
