@@ -193,7 +193,9 @@ public class RaidListManager : MonoBehaviour {
 		this._cmd_raid_enemy_list.setCallBack( ()=>{
 			this.scroll_list.clearList();
 			this._raid_enemy_list = NetworkManager.instance.getNwRaidEnemyList().getData();
-			this._createList();
+			if ( this._raid_enemy_list != null ) {
+				this._createList();
+			}
 		} , ( error )=>{
 			this.cb_endResultWindow();
 		} );
