@@ -17,8 +17,10 @@ public class RaidTopDeck : MonoBehaviour {
 	private List< LHSimpleSprite > _cards = new List< LHSimpleSprite >();
 
 	public void setData( NwDataWeaponData[] weapons ) {
+		this._weapons = weapons;
 		for ( int i = 0; i < weapons.Length; i++ ) {
 			if ( weapons[ i ].priority > turn_datas.Length * 2 ) {
+				this._cards.Add( null );
 				continue;
 			}
 
@@ -29,14 +31,13 @@ public class RaidTopDeck : MonoBehaviour {
 				card.SetTexture( tex , card_size.x , card_size.y );
 			});
 
-			this._weapons = weapons;
 			this._cards.Add( card );
 		}
 	}
 
 	public void setActive() {
 		for ( int i = 0; i < _weapons.Length; i++ ) {
-			if ( _weapons[ i ].enemy_weak_point_flag ) {
+			if ( _cards[ i ] != null && _weapons[ i ].enemy_weak_point_flag ) {
 				Animation anim = _cards[ i ].gameObject.GetComponent< Animation >();
 				anim.enabled = false;
 				anim.enabled = true;
