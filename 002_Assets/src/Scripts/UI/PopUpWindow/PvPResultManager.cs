@@ -226,12 +226,6 @@ public class PvPResultManager : MonoBehaviour
                 SoundManager.instance.playJingle(SoundManager.SeType.JGLLEVELUP);
                 while (isLevelUpAnimPlaying) yield return 0;
             }
-            else
-            {
-                yield return new WaitForSeconds(0.5f);
-                btn_fix.setActive(true);
-                yield break;
-            }
         }
 
         if (raid_event.rank_up_before != null && raid_event.rank_up_after != null)
