@@ -84,7 +84,7 @@ public class CompositionAnimManager : MonoBehaviour {
 		playAnim( ()=>{
 			_is_skip = false;
 			_stopSkip();
-			cb();
+			if( cb != null ) cb();
 		});
 	}
 	
@@ -119,7 +119,7 @@ public class CompositionAnimManager : MonoBehaviour {
 		playAnim( ()=>{
 			_is_skip = false;
 			_stopSkip();
-			cb();
+			if( cb != null ) cb();
 		});
 	}
 	
