@@ -398,13 +398,13 @@ public class QuestManager : MonoBehaviour {
 			}, -1f);
 		}, delegate(NetworkManager.NetworkError err) {
 			if (err == NetworkManager.NetworkError.INCONSISTENT) {
-				NwQuestData.ErrorType error = NetworkManager.instance.getNwQuestData().getError();
+				NwQuestBossData.ErrorType error = cmd.getError();
 				switch(error) {
-				case NwQuestData.ErrorType.FORBIDDEN:
+				case NwQuestBossData.ErrorType.NOT_FOUND:
 					PopUpWindowManager.Instance.setCallback(delegate() {
 						SceneManager.instance.startTopConnect("AreaMap", true);
 					}, null);
-					PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_quest_forbidden"));
+					PopUpWindowManager.Instance.singleButtonPopup(TextManager.getText("error_quest_boss_not_found"));
 					break;
 				}
 			}
