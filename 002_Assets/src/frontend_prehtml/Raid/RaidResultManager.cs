@@ -227,7 +227,8 @@ public class RaidResultManager : MonoBehaviour
 	
 	private void chkAdvice ()
 	{
-		string advice = NetworkManager.instance.getNwRaidBattleAction ().getData ().enemy.advice;
+		var data = NetworkManager.instance.getNwRaidBattleAction ().getData ();
+		string advice = (data != null && data.enemy != null) ? data.enemy.advice : null;
 		if (String.IsNullOrEmpty (advice)) {
 
 			button_retry.setActive (true);
